@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Gadget that lowers game speed by 2% per level once gameplay starts.
+/// </summary>
+public class SpeedReduction : Widget
+{
+    private int mMultiplierPrecent(int level)
+    {
+        return 2 * level;
+    }
+
+    protected override string CurrentStat()
+    {
+        return mMultiplierPrecent(Level) + "%";
+    }
+
+    protected override string NextStat()
+    {
+        return mMultiplierPrecent(Level + 1) + "%";
+    }
+
+    protected override void OnDataChage()
+    {
+    }
+
+    void OnEnable()
+    {
+        GameManager.OnScensChanged += OnGamePlayStarted;
+    }
+
+    void OnDisable()
+    {
+        GameManager.OnScensChanged -= OnGamePlayStarted;
+    }
+
+    void OnGamePlayStarted(Scenes scene)
+    {
+        if (scene == Scenes.GamePlay)
+        {
+            // Sent as a negative value; level 3 sends -6.
+            GamePlayManager.Instance.ChangeSpeedReduction(-mMultiplierPrecent(Level));
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace TapsellPlusSDK
+{
+    /// <summary>
+    /// Has no members of its own; all behaviour comes from TapsellPlusPlugin.
+    /// </summary>
+    public class TapsellPlusIOSPlugin : TapsellPlusPlugin
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs one test case at a time as a coroutine and clears it once it finishes or is stopped.
+/// </summary>
+public class TestManager : MonoBehaviour
+{
+    ITestCase mActiveTestCase;
+
+    public ITestCase ActiveTestCase { get { return mActiveTestCase; } }
+
+    public void StartTest(ITestCase testCase)
+    {
+        mActiveTestCase = testCase;
+
+        StartCoroutine(mActiveTestCase.Start(ActiveTestFinished));
+    }
+
+    void ActiveTestFinished()
+    {
+        mActiveTestCase = null;
+    }
+
+    public void StopActiveTest()
+    {
+        if(mActiveTestCase != null)
+        {
+            mActiveTestCase.Stop();
+            mActiveTestCase = null;
+        }
+    }
+}
