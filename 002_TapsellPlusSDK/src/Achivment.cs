@@ -115,7 +115,7 @@ public class Achivment
     /// </summary>
     public float Progress
     {
-        get { return Mathf.Min(1, mAmount / CurrentPhase().GoalAmount); }
+        get { return Mathf.Min(1, (float)(mAmount / CurrentPhase().GoalAmount)); }
     }
 
     /// <summary>

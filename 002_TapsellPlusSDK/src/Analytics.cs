@@ -66,7 +66,7 @@ public class Analytics : MonoBehaviour
 
     private void OnGiftClaimed(GiftType type, int gemAmount)
     {
-        if (type == GiftType.InstagramElrobexGift)
+        if (type == GiftType.InstaElrobexGift)
             SetDesignEvent("Instagram_Follow");
         else if (type == GiftType.TelegramElrobexGift)
             SetDesignEvent($"Telegram_Joined");
@@ -108,10 +108,10 @@ public class Analytics : MonoBehaviour
             case ShopContentType.Coin:
                 SetDesignEvent($"Coin_{content.CoinMultiplier}x_Buy");
                 break;
-            case ShopContentType.Gems:
-            case ShopContentType.FreeGem:
-            case ShopContentType.JoyStick:
-            case ShopContentType.X2offer:
+            case ShopContentType.CommonBox:
+            case ShopContentType.RareBox:
+            case ShopContentType.EpicBox:
+            case ShopContentType.LegendryBox:
                 SetDesignEvent(content.type + "_Buy");
                 break;
         }

@@ -14,7 +14,7 @@ public class CameraShake : MonoBehaviour {
     /// Listens for base damage only during gameplay and unsubscribes on any other scene.
     /// </summary>
     private void OnScensChanged(Scenes scenes) {
-        if (scenes == Scenes.GamePlay) {
+        if (scenes == Scenes.Game) {
             GamePlayManager.OnBaseHealthChanged += OnBaseHealthChanged;
         }
         else {

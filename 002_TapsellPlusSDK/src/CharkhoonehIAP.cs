@@ -68,7 +68,7 @@ public class CharkhoonehIAP : MarketIAP
     public override void Restore()
     {
         string[] skus = mSku.ToArray();
-        InAppHelper.queryInventory(new string[] { "RhinoCoin1000" });
+        InAppHelper.queryInventory(skus);
     }
 
     #endregion Public Methods

@@ -17,7 +17,7 @@ public class CoinMultiplier : Widget {
     /// Applies the gold boost each time the gameplay scene is entered.
     /// </summary>
     void OnGamePlayStarted(Scenes scene) {
-        if(scene == Scenes.GamePlay)
+        if(scene == Scenes.Game)
            GamePlayManager.Instance.ChangeGoldBoost(MultiplierPrecent(Level));
     }
     protected override void OnDataChage() {}

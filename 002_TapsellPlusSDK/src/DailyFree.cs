@@ -78,7 +78,7 @@ public class DailyFree {
                                                       !IsEnglist
                                                           ? "جایزه روزانه شما حاضر است"
                                                           : "Your Daily Gift Is Ready"
-                                                    , DailyDealManager.Instance.RemainingTimeToNextDay());
+                                                    , (DailyDealManager.Instance.RemainingTimeToNextDay() + 59) / 60);
         DailyDealManager.Instance.ADailyClaimed(this);
     }
 

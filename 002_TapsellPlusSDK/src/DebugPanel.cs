@@ -1,6 +1,4 @@
 using System;
-using MobileUIPlugin.MobileUI;
-using ParticleSystems;
 using UnityEngine;
 using UnityEngine.UI;
 

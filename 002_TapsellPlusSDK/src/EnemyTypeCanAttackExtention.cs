@@ -9,7 +9,7 @@ public static class EnemyTypeCanAttackExtention
     {
         // Any language other than English uses the Persian table; every enum value needs a key in
         // both.
-        return Setting.Instance.CurrentLanguage == LanguageType.English ? NameEn[self] : NameFA[self];
+        return Setting.Instance.CurrentLanguage == Language.En ? NameEn[self] : NameFA[self];
     }
 
     private static Dictionary<EnemyTypeCanAttack, string> NameEn = new Dictionary<EnemyTypeCanAttack, string>()

@@ -91,7 +91,7 @@ public class EnergyManager : MonoBehaviour , IDataClient
         OnEnergyChanged?.Invoke(lastEnergy, mCurrentEnergy);
     }
     void NotEnoughEnergy(){
-        Alert.Show("Not Enough Energy", "انرژي شما کم است");
+        Alert.Show("Not Enough Energy", "انرژي شما کم است", AlertType.Dialog);
         OnEnergyLow?.Invoke();
     }
     public bool ReFill()

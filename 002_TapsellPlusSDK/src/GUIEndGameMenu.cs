@@ -20,7 +20,7 @@ public class GUIEndGameMenu : UIWindow
     public UiPromotionWindow PromotionWindow;
     public GameObject ContniueBotton;
     public GameObject FrameObject;
-    private bool mUsedDouble = true;
+    private bool mUsedDouble = false;
     private GameReward mReward;
     private GameState mState;
     

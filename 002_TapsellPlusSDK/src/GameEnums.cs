@@ -47,7 +47,8 @@ public enum GameState
     ShowPerks,
     Win,
     Loss,
-    Quit
+    Quit,
+    Pause
 }
 
 public enum GiftType

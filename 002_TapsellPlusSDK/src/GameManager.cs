@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour
 		if (scene == Scenes.MainMenu)
 			ChangeStage(Player.Instance.StageNumber);
 
-		if (scene == Scenes.GamePlay)
+		if (scene == Scenes.Game)
 			SaveGame();
 
 		OnScensChanged?.Invoke(scene);
@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
 			ChangeStage(Player.Instance.StageNumber+1);
 		}
 		mLastReward = reward;
-		Scenes.MainMenu.Load(async: true, force: true);
+		Scenes.MainMenu.Load(true, true);
 	}
 	/// <summary>
 	/// Keeps only the newest SaveDataQuota snapshots, then loads the first one that passes the test

@@ -169,7 +169,7 @@ public class GiftManager : MonoBehaviour
     {
         // Only the Cafebazaar market restores claims from PlayerPrefs; other markets mark every
         // gift claimed so none is ever created.
-        if (MarketManager.Instance.CurrentMarket == MarketType.Cafebazaar)
+        if (MarketManager.Instance.CurrentMarket == Markets.CafeBazaar)
         {
             mClaimedGifts[GiftType.InstaElrobexGift] = PlayerPrefs.GetInt("Instagram", 0) == 1;
             mClaimedGifts[GiftType.TelegramElrobexGift] = PlayerPrefs.GetInt("Telegram", 0) == 1;

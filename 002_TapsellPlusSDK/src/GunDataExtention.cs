@@ -8,7 +8,7 @@ public static class GunDataExtention
     public static string Name(this GunType self)
     {
         // Any language other than English uses the Persian table.
-        return Setting.Instance.CurrentLanguage == LanguageType.English ? NameEn[self] : NameFA[self];
+        return Setting.Instance.CurrentLanguage == Language.En ? NameEn[self] : NameFA[self];
     }
 
     private static Dictionary<GunType, string> NameEn = new Dictionary<GunType, string>()

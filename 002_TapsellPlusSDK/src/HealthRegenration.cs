@@ -49,7 +49,7 @@ public class HealthRegenration : Widget
             // No healing while paused; the perk screen still counts as play time.
             if(GamePlayManager.Instance.CurrentGameState == GameState.Play || GamePlayManager.Instance.CurrentGameState == GameState.ShowPerks)
             {
-                GamePlayManager.BaseRepairPrecent(RegenPrecent(Level));
+                GamePlayManager.BaseRepairPrecent(RegenPrecent(Level), false);
             }
         }
     }
@@ -61,7 +61,7 @@ public class HealthRegenration : Widget
 
     protected override string CurrentStat()
     {
-        if(Setting.Instance.CurrentLanguage != LanguageType.English)
+        if(Setting.Instance.CurrentLanguage != Language.En)
         {
             return RegenPrecent(Level) + " هر پنج ثانیه";
         }
@@ -70,7 +70,7 @@ public class HealthRegenration : Widget
 
     protected override string NextStat()
     {
-        if (Setting.Instance.CurrentLanguage != LanguageType.English)
+        if (Setting.Instance.CurrentLanguage != Language.En)
         {
             return RegenPrecent(Level + 1) + " هر پنج ثانیه";
         }

@@ -20,7 +20,7 @@ public abstract class IAP
     {
         get
         {
-            if (Setting.Instance.CurrentLanguage == Language.English)
+            if (Setting.Instance.CurrentLanguage == Language.En)
             {
                 return (Cost * 10) + " IRR";
             }

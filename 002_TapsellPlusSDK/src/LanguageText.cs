@@ -20,13 +20,13 @@ public class LanguageText : MonoBehaviour
     private void Start()
     {
         mText = GetComponent<Text>();
-        mText.text = (Setting.Instance.CurrentLanguage == Language.English ? EnText : FaText);
+        mText.text = (Setting.Instance.CurrentLanguage == Language.En ? EnText : FaText);
         Setting.OnLanguageChanged += OnLanguageChanged;
     }
 
     private void OnLanguageChanged(Language language)
     {
-        mText.text = (Setting.Instance.CurrentLanguage == Language.English ? EnText : FaText);
+        mText.text = (Setting.Instance.CurrentLanguage == Language.En ? EnText : FaText);
     }
 
     private void OnDestroy()

@@ -10,6 +10,10 @@ public class Log : Singleton<Log>, IUndestructible {
     List<string> mLogs = new List<string>();
     public int LogLimit = 20;
 
+    private void Awake()
+    {
+        _ = Instance;
+    }
 
     void ShowOnText(string strLog)
     {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using System.PublicExtensions;
 
 /// <summary>
 /// Window giving the returning-player reward: gems, energy and maybe a common loot box.

@@ -1,4 +1,3 @@
-using System.PublicExtensions;
 using UnityEngine;
 using UnityEngine.UI;
 

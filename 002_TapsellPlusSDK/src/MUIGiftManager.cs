@@ -24,7 +24,7 @@ public class MUIGiftManager : MonoBehaviour
             CurrentGift = GiftManager.Instance.CurrentGift;
             RewardType.sprite = CurrentGift.Icon;
             CountText.text = CurrentGift.Amount.ToString();
-            if (CurrentGift.type == GiftType.SocialMedia)
+            if (CurrentGift.type == GiftType.InstaElrobexGift)
             {
                 ButtonText.text = Setting.Instance.CurrentLanguage == Language.En ? "Follow Us" : "دنبال کنید";
             }

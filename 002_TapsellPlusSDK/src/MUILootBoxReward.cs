@@ -38,6 +38,6 @@ public class MUILootBoxReward : MonoBehaviour
         UnClaimedNumberField.SetActive(AvailableLootBoxManager.Instance.UnClaimedLootBox.Count > 1);
         UnClaimedNumberText.text = AvailableLootBoxManager.Instance.UnClaimedLootBox.Count.ToString();
         // With an empty queue Peek would throw, so a default box type supplies the icon instead.
-        LastUnclaimedChest.sprite = LootBoxManager.Instance.LootBoxIcon(AvailableLootBoxManager.Instance.LootBoxAvailable ? AvailableLootBoxManager.Instance.UnClaimedLootBox.Peek() : lootBoxType.CardBox01);
+        LastUnclaimedChest.sprite = LootBoxManager.Instance.LootBoxIcon(AvailableLootBoxManager.Instance.LootBoxAvailable ? AvailableLootBoxManager.Instance.UnClaimedLootBox.Peek() : lootBoxType.Common);
     }
 }

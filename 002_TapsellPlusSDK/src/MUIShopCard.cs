@@ -51,7 +51,7 @@ public class MUIShopCard : MonoBehaviour {
         // The coin image is assigned even when hidden, and the card count row shows only for
         // non-coin content.
         CardAmount.SetActive(mShopContent != null && mShopContent.type != ShopContentType.Coin);
-        CardAmount.GetComponentInChildren<Text>().text = mShopContent.CardAmount().ToString();
+        CardAmount.GetComponentInChildren<Text>(true).text = mShopContent.CardAmount().ToString();
     }
     public void Buy_OnClick() {
         if (mIsIap) {

@@ -59,7 +59,7 @@ public static class MathHelper
         if (hours > 0)
             return $"{hours}:{minutes:00}:{seconds:00}";
         if (minutes > 0)
-            return $"{minutes}:{seconds}";
+            return $"{minutes}:{seconds:00}";
         return $"{seconds}";
     }
 

@@ -26,7 +26,7 @@ public class MyketIAP : MarketIAP, IBillingListener
     {
         Product product = new Product();
         product.productId = info.ProductId;
-        product.type = info.Type == IAPType.Subscription ? Product.ProductType.Subscription : Product.ProductType.Managed;
+        product.type = info.Type == IAPType.Subscription ? Product.ProductType.Subscription : Product.ProductType.InApp;
         GetComponent<StoreHandler>().BuyProduct(product.productId, info.Type == IAPType.Subscription ? "subs" : "inapp");
     }
 
@@ -36,7 +36,7 @@ public class MyketIAP : MarketIAP, IBillingListener
         foreach (var item in IAPManager.Instance.Infos)
         {
             products.Add(new Product()
-            { productId = item.ProductId, type = item.Type == IAPType.Consumable ? Product.ProductType.Managed : Product.ProductType.Subscription });
+            { productId = item.ProductId, type = item.Type == IAPType.Consumable ? Product.ProductType.InApp : Product.ProductType.Subscription });
         }
         mHandler.UpdatePurchasesAndDetails(products.ToArray());
     }

@@ -94,7 +94,7 @@ public abstract class Perk : MonoBehaviour, IDataClient {
         mPerkSlot = slot;
     }
 
-    public void Charge(int count, bool IsUsed = false) {
+    public void Charge(int count = 1, bool IsUsed = false) {
         // Adds to the current charges; IsUsed skips the charged notification.
         ChargeCount = count + ChargeCount;
         if (!IsUsed) {

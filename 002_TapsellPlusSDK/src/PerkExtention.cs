@@ -21,7 +21,7 @@ public static class PerkExtention
     };
 
     /// <summary>
-    /// English names, chosen by Name when the current setting is Language.en.
+    /// English names, chosen by Name when the current setting is Language.En.
     /// </summary>
     private static Dictionary<PerksType, string> NameEn = new Dictionary<PerksType, string>()
     {
@@ -76,7 +76,7 @@ public static class PerkExtention
     /// </summary>
     public static string Name(this PerksType self)
     {
-        if (Setting.Instance.CurrentLanguage == Language.en)
+        if (Setting.Instance.CurrentLanguage == Language.En)
             return NameEn[self];
         else return NameFa[self];
     }
@@ -87,7 +87,7 @@ public static class PerkExtention
     /// </summary>
     public static string Description(this PerksType self, Language language)
     {
-        if (language == Language.en)
+        if (language == Language.En)
             return DescriptionEn[self];
         else return DescriptionFa[self];
     }

@@ -40,7 +40,7 @@ public class PerkMissleRush : Perk
     {
         Language L = Setting.Instance.CurrentLanguage;
 
-        return MissleNumber(Level) + (L == Language.en ? " Missles" :" موشک");
+        return MissleNumber(Level) + (L == Language.En ? " Missles" :" موشک");
     }
 
     protected override void DeActivate()
@@ -52,7 +52,7 @@ public class PerkMissleRush : Perk
     {
         Language L = Setting.Instance.CurrentLanguage;
 
-        return MissleNumber(Level+1) + (L == Language.en ? " Missles" : " موشک");
+        return MissleNumber(Level+1) + (L == Language.En ? " Missles" : " موشک");
     }
 
     protected override float PerkDuration()

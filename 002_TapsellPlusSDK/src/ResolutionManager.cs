@@ -1,13 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum GraphicQuality
-{
-    High,
-    Medium,
-    low
-}
-
 public class ResolutionManager : MonoBehaviour
 {
     private static bool mManualSet = false;

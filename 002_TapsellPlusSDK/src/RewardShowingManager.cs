@@ -96,7 +96,7 @@ public class RewardShowingManager : MonoBehaviour
 
     void OnInAppPurcheseBuy(IAP iap)
     {
-        if (iap.ModelOfIAP == IAPModel.Normal)
+        if (iap.ModelOfIAP == IAPModel.GemPack)
         {
             // Throws if no gem pack has this key, since GetGemPackWithKey returns null then.
             ShowReward(GemImage, 0 ,ShopManager.Instance.GetGemPackWithKey(iap.Key).GetRewardAmount());

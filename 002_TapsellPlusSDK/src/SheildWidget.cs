@@ -31,7 +31,7 @@ public class SheildWidget : Widget
 
     void OnGamePlayStarted(Scenes scens)
     {
-        if (scens == Scenes.GamePlay)
+        if (scens == Scenes.Game)
         {
             GamePlayManager.Instance.ChangeSheildNumber(SheildNumber(Level));
         }

@@ -80,13 +80,13 @@ public class ShopContent
                 return  Currency.CoinSack((GameManager.Instance.CurrentStage.StageGold) * CoinMultiplier).Coins.ToString();
             case ShopContentType.CommonBox:
                 // Every non-English language shows the Farsi text.
-                return Setting.Instance.CurrentLanguage != Language.Eng ? "جعبه معمولی" : "Common Chest";
+                return Setting.Instance.CurrentLanguage != Language.En ? "جعبه معمولی" : "Common Chest";
             case ShopContentType.RareBox:
-                return Setting.Instance.CurrentLanguage != Language.Eng ? "جعبه  کم یاب" : "Rare Chest";
+                return Setting.Instance.CurrentLanguage != Language.En ? "جعبه  کم یاب" : "Rare Chest";
             case ShopContentType.EpicBox:
-                return Setting.Instance.CurrentLanguage != Language.Eng ? "جعبه نایاب" : "Epic Chest";
+                return Setting.Instance.CurrentLanguage != Language.En ? "جعبه نایاب" : "Epic Chest";
             case ShopContentType.LegendryBox:
-                return Setting.Instance.CurrentLanguage != Language.Eng ? "جعبه افسانه اي" : "Legendry Chest";
+                return Setting.Instance.CurrentLanguage != Language.En ? "جعبه افسانه اي" : "Legendry Chest";
 
 
         }

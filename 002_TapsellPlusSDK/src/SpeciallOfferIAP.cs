@@ -33,7 +33,7 @@ public class SpeciallOfferIAP : IAP
         get
         {
             // Every non-English language uses the Farsi name.
-            if (Setting.Instance.CurrentLanguage != Language.Eng)
+            if (Setting.Instance.CurrentLanguage != Language.En)
             {
                 return FarsiName;
             }

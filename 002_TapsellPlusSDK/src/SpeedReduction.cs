@@ -36,7 +36,7 @@ public class SpeedReduction : Widget
 
     void OnGamePlayStarted(Scenes scene)
     {
-        if (scene == Scenes.GamePlay)
+        if (scene == Scenes.Game)
         {
             // Sent as a negative value; level 3 sends -6.
             GamePlayManager.Instance.ChangeSpeedReduction(-mMultiplierPrecent(Level));

@@ -22,7 +22,7 @@ public class StarBooster : Widget
 
     void OnGamePlayStarted(Scenes scene)
     {
-        if (scene == Scenes.GamePlay)
+        if (scene == Scenes.Game)
         {
             GamePlayManager.Instance.ChangeStarBoost(MultiplierPrecent(Level));
         }

@@ -43,7 +43,7 @@ public class TutorialManager : MonoBehaviour, IDataClient
 
     void OnScensChanged(Scenes scenes)
     {
-        if (scenes == Scenes.GamePlay)
+        if (scenes == Scenes.Game)
         {
             // Subscribed on entering gameplay and removed on any other scene, so the perks
             // tutorial only fires in gameplay.

@@ -15,8 +15,8 @@ public class UIAlert : MonoBehaviour
     {
         gameObject.SetActive(true);
         AlertText.text = (Setting.Instance.CurrentLanguage == Language.En)? EnDialog : FaDialog;
-        // Disable alerts use the set color; all others show in white.
-        AlertText.color = (type == AlertType.Disable)? AlertColor :  Color.white;
+        // Alert-type alerts use the set color; all others show in white.
+        AlertText.color = (type == AlertType.Alert)? AlertColor :  Color.white;
         StartCoroutine(Showing());
     }
 

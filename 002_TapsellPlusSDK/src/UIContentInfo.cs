@@ -15,11 +15,11 @@ public class UIContentInfo : UIWindow
     {
         mContent = content;
         Icon.sprite = content.Icone;
-        // Gun content is sold as coins, so its text asks the player to buy coins; other content is
+        // Coin content's text asks the player to buy coins; other content is
         // treated as a chest of gadget cards.
-        string En = (content.type == ContentType.Gun) ? "Get More Coin For Buy Guns Or Perks"
+        string En = (content.type == ShopContentType.Coin) ? "Get More Coin For Buy Guns Or Perks"
                                                         : "This Chest Contains " + mContent.CardAmount() + " Gadget Cards";
-        string Fa = (content.type == ContentType.Gun) ?  "با خرید سکه تفنگها و ابزار بیشتري را بخرید"
+        string Fa = (content.type == ShopContentType.Coin) ?  "با خرید سکه تفنگها و ابزار بیشتري را بخرید"
                                                         : "با خرید این جعبه شما " + mContent.CardAmount() + " کارت گجت بدست می آورید";
         var La = Setting.Instance.CurrentLanguage;
 
@@ -29,8 +29,8 @@ public class UIContentInfo : UIWindow
         DescriptionFA.gameObject.SetActive(La == Language.Fa);
         DescriptionEn.gameObject.SetActive(La == Language.En);
 
-        // Only gun content gets a coin word in front of its title.
-        Title.text = ((content.type == ContentType.Gun) ? ((La == Language.En)? "Coin " : " سکه ") : "") + content.Title();
+        // Only coin content gets a coin word in front of its title.
+        Title.text = ((content.type == ShopContentType.Coin) ? ((La == Language.En)? "Coin " : " سکه ") : "") + content.Title();
         GemCost.text = content.GetCost().ToString();
         OpenWindow();
     }

@@ -55,7 +55,7 @@ public class UISettingWindow : UIWindow
     void SetGraphic(GraphicQuality quality, bool Initialized)
     {
         if (!Initialized)
-            ResolutionManager.SetGraphic(quality);
+            ResolutionManager.SetGraphic(quality, Manual: true);
         foreach (var item in QualityText)
         {
             item.color = Color.white;

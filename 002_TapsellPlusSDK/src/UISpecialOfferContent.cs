@@ -15,8 +15,8 @@ public class UISpecialOfferContent : MonoBehaviour
         if (reward != null)
         {
             // Coin rewards show the coin amount, and every other reward type shows its count.
-            AmounText.text = reward.Type == SpecialRewardType.Coin ? reward.CoinAmount.ToString() : reward.Count.ToString();
-            Icon.sprite = reward.Icon();
+            AmounText.text = reward.Type == RewardType.Coin ? reward.CoinAmount.ToString() : reward.Count.ToString();
+            Icon.sprite = reward.Icon(false);
         }
     }
 

@@ -160,7 +160,7 @@ public static class UpgradeDataExtention
     };
     public static string Name(this UpgradeType self)
     {
-        if (Setting.Instance.CurrentLanguage == GameLanguage.Farsi)
+        if (Setting.Instance.CurrentLanguage == Language.Fa)
             return NameFa[self];
         return NameEn[self];
     }

@@ -144,7 +144,7 @@ public static class WidgetDataExtention
 
     public static string Name(this WidgetType self)
     {
-        if (Setting.Instance.CurrentLanguage == GameLanguage.Farsi)
+        if (Setting.Instance.CurrentLanguage == Language.Fa)
             return NameFA[self];
         return NameEn[self];
     }

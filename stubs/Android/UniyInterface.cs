@@ -1,0 +1,34 @@
+// Stand-in for the Java class ir.brisato.Unity.UniyInterface (the brisato ad library's entry
+// point), reached through the engine stand-in's AndroidJavaClass from adsdk. It only records
+// each init call in UniyInterface.InitCalls for tests.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ir.brisato.Unity
+{
+    public class UniyInterface
+    {
+        public class InitCall
+        {
+            public object Activity;
+            public string DeveloperId;
+            public bool IsTestMode;
+            public bool IsEnable;
+        }
+
+        /// <summary>Test hook: every init call in order.</summary>
+        public static readonly List<InitCall> InitCalls = new List<InitCall>();
+
+        public static void Reset()
+        {
+            InitCalls.Clear();
+        }
+
+        public static void init(object activity, string developerId, bool isTestMode, bool isEnable)
+        {
+            InitCalls.Add(new InitCall { Activity = activity, DeveloperId = developerId, IsTestMode = isTestMode, IsEnable = isEnable });
+            Debug.Log("[brisato] init " + developerId + " test=" + isTestMode + " enable=" + isEnable);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine: UnityEngine.Analytics. The game imports the namespace but calls its
+// own Analytics class, so only the namespace is needed.
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+}
