@@ -289,6 +289,7 @@ namespace UnityEngine
         // ---- cloning ----
         internal static Object Clone(Object original, Transform parent)
         {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null) return (Object)CloneAsset(original);
             var map = new Dictionary<object, object>();
@@ -347,10 +348,10 @@ namespace UnityEngine
         {
             foreach (var f in AllFields(from.GetType()))
                 if (IsSerialized(f)) f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
-            if (from is Behaviour) return;
             // The engine's own components keep their state (a Text's text, a Collider's radius).
             foreach (var f in AllFields(from.GetType()))
-                if (f.DeclaringType.Assembly == typeof(Object).Assembly && f.DeclaringType != typeof(Object) && f.DeclaringType != typeof(Component))
+                if (f.DeclaringType.Assembly == typeof(Object).Assembly && f.DeclaringType != typeof(Object) && f.DeclaringType != typeof(Component)
+                    && f.DeclaringType != typeof(Behaviour) && f.DeclaringType != typeof(MonoBehaviour))
                     f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Events (UnityAction, UnityEvent) with runtime listeners only.
 using System;
-using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -9,32 +9,40 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        internal readonly List<Delegate> mListeners = new List<Delegate>();
+        // Replaced, never changed in place, so a copied event never shares later changes.
+        internal Delegate[] mListeners = new Delegate[0];
+
+        internal void Add(Delegate call) { if (call != null) mListeners = mListeners.Append(call).ToArray(); }
+        internal void Remove(Delegate call)
+        {
+            int i = Array.IndexOf(mListeners, call);
+            if (i >= 0) mListeners = mListeners.Where((d, j) => j != i).ToArray();
+        }
 
         /// <summary>Removes every listener added from script.</summary>
-        public void RemoveAllListeners() => mListeners.Clear();
+        public void RemoveAllListeners() => mListeners = new Delegate[0];
     }
 
     /// <summary>An event the widgets raise (Button.onClick); listeners run in the order they were added.</summary>
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) { if (call != null) mListeners.Add(call); }
-        public void RemoveListener(UnityAction call) => mListeners.Remove(call);
+        public void AddListener(UnityAction call) => Add(call);
+        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke()
         {
-            foreach (var d in mListeners.ToArray()) ((UnityAction)d)();
+            foreach (var d in mListeners) ((UnityAction)d)();
         }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { if (call != null) mListeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) => mListeners.Remove(call);
+        public void AddListener(UnityAction<T0> call) => Add(call);
+        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0)
         {
-            foreach (var d in mListeners.ToArray()) ((UnityAction<T0>)d)(arg0);
+            foreach (var d in mListeners) ((UnityAction<T0>)d)(arg0);
         }
     }
 }

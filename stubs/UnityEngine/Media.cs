@@ -54,19 +54,22 @@ namespace UnityEngine
     /// <summary>Keeps its parameters and the last state played; no state machine runs.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> mParameters = new Dictionary<string, object>();
+        // Replaced, never changed in place, so a copy of this component never shares later changes.
+        Dictionary<string, object> mParameters = new Dictionary<string, object>();
         string mState;
+
+        void Set(string name, object value) => mParameters = new Dictionary<string, object>(mParameters) { [name] = value };
 
         public float speed { get; set; } = 1f;
 
-        public void SetBool(string name, bool value) => mParameters[name] = value;
+        public void SetBool(string name, bool value) => Set(name, value);
         public bool GetBool(string name) => mParameters.TryGetValue(name, out var v) && v is bool b && b;
         /// <summary>Sets the trigger; it stays set until ResetTrigger (no transition consumes it here).</summary>
-        public void SetTrigger(string name) => mParameters[name] = true;
-        public void ResetTrigger(string name) => mParameters[name] = false;
-        public void SetInteger(string name, int value) => mParameters[name] = value;
+        public void SetTrigger(string name) => Set(name, true);
+        public void ResetTrigger(string name) => Set(name, false);
+        public void SetInteger(string name, int value) => Set(name, value);
         public int GetInteger(string name) => mParameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => mParameters[name] = value;
+        public void SetFloat(string name, float value) => Set(name, value);
         public float GetFloat(string name) => mParameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
 
         public void Play(string stateName) => mState = stateName;
@@ -137,9 +140,10 @@ namespace UnityEngine.Audio
     /// <summary>A mixer whose exposed parameters (e.g. "Volume" in dB) are kept by name.</summary>
     public class AudioMixer : Object
     {
-        readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
+        // Replaced, never changed in place, so a copy of this asset never shares later changes.
+        Dictionary<string, float> mFloats = new Dictionary<string, float>();
 
-        public bool SetFloat(string name, float value) { mFloats[name] = value; return true; }
+        public bool SetFloat(string name, float value) { mFloats = new Dictionary<string, float>(mFloats) { [name] = value }; return true; }
         /// <summary>False when the parameter was never set.</summary>
         public bool GetFloat(string name, out float value) => mFloats.TryGetValue(name, out value);
     }

@@ -1,0 +1,436 @@
+// The design data that the scene files and prefabs held in Unity, in its plainest working form, in one place:
+// every value a manager reads from its serialized fields, and the prefab templates. Later issues add here.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Launcher
+{
+    public static class Design
+    {
+        // ---- helpers ----
+
+        /// <summary>Sets a field (public or private, declared anywhere up the class chain) or a settable property.</summary>
+        public static void Set(object obj, string name, object value)
+        {
+            for (var t = obj.GetType(); t != null; t = t.BaseType)
+            {
+                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                var f = t.GetField(name, all);
+                if (f != null) { f.SetValue(obj, value); return; }
+                var p = t.GetProperty(name, all);
+                if (p != null && p.CanWrite) { p.SetValue(obj, value); return; }
+            }
+            throw new MissingFieldException(obj.GetType().Name, name);
+        }
+
+        /// <summary>Reads a field or property the same way (tests read private state with it).</summary>
+        public static T Get<T>(object obj, string name)
+        {
+            for (var t = obj.GetType(); t != null; t = t.BaseType)
+            {
+                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                var f = t.GetField(name, all);
+                if (f != null) return (T)f.GetValue(obj);
+                var p = t.GetProperty(name, all);
+                if (p != null && p.CanRead) return (T)p.GetValue(obj);
+            }
+            throw new MissingFieldException(obj.GetType().Name, name);
+        }
+
+        /// <summary>The inactive, persistent root of the prefab templates (see CONTRACT): they never wake.</summary>
+        public static GameObject Prefabs { get; private set; }
+
+        /// <summary>A prefab template: an active object under the inactive Prefabs root; Instantiate names its clones "name(Clone)".</summary>
+        public static T Prefab<T>(string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(Prefabs.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        static T Child<T>(Transform parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            return go.AddComponent<T>();
+        }
+
+        static Number[] Costs(params double[] values) => values.Select(v => (Number)v).ToArray();
+
+        // ---- prefabs (created once per boot, by the Login builder) ----
+        public static UIDialogBox DialogPrefab;
+        public static UIAlert AlertPrefab;
+        public static UIDropItem CoinDrop, GemDrop, StarDrop, EnergyDrop;
+        public static Enemy Jeep, Tank, Helicopter;
+        public static Boss TankBoss;
+        public static BackGround DesertBack;
+        public static GameObject DesertFront;
+
+        public static void CreatePrefabs()
+        {
+            Prefabs = new GameObject("Prefabs");
+            Prefabs.SetActive(false);
+            Object.DontDestroyOnLoad(Prefabs);
+
+            DialogPrefab = Prefab<UIDialogBox>("UIDialogBox");
+            AlertPrefab = Prefab<UIAlert>("UIAlert");
+            AlertPrefab.AlertColor = Color.red;
+
+            CoinDrop = Drop("CoinDrop"); GemDrop = Drop("GemDrop"); StarDrop = Drop("StarDrop"); EnergyDrop = Drop("EnergyDrop");
+
+            Jeep = NewEnemy<Enemy>("Jeep", EnemyType.jeep, EnemyArmorType.wick, EnemyMovementType.Grounded, 8);
+            Tank = NewEnemy<Enemy>("Tank", EnemyType.Tank, EnemyArmorType.Heavy, EnemyMovementType.Grounded, 3);
+            Helicopter = NewEnemy<Enemy>("HeliCopter", EnemyType.HeliCopter, EnemyArmorType.Normal, EnemyMovementType.Arial, 6);
+            TankBoss = NewEnemy<Boss>("KingTank", EnemyType.KingTank, EnemyArmorType.Boss, EnemyMovementType.Grounded, 2);
+
+            DesertBack = Prefab<BackGround>("Desert");
+            DesertBack.Terrain = TerrainType.Land;
+            DesertBack.FogDencity = 0.01f;
+            DesertFront = new GameObject("DesertFront");
+            DesertFront.transform.SetParent(Prefabs.transform, false);
+        }
+
+        static UIDropItem Drop(string name)
+        {
+            var item = Prefab<UIDropItem>(name);
+            item.gameObject.AddComponent<CanvasGroup>();
+            item.WaitTime = 0f;
+            item.TravelTime = 0.5f;
+            item.DistanceDeviationFactor = 0.2f;
+            return item;
+        }
+
+        static T NewEnemy<T>(string name, EnemyType type, EnemyArmorType armor, EnemyMovementType movement, float speed) where T : Enemy
+        {
+            var enemy = Prefab<T>(name);
+            enemy.gameObject.tag = "Enemy";
+            enemy.gameObject.AddComponent<SphereCollider>().radius = 2f;
+            enemy.EnemyType = type;
+            enemy.ArmorType = armor;
+            enemy.MovementType = movement;
+            enemy.Speed = speed;
+            enemy.ShootingDistance = 20f;
+            return enemy;
+        }
+
+        // ---- managers ----
+
+        public static void Game(GameManager game) => game.SaveDataQuota = 5;
+
+        public static void Setting(Setting setting)
+        {
+            setting.MinSensitivity = 0.2f;
+            setting.MaxSensitivity = 1f;
+        }
+
+        /// <summary>The four ad networks' controllers under the AdManager; only the Android ones run on the phone.</summary>
+        public static void Ads(Transform adManager)
+        {
+            Provider<TapsellPlusControler>(adManager, AdProviders.TapsellPlus, AdPlatform.AndroidOnly);
+            Provider<TaplighControler>(adManager, AdProviders.Tapligh, AdPlatform.AndroidOnly);
+            Provider<TapsellControler>(adManager, AdProviders.Tapsell, AdPlatform.AndroidOnly);
+            Provider<DummyControler>(adManager, AdProviders.Dummy, AdPlatform.Editor);
+        }
+
+        static void Provider<T>(Transform parent, AdProviders type, AdPlatform platform) where T : AdProviderControler
+        {
+            var p = Child<T>(parent, type + "Controler");
+            p.ProviderType = type;
+            p.Platform = platform;
+        }
+
+        /// <summary>The three markets under the IAPManager.</summary>
+        public static void Markets(Transform iapManager)
+        {
+            var bazaar = Child<CafeBazarIAP>(iapManager, "CafeBazarIAP");
+            bazaar.MarketType = global::Markets.CafeBazaar;
+            bazaar.PublicKey = "YOUR_MARKET_PUBLIC_KEY";
+            var myket = Child<MyketIAP>(iapManager, "MyketIAP");
+            myket.MarketType = global::Markets.Myket;
+            myket.gameObject.AddComponent<StoreHandler>();
+            Child<CharkhoonehIAP>(iapManager, "CharkhoonehIAP").MarketType = global::Markets.Charkhooneh;
+        }
+
+        public static void Market(MarketManager market) => market.CurrentMarket = global::Markets.CafeBazaar;
+
+        public static void Shop(ShopManager shop)
+        {
+            shop.TestIap = new TestIAP { Key = "test_item", Cost = 1000, TypeOfConsume = IAPType.Consumable };
+            shop.GemPackIAP = new[]
+            {
+                new NormalIAP { Key = "gem_pack_small", Amount = 100, Cost = 10000 },
+                new NormalIAP { Key = "gem_pack_medium", Amount = 550, Cost = 50000 },
+                new NormalIAP { Key = "gem_pack_large", Amount = 1200, Cost = 100000 },
+            };
+            shop.GunPackIAP = new[] { new GunIAP { Key = "gun_pack_laser", TypeOfGun = GunType.LaserGun, Cost = 30000 } };
+            shop.SpecialOffersIAP = new[]
+            {
+                new SpeciallOfferIAP { Key = "offer_starter", Cost = 20000, EnglishName = "Starter Pack", FarsiName = "بسته شروع",
+                    Rewards = new[] { new SpecialReward(RewardType.Gem, 100), new SpecialReward(RewardType.Coin, 50), new SpecialReward(RewardType.CommonLoot, 1) } },
+                new SpeciallOfferIAP { Key = "offer_commander", Cost = 60000, EnglishName = "Commander Pack", FarsiName = "بسته فرمانده",
+                    Rewards = new[] { new SpecialReward(RewardType.Gem, 300), new SpecialReward(RewardType.Coin, 200), new SpecialReward(RewardType.Energy, 50), new SpecialReward(RewardType.EpicLoot, 1) } },
+            };
+            shop.ShopContents = new[]
+            {
+                new ShopContent { type = ShopContentType.Coin, CoinMultiplier = 10, Cost = 5 },
+                new ShopContent { type = ShopContentType.Coin, CoinMultiplier = 60, Cost = 25 },
+                new ShopContent { type = ShopContentType.Coin, CoinMultiplier = 150, Cost = 50 },
+                new ShopContent { type = ShopContentType.CommonBox, Cost = 10 },
+                new ShopContent { type = ShopContentType.RareBox, Cost = 30 },
+                new ShopContent { type = ShopContentType.EpicBox, Cost = 80 },
+                new ShopContent { type = ShopContentType.LegendryBox, Cost = 200 },
+            };
+        }
+
+        public static void DailyDeals(DailyDealManager deals)
+        {
+            deals.VideoForDay = 5;
+            deals.GemAmountForVideo = 5;
+            deals.TimeForNextAdd = 30f;
+            // RandomGift picks indexes 0..5.
+            deals.Gifts = new[]
+            {
+                new DailyFree { Type = RewardType.Coin, Count = 10 },
+                new DailyFree { Type = RewardType.Gem, Count = 5 },
+                new DailyFree { Type = RewardType.Star, Count = 100 },
+                new DailyFree { Type = RewardType.Energy, Count = 10 },
+                new DailyFree { Type = RewardType.CommonLoot, Count = 1 },
+                new DailyFree { Type = RewardType.RareLoot, Count = 1 },
+            };
+        }
+
+        public static void Energy(EnergyManager energy)
+        {
+            energy.LevelEnergy = 5;
+            energy.VideoEnergy = 5;
+            energy.BuyEnergyAmount = 20;
+            energy.EnegyGemCost = 1;
+            energy.RefilTime = 300f;
+            energy.BaseEnergy = 30;
+        }
+
+        static readonly (WidgetType type, Type widget, string en, string fa)[] WidgetTable =
+        {
+            (WidgetType.BaseSheild, typeof(SheildWidget), "Shields that each take one whole hit", "سپرهایی که هر کدام یک ضربه را می گیرند"),
+            (WidgetType.CoinMultiplier, typeof(CoinMultiplier), "More coins from every battle", "سکه بیشتر از هر نبرد"),
+            (WidgetType.BaseRegenration, typeof(HealthRegenration), "Repairs the base every 5 seconds", "تعمیر مقر هر پنج ثانیه"),
+            (WidgetType.AllDamage, typeof(HandOfPower), "More damage for every gun", "قدرت بیشتر برای همه تفنگ ها"),
+            (WidgetType.Health, typeof(HealthBoost), "More health for the base", "سلامت بیشتر برای مقر"),
+            (WidgetType.Energy, typeof(MoreEnergy), "More maximum energy", "انرژی بیشتر"),
+            (WidgetType.StarBoost, typeof(StarBooster), "More stars from every battle", "ستاره بیشتر از هر نبرد"),
+            (WidgetType.SpeedReduction, typeof(SpeedReduction), "Slows every enemy down", "کاهش سرعت دشمنان"),
+            (WidgetType.OfflineCoin, typeof(OfflineMoney), "Coins while you are away", "سکه در زمانی که بازی نمی کنید"),
+        };
+
+        /// <summary>One WidgetData per widget type, and the widgets themselves under the WidgetManager.</summary>
+        public static void Widgets(WidgetManager manager)
+        {
+            manager.WidgetsData = WidgetTable.Select(w => new WidgetData { Type = w.type, MaxLevel = 10, EnDescription = w.en, FaDescription = w.fa }).ToArray();
+            foreach (var w in WidgetTable)
+                ((Widget)Child<Transform>(manager.transform, w.type.ToString()).gameObject.AddComponent(w.widget)).TypeOfWidget = w.type;
+        }
+
+        static readonly (Type perk, int energy, float duration, int coins, int gems)[] PerkTable =
+        {
+            // In PerksType order; a perk with no cost starts bought (level 1).
+            (typeof(PerkFreezeEnemy), 2, 5f, 0, 0),
+            (typeof(PerkFireRateBoost), 2, 10f, 300, 0),
+            (typeof(PerkGoldBoost), 2, 15f, 800, 0),
+            (typeof(PerkPowerBoost), 2, 10f, 500, 0),
+            (typeof(PerkAtomicBomb), 5, 1f, 0, 20),
+            (typeof(PerkHealth), 3, 1f, 1000, 0),
+            (typeof(PerkAcidRain), 4, 6f, 2500, 0),
+            (typeof(PerkAddShield), 3, 1f, 1500, 0),
+            (typeof(PerkMissleRush), 3, 3f, 200, 0),
+            (typeof(PerkEMP), 4, 5f, 0, 30),
+        };
+
+        /// <summary>The ten perks under the PerkManager, each object named after its class (its save key).</summary>
+        public static void Perks(Transform perkManager)
+        {
+            foreach (var p in PerkTable)
+            {
+                var perk = (Perk)Child<Transform>(perkManager, p.perk.Name).gameObject.AddComponent(p.perk);
+                perk.EnergyNeed = p.energy;
+                perk.BaseDuration = p.duration;
+                perk.BuyCoinCost = p.coins;
+                perk.BuyGemCost = p.gems;
+                double first = Math.Max(100, p.coins / 2);
+                perk.LevelUpCost = Costs(first, first * 3, first * 9, first * 27);
+            }
+        }
+
+        public static void PerkSlots(PerkSlotManager slots)
+        {
+            // The first three are unlocked by default (PerkSlotManager.LoadDefaults); the others cost gems.
+            slots.Slots = new[] { 0, 0, 0, 20, 50 }.Select(cost => new PerkSlot { Cost = cost }).ToArray();
+        }
+
+        static readonly (GunType type, string name, double cost, double dps, bool gem, bool iap, AimingType aim, EnemyTypeCanAttack target, float rate, AttackEffect effect)[] GunTable =
+        {
+            // In unlock order; the first is the main gun and starts unlocked.
+            (GunType.MG, "Machine Gun", 0, 15, false, false, AimingType.Manual, EnemyTypeCanAttack.Both, 5f, AttackEffect.Nothing),
+            (GunType.MiniGunner, "Mini Gunner", 250, 15, false, false, AimingType.Automatic, EnemyTypeCanAttack.Both, 4f, AttackEffect.Nothing),
+            (GunType.AcidGun, "Acid Gun", 1000, 25, false, false, AimingType.Automatic, EnemyTypeCanAttack.Land, 1f, AttackEffect.Poison),
+            (GunType.FreezeGun, "Freeze Gun", 3000, 30, false, false, AimingType.LockToTarget, EnemyTypeCanAttack.Both, 1f, AttackEffect.Freeze),
+            (GunType.AntiAircraft, "Anti Aircraft", 50, 60, true, false, AimingType.Automatic, EnemyTypeCanAttack.Air, 3f, AttackEffect.Nothing),
+            (GunType.TeslaTower, "Tesla Tower", 10000, 80, false, false, AimingType.LockToTarget, EnemyTypeCanAttack.Land, 0.5f, AttackEffect.Nothing),
+            (GunType.EMPGun, "EMP Gun", 30000, 100, false, false, AimingType.Automatic, EnemyTypeCanAttack.Both, 0.3f, AttackEffect.Emp),
+            (GunType.LaserGun, "Laser Gun", 0, 200, false, true, AimingType.Automatic, EnemyTypeCanAttack.Both, 2f, AttackEffect.Nothing),
+        };
+
+        /// <summary>The unlock order and one gun per entry; the main gun sits under the MoveAbleGun.</summary>
+        public static void Guns(GunManager manager)
+        {
+            manager.GunRotationSpeed = 50f;
+            var moveable = new GameObject("MoveAbleGun");
+            moveable.transform.SetParent(manager.transform, false);
+            manager.MoveAbleGun = moveable;
+            manager.UnlockOrder = GunTable.Select(g => new GunBasicData
+            {
+                Name = g.name, Type = g.type, BuyWithGem = g.gem, GemCost = g.gem ? (int)g.cost : 0, BuyWithIAP = g.iap,
+                EnDescription = g.name, FaDescription = g.name, GunBaseCost = g.cost, GunBaseDPS = g.dps, FirstUpgradeCost = Math.Max(10, g.cost / 10),
+            }).ToArray();
+            foreach (var g in GunTable)
+            {
+                var gun = Child<Gun>(g.type == GunType.MG ? moveable.transform : manager.transform, g.type.ToString());
+                gun.gameObject.AddComponent<AudioSource>();
+                gun.typeOfGun = g.type;
+                gun.GunProperty = new GunData
+                {
+                    AimType = g.aim, EnemyAttackType = g.target, Range = 200f, BaseFireRate = g.rate, BulletSpeed = 150f, EffectType = g.effect,
+                    EffectDuration = g.effect == AttackEffect.Nothing ? 0f : 3f, SpeedReduction = g.effect == AttackEffect.Freeze ? 0.5f : 0f,
+                    EMP = g.effect == AttackEffect.Emp, EffectDPSMultiplier = g.effect == AttackEffect.Poison ? 0.5f : 0f,
+                };
+                if (g.type == GunType.MG) manager.MainGun = gun;
+            }
+        }
+
+        public static void Upgrades(UpgradeManger upgrades)
+        {
+            upgrades.Upgrades = Enum.GetValues(typeof(UpgradeType)).Cast<UpgradeType>()
+                .Select(t => new UpgradeData { Type = t, DescriptionEn = t.ToString(), DescriptionFa = t.ToString() }).ToArray();
+        }
+
+        public static void Deck(DeckManager deck)
+        {
+            deck.HowManyDeckAvailable = 8;
+            deck.HowManyUnlockAtFirst = 3;
+        }
+
+        /// <summary>The four loot boxes in lootBoxType order, with their icons.</summary>
+        public static void LootBoxes(LootBoxManager manager)
+        {
+            var boxes = new[] { (lootBoxType.Common, 2, 4), (lootBoxType.Rare, 3, 8), (lootBoxType.Epic, 4, 15), (lootBoxType.Legendry, 5, 30) };
+            manager.Icon = boxes.Select(b => new Sprite { name = b.Item1 + "Icon" }).ToArray();
+            manager.Boxes = boxes.Select(b =>
+            {
+                var box = Child<LootBox>(manager.transform, b.Item1 + "Box");
+                box.gameObject.AddComponent<Animator>();
+                box.TypeOfBox = b.Item1;
+                box.LootBoxInfo = new lootBoxInfo { NumberOfType = b.Item2, NumberOfCard = b.Item3 };
+                return box;
+            }).ToArray();
+        }
+
+        /// <summary>One achievement per type, each with three rising goals.</summary>
+        public static void Achievements(AchivmentManager manager)
+        {
+            manager.Achivments = Enum.GetValues(typeof(AchivmnetType)).Cast<AchivmnetType>().Select(type =>
+            {
+                double[] goals;
+                switch (type)
+                {
+                    case AchivmnetType.GetCoin: goals = new double[] { 1000, 10000, 100000 }; break;
+                    case AchivmnetType.PassStage: goals = new double[] { 5, 20, 50 }; break;
+                    case AchivmnetType.ReachLevel: goals = new double[] { 3, 10, 25 }; break;
+                    case AchivmnetType.GunUnlock: goals = new double[] { 2, 4, 6 }; break;
+                    case AchivmnetType.GetGadgets: goals = new double[] { 2, 5, 9 }; break;
+                    case AchivmnetType.KillBosses: goals = new double[] { 1, 5, 20 }; break;
+                    default: goals = new double[] { 10, 50, 200 }; break;
+                }
+                return new Achivment
+                {
+                    Type = type,
+                    FirstPhase = new AchivmentPhase { GoalAmount = goals[0], RewardAmount = 2 },
+                    SecondPhase = new AchivmentPhase { GoalAmount = goals[1], RewardAmount = 5 },
+                    ThirdPhase = new AchivmentPhase { GoalAmount = goals[2], RewardAmount = 10 },
+                };
+            }).ToArray();
+        }
+
+        /// <summary>The tutorial phases in TutrialPhase order; the actions of the steps are TutorialsAction's.</summary>
+        public static void Tutorials(TutorialManager manager)
+        {
+            TutorialData Step(string en, string fa) => new TutorialData { EnDialog = en, FaDialog = fa };
+            manager.TutorialPhasesData = new[]
+            {
+                new TutorialPhase { Phase = TutrialPhase.Welcome, GamePaused = false, datas = new[]
+                {
+                    Step("Welcome commander! The enemy is coming for our base.", "خوش آمدید فرمانده! دشمن به سمت مقر ما می آید."),
+                    Step("Tap Play to start the battle.", "برای شروع نبرد بازی را لمس کنید."),
+                } },
+                new TutorialPhase { Phase = TutrialPhase.Shooting, GamePaused = true, datas = new[]
+                {
+                    Step("Drag to aim the main gun; it fires at what is under the crosshair.", "برای نشانه گیری بکشید؛ تفنگ به هدف زیر نشانه شلیک می کند."),
+                } },
+                new TutorialPhase { Phase = TutrialPhase.UpgradMG, GamePaused = false, datas = new[]
+                {
+                    Step("You can upgrade your main gun now.", "اکنون می توانید تفنگ اصلی را ارتقا دهید."),
+                    Step("Open the guns page.", "صفحه تفنگ ها را باز کنید."),
+                    Step("Upgrade the machine gun.", "مسلسل را ارتقا دهید."),
+                    Step("Back to the base.", "بازگشت به مقر."),
+                    Step("Now start the next battle.", "حالا نبرد بعدی را شروع کنید."),
+                } },
+                new TutorialPhase { Phase = TutrialPhase.GamePlayPerks, GamePaused = true, datas = new[]
+                {
+                    Step("Releasing the screen opens the perks; a perk costs energy.", "با رها کردن صفحه قدرت ها باز می شوند؛ هر قدرت انرژی می خواهد."),
+                } },
+            };
+        }
+
+        /// <summary>The settings window's quality labels, High, Medium, low (GraphicQuality order).</summary>
+        public static void SettingWindow(UISettingWindow window)
+        {
+            window.QualityText = new[] { "HIGH", "MEDIUM", "LOW" }.Select(q =>
+            {
+                var text = Child<Text>(window.transform, q);
+                text.text = q;
+                return text;
+            }).ToArray();
+            window.SelectedColor = Color.yellow;
+        }
+
+        public static void Resolution(ResolutionManager resolution)
+        {
+            resolution.MaxHeightSize = 1920f;
+            resolution.TimeToChangeQualityAuto = 10f;
+        }
+
+        public static void Drops(UIItemDropedManager drops)
+        {
+            drops.CoinDrop = CoinDrop;
+            drops.GemDrop = GemDrop;
+            drops.StarDrop = StarDrop;
+            drops.EnergyDrop = EnergyDrop;
+        }
+
+        /// <summary>The enemies, backgrounds and maps: one map of ten stages (stage n uses StagesData[(n - 1) % 10]), maps cycle every ten stages.</summary>
+        public static void Maps(MapsData maps)
+        {
+            maps.Enemies = new[] { Jeep, Helicopter, Tank, TankBoss };
+            maps.BackGrounds = new[] { DesertBack };
+            maps.Forgrounds = new[] { DesertFront };
+            var stages = Enumerable.Range(1, 10).Select(stage => new StageInfo(
+                stage <= 3 ? new[] { Jeep } :
+                stage <= 6 ? new[] { Jeep, Helicopter } :
+                new[] { Jeep, Helicopter, Tank })).ToArray();
+            maps.Maps = new[] { new Map(TankBoss, DesertBack, DesertFront, stages) };
+        }
+    }
+}

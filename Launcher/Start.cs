@@ -1,0 +1,209 @@
+// Stands in for Unity's player and the phone's touch screen: the settings, the boot, and one touch per input line.
+// Program runs it in real time; the tests call Setup, then Engine.Step(dt) and Touch(line).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Launcher
+{
+    public static class Start
+    {
+        /// <summary>
+        /// A fresh start, as a new process on the phone: resets the engine, the stand-ins and the game's static state,
+        /// applies the settings (dataPath null: the GAME_DATA_PATH variable), registers the scene builders and loads
+        /// Login (built at the next Engine.Step).
+        /// </summary>
+        public static void Setup(string dataPath = null, bool debugBuild = false)
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
+            Engine.Reset();
+            StandIns.ResetAll();
+            ResetStatics();
+            if (dataPath != null) Application.persistentDataPath = dataPath;
+            PlayerPrefs.Reload();
+            Application.version = "1.0.0";
+            Application.productName = "Base Defence";
+            Application.identifier = "com.example.basedefence";
+            Screen.SetResolution(1080, 1920, true);
+            Debug.isDebugBuild = debugBuild;
+            SceneBuilders.Register();
+            SceneManager.LoadScene(Scenes.Login.ToString());
+        }
+
+        /// <summary>
+        /// Static fields keep their values between boots in one process, where a phone starts a new one: the first
+        /// Setup keeps a deep copy of the game types' writable static fields, and every Setup puts a copy of it back.
+        /// The copy is held in a readonly box, so a test harness that restores static fields leaves it alone.
+        /// </summary>
+        sealed class Statics { public List<(FieldInfo field, object value)> Pristine; }
+        static readonly Statics sStatics = new Statics();
+        static void ResetStatics()
+        {
+            if (sStatics.Pristine == null)
+            {
+                var types = typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+                foreach (var t in types) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                sStatics.Pristine = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null), new Dictionary<object, object>(ReferenceEqualityComparer.Instance)))).ToList();
+                return;
+            }
+            foreach (var (field, value) in sStatics.Pristine) field.SetValue(null, Copy(value, new Dictionary<object, object>(ReferenceEqualityComparer.Instance)));
+        }
+
+        static object Copy(object o, Dictionary<object, object> copies)
+        {
+            if (o == null || o is string || o is Type || o is Delegate || o is Object || o.GetType().IsPrimitive || o.GetType().IsEnum) return o;
+            if (copies.TryGetValue(o, out var done)) return done;
+            if (o is Array array)
+            {
+                var arrayCopy = (Array)array.Clone();
+                copies[o] = arrayCopy;
+                if (!array.GetType().GetElementType().IsPrimitive)
+                    for (int i = 0; i < array.Length; i++) arrayCopy.SetValue(Copy(array.GetValue(i), copies), i);
+                return arrayCopy;
+            }
+            var copy = RuntimeHelpers.GetUninitializedObject(o.GetType());
+            copies[o] = copy;
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    f.SetValue(copy, Copy(f.GetValue(o), copies));
+            return copy;
+        }
+
+        /// <summary>Setup, then frames of <paramref name="dt"/> until the menu takes touches (at most 10 s of game time).</summary>
+        public static void Boot(string dataPath, bool debugBuild = false, float dt = 1f / 60f)
+        {
+            Setup(dataPath, debugBuild);
+            for (float t = 0; t < 10f && !Ready; t += dt) Engine.Step(dt);
+        }
+
+        /// <summary>True when a touch reaches the game: the boot is over and no loading overlay blocks the screen.</summary>
+        public static bool Ready
+        {
+            get
+            {
+                var scene = SceneManager.GetActiveScene().name;
+                if (scene == "" || scene == Scenes.Login.ToString()) return false;
+                var overlay = Loading.Instance != null ? Loading.Instance.GetComponent<CanvasGroup>() : null;
+                return overlay == null || !overlay.blocksRaycasts;
+            }
+        }
+
+        /// <summary>Runs frames of <paramref name="dt"/> seconds for <paramref name="seconds"/> of game time.</summary>
+        public static void Run(float seconds, float dt = 1f / 60f)
+        {
+            for (float t = 0; t < seconds && !Engine.QuitRequested; t += dt) Engine.Step(dt);
+        }
+
+        /// <summary>
+        /// One touch: "Type.Method [args]" or "Type@Object.Method [args]" calls the handler on the active component,
+        /// "Type.Widget value" sets a Toggle, Slider or Dropdown field of it, "mouse x y", "key Escape", "screen".
+        /// Returns what the line prints (the texts for screen, a handler's return value, or an error).
+        /// </summary>
+        public static string Touch(string line)
+        {
+            var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return "";
+            try
+            {
+                switch (words[0])
+                {
+                    case "screen": return ScreenTexts();
+                    case "mouse": Input.SetMousePosition(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0)); return "";
+                    case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); return "";
+                }
+                int dot = words[0].LastIndexOf('.');
+                if (dot <= 0) return "unknown input: " + line;
+                string typeName = words[0].Substring(0, dot), member = words[0].Substring(dot + 1), objectName = null;
+                int at = typeName.IndexOf('@');
+                if (at >= 0) { objectName = typeName.Substring(at + 1); typeName = typeName.Substring(0, at); }
+                var type = FindType(typeName);
+                if (type == null) return "no type " + typeName;
+                var found = Object.FindObjectsOfType(type).OfType<Component>().Where(c => objectName == null || c.gameObject.name == objectName).ToArray();
+                if (found.Length == 0) return "no active " + typeName + (objectName != null ? "@" + objectName : "");
+                if (found.Length > 1) return "several active " + typeName + ": " + string.Join(", ", found.Select(c => typeName + "@" + c.gameObject.name));
+                return Call(found[0], member, words.Skip(1).ToArray());
+            }
+            catch (Exception e)
+            {
+                if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
+                Engine.Exceptions.Add(e);
+                Console.Error.WriteLine(e);
+                return "exception: " + e.Message;
+            }
+        }
+
+        static string Call(Component target, string member, string[] args)
+        {
+            var widget = Field(target.GetType(), member);
+            if (widget != null && args.Length == 1)
+            {
+                switch (widget.GetValue(target))
+                {
+                    case Toggle toggle: toggle.isOn = bool.Parse(args[0]); return "";
+                    case Slider slider: slider.value = float.Parse(args[0]); return "";
+                    case Dropdown dropdown: dropdown.value = int.Parse(args[0]); return "";
+                }
+            }
+            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .FirstOrDefault(m => m.Name == member && args.Length <= m.GetParameters().Length && args.Length >= m.GetParameters().Count(p => !p.IsOptional));
+            if (method == null) return "no handler " + target.GetType().Name + "." + member + " taking " + args.Length + " argument(s)";
+            var parameters = method.GetParameters();
+            var values = parameters.Select((p, i) => i < args.Length ? Parse(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            var result = method.Invoke(target, values);
+            return method.ReturnType == typeof(void) ? "" : System.Convert.ToString(result, CultureInfo.InvariantCulture);
+        }
+
+        static object Parse(string text, Type type)
+        {
+            if (type.IsEnum) return Enum.Parse(type, text, true);
+            if (type == typeof(string)) return text;
+            return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        static FieldInfo Field(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            return null;
+        }
+
+        static readonly Dictionary<string, Type> sTypes = new Dictionary<string, Type>();
+        static Type FindType(string name)
+        {
+            if (!sTypes.TryGetValue(name, out var type))
+                sTypes[name] = type = typeof(GameManager).Assembly.GetTypes().Concat(typeof(Object).Assembly.GetTypes())
+                    .FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+            return type;
+        }
+
+        /// <summary>Every active, visible UI Text that shows something: "path/of/object: text", one per line.</summary>
+        public static string ScreenTexts() => string.Join(Environment.NewLine, ActiveTexts().Select(t => Path(t.transform) + ": " + t.text.Replace("\n", "\\n")));
+
+        public static IEnumerable<Text> ActiveTexts() => Object.FindObjectsOfType<Text>()
+            .Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text) && !Faded(t.transform));
+
+        static bool Faded(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.alpha <= 0f) return true;
+            }
+            return false;
+        }
+
+        public static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+}
