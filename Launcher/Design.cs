@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 namespace Launcher
 {
-    public static class Design
+    public static partial class Design
     {
         // ---- helpers ----
 
