@@ -66,10 +66,6 @@ namespace Launcher
         public static UIDialogBox DialogPrefab;
         public static UIAlert AlertPrefab;
         public static UIDropItem CoinDrop, GemDrop, StarDrop, EnergyDrop;
-        public static Enemy Jeep, Tank, Helicopter;
-        public static Boss TankBoss;
-        public static BackGround DesertBack;
-        public static GameObject DesertFront;
 
         public static void CreatePrefabs()
         {
@@ -83,16 +79,7 @@ namespace Launcher
 
             CoinDrop = Drop("CoinDrop"); GemDrop = Drop("GemDrop"); StarDrop = Drop("StarDrop"); EnergyDrop = Drop("EnergyDrop");
 
-            Jeep = NewEnemy<Enemy>("Jeep", EnemyType.jeep, EnemyArmorType.wick, EnemyMovementType.Grounded, 8);
-            Tank = NewEnemy<Enemy>("Tank", EnemyType.Tank, EnemyArmorType.Heavy, EnemyMovementType.Grounded, 3);
-            Helicopter = NewEnemy<Enemy>("HeliCopter", EnemyType.HeliCopter, EnemyArmorType.Normal, EnemyMovementType.Arial, 6);
-            TankBoss = NewEnemy<Boss>("KingTank", EnemyType.KingTank, EnemyArmorType.Boss, EnemyMovementType.Grounded, 2);
-
-            DesertBack = Prefab<BackGround>("Desert");
-            DesertBack.Terrain = TerrainType.Land;
-            DesertBack.FogDencity = 0.01f;
-            DesertFront = new GameObject("DesertFront");
-            DesertFront.transform.SetParent(Prefabs.transform, false);
+            BattlePrefabs(); // DesignBattle.cs: enemies, bullets, effects, crate, maps' art
         }
 
         static UIDropItem Drop(string name)
@@ -103,19 +90,6 @@ namespace Launcher
             item.TravelTime = 0.5f;
             item.DistanceDeviationFactor = 0.2f;
             return item;
-        }
-
-        static T NewEnemy<T>(string name, EnemyType type, EnemyArmorType armor, EnemyMovementType movement, float speed) where T : Enemy
-        {
-            var enemy = Prefab<T>(name);
-            enemy.gameObject.tag = "Enemy";
-            enemy.gameObject.AddComponent<SphereCollider>().radius = 2f;
-            enemy.EnemyType = type;
-            enemy.ArmorType = armor;
-            enemy.MovementType = movement;
-            enemy.Speed = speed;
-            enemy.ShootingDistance = 20f;
-            return enemy;
         }
 
         // ---- managers ----
@@ -156,7 +130,7 @@ namespace Launcher
             Child<CharkhoonehIAP>(iapManager, "CharkhoonehIAP").MarketType = global::Markets.Charkhooneh;
         }
 
-        public static void Market(MarketManager market) => market.CurrentMarket = global::Markets.CafeBazaar;
+        public static void Market(MarketManager market) => market.CurrentMarket = MarketOfBuild();
 
         public static void Shop(ShopManager shop)
         {
@@ -291,6 +265,7 @@ namespace Launcher
             var moveable = new GameObject("MoveAbleGun");
             moveable.transform.SetParent(manager.transform, false);
             manager.MoveAbleGun = moveable;
+            GunRig(manager); // DesignBattle.cs
             manager.UnlockOrder = GunTable.Select(g => new GunBasicData
             {
                 Name = g.name, Type = g.type, BuyWithGem = g.gem, GemCost = g.gem ? (int)g.cost : 0, BuyWithIAP = g.iap,
@@ -308,6 +283,7 @@ namespace Launcher
                     EMP = g.effect == AttackEffect.Emp, EffectDPSMultiplier = g.effect == AttackEffect.Poison ? 0.5f : 0f,
                 };
                 if (g.type == GunType.MG) manager.MainGun = gun;
+                BattleGun(gun); // DesignBattle.cs
             }
         }
 
@@ -418,19 +394,6 @@ namespace Launcher
             drops.GemDrop = GemDrop;
             drops.StarDrop = StarDrop;
             drops.EnergyDrop = EnergyDrop;
-        }
-
-        /// <summary>The enemies, backgrounds and maps: one map of ten stages (stage n uses StagesData[(n - 1) % 10]), maps cycle every ten stages.</summary>
-        public static void Maps(MapsData maps)
-        {
-            maps.Enemies = new[] { Jeep, Helicopter, Tank, TankBoss };
-            maps.BackGrounds = new[] { DesertBack };
-            maps.Forgrounds = new[] { DesertFront };
-            var stages = Enumerable.Range(1, 10).Select(stage => new StageInfo(
-                stage <= 3 ? new[] { Jeep } :
-                stage <= 6 ? new[] { Jeep, Helicopter } :
-                new[] { Jeep, Helicopter, Tank })).ToArray();
-            maps.Maps = new[] { new Map(TankBoss, DesertBack, DesertFront, stages) };
         }
     }
 }

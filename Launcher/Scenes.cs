@@ -73,7 +73,7 @@ namespace Launcher
             Add<Player>(m, "Player");
             Design.Setting(Add<Setting>(m, "Setting"));
             Add<SoundManager>(m, "SoundManager").gameObject.AddComponent<AudioSource>();
-            Add<MusicManager>(m, "MusicManager").gameObject.AddComponent<AudioSource>();
+            Design.Music(Add<MusicManager>(m, "MusicManager"));
             Add<NotificationManager>(m, "NotificationManager");
             Add<Analytics>(m, "Analytics");
             Design.Ads(Add<AdManager>(m, "AdManager").transform);
@@ -115,6 +115,7 @@ namespace Launcher
             ui.DialogBox.DialogPrefab = Design.DialogPrefab;
             ui.LootBoxWindow = Add<UILootBoxWindow>(u, "LootBoxWindow");
             ui.LootBoxWindow.gameObject.AddComponent<CanvasGroup>();
+            Design.LootBoxCards(ui.LootBoxWindow);
             ui.RateWindow = Hidden<UIRateUsWindow>(u, "RateWindow");
             ui.SettingWindow = Hidden<UISettingWindow>(u, "SettingWindow");
             Design.SettingWindow(ui.SettingWindow);
@@ -122,6 +123,7 @@ namespace Launcher
             ui.LanguageWindow = Hidden<UILanguageSelect>(u, "LanguageWindow");
             ui.PromotionWindow = Hidden<UiPromotionWindow>(u, "PromotionWindow");
             ui.EnergyWindow = Hidden<UIEnergyWindow>(u, "EnergyWindow");
+            Design.MenuWindows(ui);
             Add<Alert>(u, "Alert").AlertPrefab = Design.AlertPrefab;
             var loading = Add<Loading>(u, "Loading");
             var overlay = loading.gameObject.AddComponent<CanvasGroup>();
@@ -133,7 +135,7 @@ namespace Launcher
             // The debug panel keeps itself and its helper (GameStat), and hides itself in a release build.
             var debug = Root("DebugPanel", true);
             Add<GameStat>(debug.transform, "GameStat");
-            debug.AddComponent<DebugPanel>();
+            DebugScene(debug.AddComponent<DebugPanel>());
 
             // The Login scene's own object (not kept).
             var login = Root("Login", false);
@@ -152,6 +154,9 @@ namespace Launcher
             loading.ConectingLayout.SetActive(false);
             loading.LoadingLayout.SetActive(false);
         }
+
+        /// <summary>The debug panel's widgets (Launcher/DebugScene.cs).</summary>
+        static partial void DebugScene(DebugPanel panel);
 
         // ---------------------------------------------------------------- MainMenu
         /// <summary>The menu: MainMenuManger first (CurrentStage is set in its Start), then the menu UI and its five panels.</summary>
@@ -191,13 +196,5 @@ namespace Launcher
         static partial void PerksPanel(MUIPerkWindow perks);
         /// <summary>The home panel's progression parts: achievements window and its cards.</summary>
         static partial void HomeProgress(MUIHomePanel home);
-
-        // ---------------------------------------------------------------- Game
-        /// <summary>The battle. Issue 10 adds its objects.</summary>
-        public static void Game()
-        {
-            var root = Root("Game", false);
-            Activate(root);
-        }
     }
 }

@@ -104,7 +104,7 @@ namespace Launcher
         }
 
         /// <summary>
-        /// One touch: "Type.Method [args]" or "Type@Object.Method [args]" calls the handler on the active component,
+        /// One touch: "Type.Method [args]", "Type@Object.Method [args]" or "Type@Object#n.Method [args]" calls the handler on the active component,
         /// "Type.Widget value" sets a Toggle, Slider or Dropdown field of it, "mouse x y", "key Escape", "screen".
         /// Returns what the line prints (the texts for screen, a handler's return value, or an error).
         /// </summary>
@@ -125,9 +125,13 @@ namespace Launcher
                 string typeName = words[0].Substring(0, dot), member = words[0].Substring(dot + 1), objectName = null;
                 int at = typeName.IndexOf('@');
                 if (at >= 0) { objectName = typeName.Substring(at + 1); typeName = typeName.Substring(0, at); }
+                // "Type@Object#n": the n-th (from 0, in creation order) of several active objects of one name (clones of a prefab).
+                int hash = objectName == null ? -1 : objectName.LastIndexOf('#'), index = hash < 0 ? -1 : int.Parse(objectName.Substring(hash + 1));
+                if (hash >= 0) objectName = objectName.Substring(0, hash);
                 var type = FindType(typeName);
                 if (type == null) return "no type " + typeName;
                 var found = Object.FindObjectsOfType(type).OfType<Component>().Where(c => objectName == null || c.gameObject.name == objectName).ToArray();
+                if (index >= 0) found = found.Skip(index).Take(1).ToArray();
                 if (found.Length == 0) return "no active " + typeName + (objectName != null ? "@" + objectName : "");
                 if (found.Length > 1) return "several active " + typeName + ": " + string.Join(", ", found.Select(c => typeName + "@" + c.gameObject.name));
                 return Call(found[0], member, words.Skip(1).ToArray());

@@ -24,6 +24,12 @@ public class AdManager : MonoBehaviour
     /// many unscaled seconds.
     /// </summary>
     const float RequestRetryTime = 30f;
+    /// <summary>
+    /// Some providers only log a failed show. A show with no report after this many seconds of the
+    /// game's own frames (the game does not run while a network's ad covers it) counts as not
+    /// watched, so ShowAdd still ends in a callback.
+    /// </summary>
+    const float ShowTimeout = 30f;
 
     static AdManager mInstance;
 
@@ -31,6 +37,7 @@ public class AdManager : MonoBehaviour
     {
         public Action Watched;
         public Action NotWatched;
+        public float Waited;
     }
 
     List<AdProviderControler> mProviders = new List<AdProviderControler>();
@@ -74,6 +81,23 @@ public class AdManager : MonoBehaviour
         {
             if (IsVideoZone(zone))
                 mInstance.Request(zone);
+        }
+    }
+
+    private void Update()
+    {
+        if (mShows.Count == 0)
+            return;
+        // A long frame (the game coming back from the background) counts as a short one.
+        float deltaTime = Mathf.Min(Time.unscaledDeltaTime, 0.1f);
+        foreach (var zone in new List<AdZoneType>(mShows.Keys))
+        {
+            PendingShow show;
+            if (!mShows.TryGetValue(zone, out show))
+                continue;
+            show.Waited += deltaTime;
+            if (show.Waited > ShowTimeout)
+                EndShow(zone, false);
         }
     }
 
@@ -260,9 +284,17 @@ public class AdManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// As with videos, a zone keeps the banner of the higher-priority provider; a provider's newer
+    /// banner replaces its own.
+    /// </summary>
     public static void SetNativeBanner(NativeBannerInfo info)
     {
         if (mInstance == null)
+            return;
+        NativeBannerInfo current;
+        if (mInstance.mNativeBanners.TryGetValue(info.ZoneType, out current) && current.AdProvider != info.AdProvider
+            && !AdManagerExtentions.CompairProrty(current.AdProvider, info.AdProvider))
             return;
         mInstance.mNativeBanners[info.ZoneType] = info;
         if (OnNativeAvailable != null)

@@ -34,8 +34,9 @@ public class EnemyBullet : MonoBehaviour
         transform.position += Vector3.forward * (-Speed * Time.deltaTime);
         if (transform.position.z <= BaseDistance)
         {
-            GamePlayManager.BaseGetDamage(mDamage, false);
+            // Ended first, so the hit lands once even if something listening to the base fails.
             Destroy();
+            GamePlayManager.BaseGetDamage(mDamage, false);
         }
     }
 

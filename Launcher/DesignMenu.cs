@@ -1,0 +1,66 @@
+// The main menu's design data (issue 9): footer labels and badge signs, the two-language labels, the
+// settings window's widgets wired to its handlers as the scene did, and the menu and battle music.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Launcher
+{
+    public static partial class Design
+    {
+        /// <summary>The footer tabs' labels, in Panels order.</summary>
+        public static readonly (string en, string fa)[] FooterLabels =
+        {
+            ("SHOP", "فروشگاه"), ("GADGETS", "ابزارها"), ("HOME", "خانه"), ("GUNS", "سلاح ها"), ("PERKS", "قدرت ها"),
+        };
+
+        /// <summary>One badge sign per NotificationType, in its order (UINotification indexes them by the type).</summary>
+        public static Sprite[] BadgeSigns => Enum.GetNames(typeof(NotificationType)).Select(n => new Sprite { name = n + "Sign" }).ToArray();
+
+        /// <summary>A label in both languages: a Text that LanguageText fills with the current language's words.</summary>
+        public static LanguageText Label(Transform parent, string en, string fa)
+        {
+            var label = Child<Text>(parent, "Label").gameObject.AddComponent<LanguageText>();
+            label.EnText = en;
+            label.FaText = fa;
+            return label;
+        }
+
+        /// <summary>The perk info window: one icon and one energy label.</summary>
+        public static void PerkInfo(MUIPerkInfo info)
+        {
+            info.Icons = new[] { Child<Image>(info.transform, "Icon") };
+            info.EnergyText = new[] { Child<Text>(info.transform, "Energy") };
+        }
+
+        /// <summary>
+        /// The settings window's toggles and slider, each wired to its handler as the scene's events were
+        /// (a touch on a toggle or the slider changes the value, which calls the handler), and its labels.
+        /// </summary>
+        public static void MenuWindows(UIManager ui)
+        {
+            var window = ui.SettingWindow;
+            window.MusicToggle = Child<Toggle>(window.transform, "MusicToggle");
+            window.MusicToggle.isOn = true;
+            window.MusicToggle.onValueChanged.AddListener(_ => window.Music_Onclick());
+            window.SoundToggle = Child<Toggle>(window.transform, "SoundToggle");
+            window.SoundToggle.isOn = true;
+            window.SoundToggle.onValueChanged.AddListener(_ => window.Sound_Onclick());
+            window.SenseSlider = Child<Slider>(window.transform, "SenseSlider");
+            window.SenseSlider.onValueChanged.AddListener(_ => window.ChangeSesitivity());
+            Label(window.transform, "SETTINGS", "تنظیمات");
+            Label(ui.LanguageWindow.transform, "LANGUAGE", "زبان");
+            Label(ui.CreditWindow.transform, "CREDITS", "سازندگان");
+            Label(ui.RateWindow.transform, "Do you like the game?", "بازی را دوست دارید؟");
+        }
+
+        /// <summary>The music player and its two tracks.</summary>
+        public static void Music(MusicManager music)
+        {
+            music.gameObject.AddComponent<AudioSource>().loop = true;
+            music.MenuMusic = new AudioClip { name = "MenuMusic" };
+            music.GameMusic = new AudioClip { name = "GameMusic" };
+        }
+    }
+}

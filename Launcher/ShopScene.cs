@@ -1,0 +1,63 @@
+// Stands in for the MainMenu scene file's shop parts (issue 11): the shop panel's sections (special offer,
+// daily deals with the video-for-gems card, gem packs, coin packs, chests), its card prefabs and the
+// content-info window; and the home panel's promotion button, offline-gold button and gift button.
+// The design values are in Design.cs and DesignShop.cs.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Launcher
+{
+    public static partial class SceneBuilders
+    {
+        static partial void ShopPanel(MUIShopWindow shop)
+        {
+            Design.ShopPrefabs();
+            shop.CardPrefab = Design.ShopCard;
+            shop.FreePrefab = Design.FreeGiftCard;
+            shop.DailyOfferPrefab = Design.DailyOfferCard;
+
+            // The scrolling content: its direct children are the sections, stacked with a spacing.
+            var content = Add<VerticalLayoutGroup>(shop.transform, "Content");
+            content.spacing = 20f;
+            shop.AllContentParent = (RectTransform)content.transform;
+            var c = content.transform;
+
+            // The special offer: up to four rewards with a plus between each two.
+            var offer = Add<UISpecialOffer>(c, "SpecialOffer");
+            for (int i = 0; i < 4; i++) Add<UISpecialOfferContent>(offer.transform, "Reward" + i);
+            offer.Pluses = new GameObject[3];
+            for (int i = 0; i < 3; i++) offer.Pluses[i] = ShopNode(offer.transform, "Plus" + i).gameObject;
+            ShopSection(offer.transform, 400f);
+
+            shop.DailyDealsParent = ShopSection(ShopNode(c, "DailyDeals"), 400f);
+            Add<MUIShopVideo>(shop.DailyDealsParent, "VideoForGems");
+            shop.GemsParent = ShopSection(ShopNode(c, "Gems"), 600f);
+            shop.CoinsParent = ShopSection(ShopNode(c, "Coins"), 600f);
+            shop.BoxesParent = ShopSection(ShopNode(c, "Chests"), 600f);
+
+            shop.ContentInfo = Hidden<UIContentInfo>(shop.transform, "ContentInfo");
+        }
+
+        static partial void HomeShop(MUIHomePanel home)
+        {
+            var h = home.transform;
+            home.PromotionBotton = Add<UiPromotion>(h, "Promotion");
+            home.OfflineMoney = Add<UIOfflineGoldButton>(h, "OfflineGold");
+            Add<MUIGiftManager>(h, "Gift");
+        }
+
+        static Transform ShopNode(Transform parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            return go.transform;
+        }
+
+        static Transform ShopSection(Transform section, float height)
+        {
+            ((RectTransform)section).sizeDelta = new Vector2(Screen.width, height);
+            return section;
+        }
+    }
+}
