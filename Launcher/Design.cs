@@ -237,6 +237,7 @@ namespace Launcher
                 double first = Math.Max(100, p.coins / 2);
                 perk.LevelUpCost = Costs(first, first * 3, first * 9, first * 27);
             }
+            BattlePerks(perkManager); // DesignBattleExtras.cs
         }
 
         public static void PerkSlots(PerkSlotManager slots)

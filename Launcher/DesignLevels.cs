@@ -17,7 +17,8 @@ namespace Launcher
         public static void LootBoxCards(UILootBoxWindow window)
         {
             window.Cards = Enumerable.Range(1, 5).Select(i => Child<UILootBoxCard>(window.transform, "Card" + i)).ToArray();
-            Label(window.TapText = Child<Transform>(window.transform, "TapText").gameObject, "TAP TO CONTINUE", "برای ادامه لمس کنید");
+            window.TapText = Child<Transform>(window.transform, "TapText").gameObject;
+            Label(window.TapText.transform, "TAP TO CONTINUE", "برای ادامه لمس کنید");
         }
 
         static UIAchivmentCard sAchivmentCard;
@@ -35,15 +36,13 @@ namespace Launcher
                     var card = Prefab<UIAchivmentCard>("UIAchivmentCard");
                     card.Stars = Enumerable.Range(1, 3).Select(i => Child<Transform>(card.transform, "Star" + i).gameObject).ToArray();
                     card.ClaimButton = Child<Button>(card.transform, "ClaimButton").gameObject;
-                    Label(card.ClaimButton, "CLAIM", "دریافت");
+                    Label(card.ClaimButton.transform, "CLAIM", "دریافت");
                     card.CompleteLayout = Child<Transform>(card.transform, "CompleteLayout").gameObject;
-                    Label(card.CompleteLayout, "COMPLETED", "تکمیل شد");
+                    Label(card.CompleteLayout.transform, "COMPLETED", "تکمیل شد");
                     sAchivmentCard = card;
                 }
                 return sAchivmentCard;
             }
         }
-
-        static void Label(GameObject parent, string en, string fa) => Label(parent.transform, en, fa);
     }
 }

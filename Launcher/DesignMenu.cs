@@ -27,6 +27,15 @@ namespace Launcher
             return label;
         }
 
+        /// <summary>The loot-box claim button: the next box's icon on it, the count in a badge beside it.</summary>
+        public static void LootBoxButton(MUILootBoxReward button)
+        {
+            button.ClaimButton = Child<Button>(button.transform, "ClaimButton").gameObject;
+            button.LastUnclaimedChest = Child<Image>(button.ClaimButton.transform, "LastUnclaimedChest");
+            button.UnClaimedNumberField = Child<Image>(button.transform, "UnClaimedNumberField").gameObject;
+            button.UnClaimedNumberText = Child<Text>(button.UnClaimedNumberField.transform, "UnClaimedNumberText");
+        }
+
         /// <summary>The perk info window: one icon and one energy label.</summary>
         public static void PerkInfo(MUIPerkInfo info)
         {

@@ -31,6 +31,7 @@ namespace Launcher
             menu.LevelBar = Add<MUILevelBar>(m, "LevelBar");
             menu.EnergyBar = Add<UIEnergyBar>(m, "EnergyBar");
             menu.ProgressBar = Add<MUILootBoxReward>(m, "LootBoxReward");
+            Design.LootBoxButton(menu.ProgressBar);
             menu.PlayButton = Add<Button>(m, "PlayButton");
             Design.Label(menu.PlayButton.transform, "PLAY", "شروع");
 
@@ -52,6 +53,7 @@ namespace Launcher
                 tab.Notification = Add<UINotification>(tab.transform, "Badge");
                 tab.Notification.gameObject.AddComponent<Image>();
                 tab.Notification.Signs = Design.BadgeSigns;
+                Add<Text>(tab.Notification.transform, "Sign").text = "!";
                 var (en, fa) = Design.FooterLabels[(int)panel];
                 Design.Label(tab.transform, en, fa);
                 return tab;

@@ -40,7 +40,14 @@ namespace Launcher
         {
             var slots = new GameObject("Slots").transform;
             slots.SetParent(perks.transform, false);
-            for (int i = 0; i < PerkSlotManager.Instance.Slots.Length; i++) Add<UIPerkSlot>(slots, "Slot" + i);
+            for (int i = 0; i < PerkSlotManager.Instance.Slots.Length; i++)
+            {
+                // The gem price shows on the lock only.
+                var slot = Add<UIPerkSlot>(slots, "Slot" + i);
+                slot.LockLayout = new GameObject("LockLayout");
+                slot.LockLayout.transform.SetParent(slot.transform, false);
+                slot.SlotCost = Add<Text>(slot.LockLayout.transform, "SlotCost");
+            }
             perks.ButtonsParent = Grid(perks.transform, "Buttons");
             perks.UpgradButtonPrefab = Template(ref sPerkButton, "PerkButton", true);
         }
@@ -53,7 +60,18 @@ namespace Launcher
             gadgets.CardInfo = Hidden<MUICardInfoWindow>(gadgets.transform, "CardInfo");
             var deck = Add<MUIDeckManager>(gadgets.transform, "Deck");
             deck.ContentsParrent = Grid(deck.transform, "Slots");
-            deck.SlotPrefab = Template(ref sDeckSlot, "DeckSlot", false);
+            if (sDeckSlot == null)
+            {
+                // The lock shows the stage that opens the slot, and the gem price while it can be bought.
+                var slot = Template(ref sDeckSlot, "DeckSlot", false);
+                slot.LockOverlay = new GameObject("LockOverlay");
+                slot.LockOverlay.transform.SetParent(slot.transform, false);
+                slot.StageText = Add<Text>(slot.LockOverlay.transform, "StageText");
+                slot.BuyLayout = new GameObject("BuyLayout");
+                slot.BuyLayout.transform.SetParent(slot.LockOverlay.transform, false);
+                slot.GemText = Add<Text>(slot.BuyLayout.transform, "GemText");
+            }
+            deck.SlotPrefab = sDeckSlot;
         }
     }
 }

@@ -31,7 +31,10 @@ namespace Launcher
             ShopSection(offer.transform, 400f);
 
             shop.DailyDealsParent = ShopSection(ShopNode(c, "DailyDeals"), 400f);
-            Add<MUIShopVideo>(shop.DailyDealsParent, "VideoForGems");
+            // The video card's countdown sits on its timer layout, shown while waiting for the next video.
+            var video = Add<MUIShopVideo>(shop.DailyDealsParent, "VideoForGems");
+            video.TimerLayout = ShopNode(video.transform, "TimerLayout").gameObject;
+            video.TimerText = Add<Text>(video.TimerLayout.transform, "TimerText");
             shop.GemsParent = ShopSection(ShopNode(c, "Gems"), 600f);
             shop.CoinsParent = ShopSection(ShopNode(c, "Coins"), 600f);
             shop.BoxesParent = ShopSection(ShopNode(c, "Chests"), 600f);
@@ -44,7 +47,12 @@ namespace Launcher
             var h = home.transform;
             home.PromotionBotton = Add<UiPromotion>(h, "Promotion");
             home.OfflineMoney = Add<UIOfflineGoldButton>(h, "OfflineGold");
-            Add<MUIGiftManager>(h, "Gift");
+            // The gift's label, icon and amount are on its button, which hides once the gift is claimed.
+            var gift = Add<MUIGiftManager>(h, "Gift");
+            gift.Button = ShopNode(gift.transform, "Button").gameObject;
+            gift.ButtonText = Add<Text>(gift.Button.transform, "ButtonText");
+            gift.RewardType = Add<Image>(gift.Button.transform, "RewardType");
+            gift.CountText = Add<Text>(gift.Button.transform, "CountText");
         }
 
         static Transform ShopNode(Transform parent, string name)

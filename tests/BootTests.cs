@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -18,12 +17,10 @@ public class BootTests : GameTest
     static string Open(string file) =>
         Crypt.Decrypt(File.ReadAllBytes(file), Crypt.GenerateKey(Path.GetFileNameWithoutExtension(file).Split(',')[1], '0'));
 
-    string Write(DateTime time, string contents)
+    void Write(DateTime time, string contents)
     {
         var stamp = time.ToString("yyyyMMddHHmmss");
-        var file = Path.Combine(SaveFolder, "1.0.0," + stamp + ".data");
-        File.WriteAllBytes(file, Crypt.Encrypt(contents, Crypt.GenerateKey(stamp, '0')));
-        return file;
+        File.WriteAllBytes(Path.Combine(SaveFolder, "1.0.0," + stamp + ".data"), Crypt.Encrypt(contents, Crypt.GenerateKey(stamp, '0')));
     }
 
     [Fact]
@@ -36,6 +33,7 @@ public class BootTests : GameTest
         // OnGameStarted was raised inside GameManager.Start, with the defaults of a first run.
         Assert.True(Launcher.Design.Get<bool>(Object.FindObjectOfType<LoginManager>(), "mGameLoaded"));
         Assert.Equal((0d, 2, 0, 1), ((double)Player.Coins.Coins, Player.Gems.Gems, Player.Stars, Player.Instance.StageNumber));
+        NoErrors();
 
         var overlay = Loading.Instance.GetComponent<CanvasGroup>();
         RunUntil(() => Scenes.MainMenu.IsActive());

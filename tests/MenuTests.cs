@@ -11,11 +11,12 @@ public class MenuTests : GameTest
 {
     static string Screen => Launcher.Start.ScreenTexts();
 
-    /// <summary>A new MainMenu has started (its MUIManager ran Start) and takes touches.</summary>
-    static void RunUntilMenu(MUIManager old = null)
+    /// <summary>What the battle does at its end: leaves the reward and goes back to the menu; runs until the new menu takes touches.</summary>
+    static void EndBattle(GameReward reward, bool win = false)
     {
+        var old = MUIManager.Instance;
+        GameManager.Instance.EndGame(reward, win);
         RunUntil(() => Scenes.MainMenu.IsActive() && MUIManager.Instance != null && MUIManager.Instance != old && Launcher.Start.Ready);
-        Run(0.1f);
     }
 
     [Fact]
@@ -28,10 +29,7 @@ public class MenuTests : GameTest
         Design.Set(GameManager.Instance, "mElapsedTime", 400f);
         var reward = new GameReward { Stars = 30 };
         reward.AddCoin(120);
-        var menu = MUIManager.Instance;
-        GameManager.Instance.EndGame(reward, true);
-        RunUntil(() => MUIManager.Instance != menu && MUIManager.Instance != null);
-        Run(0.1f);
+        EndBattle(reward, true);
         Assert.Equal(2, GameManager.Instance.CurrentStage.StageNumber);
         Assert.Contains("مرحله 2", Screen);
         Assert.False(MUIManager.Instance.PlayButton.interactable);
@@ -144,7 +142,7 @@ public class MenuTests : GameTest
         var menu = MUIManager.Instance;
         Touch("UILanguageSelect.English_OnClick");
         Assert.False(UIManager.Instance.SettingWindow.gameObject.activeSelf);
-        RunUntilMenu(menu);
+        RunUntil(() => MUIManager.Instance != menu && MUIManager.Instance != null && Launcher.Start.Ready);
         Assert.Contains("PlayButton/Label: PLAY", Screen);
         Assert.Contains("Footer/Home/Label: HOME", Screen);
         Assert.Contains("MUIManager/LevelText: STAGE 1", Screen);
@@ -163,12 +161,9 @@ public class MenuTests : GameTest
         GameManager.Instance.ChangeStage(5);
         Design.Set(Player.Instance, "mGamePlayed", 3);
         var rate = UIManager.Instance.RateWindow;
-        GameManager.Instance.EndGame(new GameReward(), false);
-        RunUntilMenu();
+        EndBattle(new GameReward());
         Assert.False(rate.gameObject.activeSelf, "not on the session's first menu past stage 4");
-        var menu = MUIManager.Instance;
-        GameManager.Instance.EndGame(new GameReward(), false);
-        RunUntilMenu(menu);
+        EndBattle(new GameReward());
         Assert.True(rate.gameObject.activeSelf);
         Touch("UIRateUsWindow.Yes_OnClick");
         Assert.True(rate.RateFrame.activeSelf);
@@ -283,7 +278,7 @@ public class MenuTests : GameTest
         Assert.Equal((int)Panels.Home, MainMenuManger.Instance.CameraAnimator.GetInteger("Panel"));
         TapTutorial("HighLight_OnClick");
         Assert.True(Phase(TutrialPhase.UpgradMG).Finished);
-        RunUntilBattle();
+        RunUntil(() => Scenes.Game.IsActive());
         Application.Quit();
 
         Boot();
@@ -308,5 +303,19 @@ public class MenuTests : GameTest
         TapTutorial();
         Assert.True(Phase(TutrialPhase.GamePlayPerks).Finished);
         NoErrors();
+    }
+
+    [Fact]
+    public void Music_MenuMusicInTheMenu_GameMusicInBattle()
+    {
+        Boot();
+        var music = UnityEngine.Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>();
+        Assert.Equal("MenuMusic", music.clip.name);
+        Assert.True(music.isPlaying);
+        Touch("MUIManager.Start_OnClick");
+        RunUntil(() => Scenes.Game.IsActive() && music.clip.name == "GameMusic");
+        Assert.True(music.isPlaying);
+        EndBattle(new GameReward());
+        Assert.Equal("MenuMusic", music.clip.name);
     }
 }

@@ -26,6 +26,7 @@ public class OutsideTests : GameTest
         Assert.Same(com.unity3d.player.UnityPlayer.currentActivity, call.Activity);
         Assert.Equal(("developer-id", true, false), (call.DeveloperId, call.IsTestMode, call.IsEnable));
         Assert.Equal("adsdk", Assert.Single(UnityEngine.Object.FindObjectsOfType<ir.brisato.plugin.adsdk>()).name);
+        NoErrors();
     }
 
     // ---------------------------------------------------------------- 2. save housekeeping
@@ -116,6 +117,7 @@ public class OutsideTests : GameTest
         Assert.True(Scenes.Login.IsActive());
         RunUntil(() => Launcher.Start.Ready);
         Assert.True(Scenes.MainMenu.IsActive());
+        NoErrors();
     }
 
     // ---------------------------------------------------------------- 4. the debug panel
@@ -173,6 +175,33 @@ public class OutsideTests : GameTest
         Assert.Matches(@"DebugPanel/FpsText: 20\.0 ms \(50 fps\) Graphic Quality = High Screen Size =1080x1920", Screen);
         Touch("DebugPanel.ShowHelper_OnClick");
         Assert.False(GameStat.Instance.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    /// <summary>Play from the menu until the battle runs with an enemy on the field, tapping the tutorials away.</summary>
+    static void StartBattle()
+    {
+        Touch("MUIManager.Start_OnClick");
+        RunUntil(() => Scenes.Game.IsActive() && Launcher.Start.Ready);
+        RunUntil(() => { Touch("Tutorial.On_Click"); return GamePlayManager.Instance.CurrentGameState == GameState.Play && EnemyManager.Instance.EnemiesInWarfare.Count > 0; });
+    }
+
+    [Fact]
+    public void DebugPanel_InBattle_HitsTheBaseShowsTheZonesAndStatsButKeepsTheStage()
+    {
+        Boot(debugBuild: true);
+        StartBattle();
+        Run(1f);
+        foreach (var line in new[] { "DebugPanel.OpenWindow_OnClick", "DebugPanel.ChangeStage_OnClick false", "DebugPanel.Attack_OnClick", "DebugPanel.ShowHelper_OnClick" })
+            Assert.Equal("", Touch(line));
+        Run(0.2f);
+        Assert.Equal(1, Player.Instance.StageNumber);
+        Assert.Contains("در بازی این کار امکان پذیر نیست", Screen);   // unavailable in game play
+        Assert.Equal(180, (double)GamePlayManager.Instance.BaseCurrentHealth);
+        Assert.Contains("Game/Canvas/Header/HealthNumber: 180/200", Screen);
+        Assert.All(EnemyManager.Instance.ZoneObject, zone => Assert.True(zone.activeSelf));
+        Assert.Contains("DebugPanel/GameStat/DpsText: DPS: 15", Screen);
+        Assert.Contains("DebugPanel/GameStat/WaveGoldText: Stgae Gold: 10", Screen);
     }
 
     [Fact]
@@ -211,6 +240,7 @@ public class OutsideTests : GameTest
         Assert.Contains("Design:IAP_Requested", GameAnalytics.Events);
         Assert.Contains("Business:IRR:6422:Test:test_item:", GameAnalytics.Events);
         Assert.Contains("Revenue:6422:IRR", AppMetrica.Events);
+        NoErrors();
     }
 
     [Fact]
@@ -224,5 +254,31 @@ public class OutsideTests : GameTest
         Assert.StartsWith("Error:Critical:" + prefix, Assert.Single(GameAnalytics.Events, e => e.StartsWith("Error:")));
         Assert.StartsWith("Error:Critical:" + prefix, Assert.Single(AppMetrica.Events, e => e.StartsWith("Error:")));
         Assert.False(File.Exists(shot));
+        NoErrors();
+    }
+
+    // ---------------------------------------------------------------- 6. auto aim
+    [Fact]
+    public void AutoAim_LeavesThePerkScreenAndTurnsTheMainGunToTheNearestEnemy()
+    {
+        Boot();
+        GameManager.Instance.ChangeStage(4);   // perks open from stage 4
+        StartBattle();
+        foreach (var line in new[] { "GUIControler.OnBeingDrag", "mouse 600 900", "GUIControler.OnDrag", "GUIControler.OnEndDrag" }) Touch(line);
+        RunUntil(() => { Touch("Tutorial.On_Click"); return Time.timeScale > 0 && GamePlayManager.Instance.CurrentGameState == GameState.ShowPerks; });
+        var gun = GunManager.Instance.MoveAbleGun.transform;
+        // The nearest enemy, or straight ahead when none is left.
+        Func<float> offTarget = () => Vector3.Angle(gun.forward, (EnemyManager.NearestEnemy(GunManager.Instance.transform, EnemyTypeCanAttack.Both)?.EnemyCenter
+            ?? GunManager.Instance.transform.position + new Vector3(0, 0, 200)) - gun.position);
+        float before = offTarget();
+        Assert.True(before > 20, "the drag turned the gun away from the enemy");
+
+        GunManager.ChangeAimingMode(true);
+        Engine.Step(0.02f);
+        Assert.Equal(GameState.Play, GamePlayManager.Instance.CurrentGameState);
+        Run(0.2f);
+        Assert.InRange(offTarget(), before - 12, before - 8);   // 50 degrees a second
+        RunUntil(() => offTarget() < 2, 100);
+        NoErrors();
     }
 }

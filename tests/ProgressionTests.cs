@@ -42,11 +42,11 @@ public class ProgressionTests : GameTest
         Assert.True(badge.activeSelf);
 
         var mg = GunManager.Instance.MainGun;
-        string next = mg.GunProperty.NextDps.ToString();
-        float rate = mg.GunProperty.FireRate;
         Touch(GunCard(GunType.MG) + ".Info_OnClick");
         var info = Find<MUIGunInfo>();
         Assert.Equal("LVL 1", info.LevelTextEn.text);
+        string next = info.NextDpsEn.text.Replace("Next", "Current");
+        float rate = mg.GunProperty.FireRate;
         Assert.Equal("10", info.CostText.text);
         Touch("MUIGunInfo.Upgrade_OnClick");
         Run(0.1f);
@@ -55,7 +55,7 @@ public class ProgressionTests : GameTest
         Assert.Equal(90d, (double)Player.Coins.Coins, 3);
         Assert.True(mg.GunProperty.FireRate > rate);
         Assert.Equal("LVL 2", info.LevelTextEn.text);
-        Assert.Equal("Current Damage : " + next + " dps", info.CurrentDpsEn.text);
+        Assert.Equal(next, info.CurrentDpsEn.text);
         Assert.Equal("10.75", info.CostText.text);
         var card = Object.FindObjectsOfType<MUIGunCard>().First(c => c.GunOfCard == mg);
         Assert.Equal("سطح 2", card.LevelText.text);
@@ -90,6 +90,7 @@ public class ProgressionTests : GameTest
         Assert.Equal(0, Player.Gems.Gems);
 
         // The store gun: unpaid from the start, unlocked when the store pays.
+        BazaarPlugin.BazaarIAB.AddProduct("gun_pack_laser", "inapp", "30000", "Laser Gun", "");
         var laser = GunManager.Instance.GetGunWithType(GunType.LaserGun);
         Touch(GunCard(GunType.LaserGun) + ".Button_OnClick");
         Run(1f);

@@ -71,8 +71,8 @@ public class ShopTests : GameTest
         Assert.Equal(offer.OfferCost.ToString(), shop.DailyDealsParent.GetComponentInChildren<MUIDailyOfferCard>().OfferText.text);
         Assert.Equal("5", shop.DailyDealsParent.GetComponentInChildren<MUIShopVideo>().VideoAmount.text);
         Assert.True(Shows("Starter Pack"));
-        Assert.StartsWith("71:59:", shop.GetComponentInChildren<UISpecialOffer>().Timer.text);
         Run(0.1f);
+        Assert.StartsWith("71:59:", shop.GetComponentInChildren<UISpecialOffer>().Timer.text);
         Assert.StartsWith("Change In : ", shop.EnTimer.text);
         Assert.False(shop.FaTimer.gameObject.activeSelf);
         NoErrors();
