@@ -1,5 +1,5 @@
 // The battle extras' design data, as the perk prefabs held it in Unity: the missile-rush perk's rocket
-// (Design.Missile, a homing bullet) and its launch point.
+// (Design.Missile, a homing bullet).
 using System;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
 // The main menu's design data (issue 9): footer labels and badge signs, the two-language labels, the
-// settings window's widgets wired to its handlers as the scene did, and the menu and battle music.
+// inner layout of the menu's widgets and windows, the settings window's widgets wired to its handlers
+// as the scene did, and the menu and battle music.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -34,6 +35,22 @@ namespace Launcher
             button.LastUnclaimedChest = Child<Image>(button.ClaimButton.transform, "LastUnclaimedChest");
             button.UnClaimedNumberField = Child<Image>(button.transform, "UnClaimedNumberField").gameObject;
             button.UnClaimedNumberText = Child<Text>(button.UnClaimedNumberField.transform, "UnClaimedNumberText");
+        }
+
+        /// <summary>The reward overlay: the amount inside its count layout (hidden for a level-up box).</summary>
+        public static void BigReward(UIBigReward reward)
+        {
+            reward.CountLayout = Child<Transform>(reward.transform, "CountLayout").gameObject;
+            reward.AmountText = Child<Text>(reward.CountLayout.transform, "AmountText");
+        }
+
+        /// <summary>The welcome-back window's words in both languages (it shows the current language's).</summary>
+        public static void BackReward(MUIBackReward window)
+        {
+            window.EnDescrition = Child<Text>(window.transform, "EnDescrition");
+            window.EnDescrition.text = "Welcome back, commander! A gift for your return.";
+            window.FaDescrition = Child<Text>(window.transform, "FaDescrition");
+            window.FaDescrition.text = "خوش برگشتی فرمانده! هدیه ای برای بازگشت تو.";
         }
 
         /// <summary>The perk info window: one icon and one energy label.</summary>

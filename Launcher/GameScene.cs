@@ -31,7 +31,7 @@ namespace Launcher
             Add<EnemyPool>(r, "EnemyPool");
             Add<BulletManager>(r, "BulletManager");
             var crates = Add<CrateManager>(r, "CrateManager");
-            crates.BaseSpawnTime = 30f;
+            crates.BaseSpawnTime = 10f; // a crate or two in a battle of about 25 s
             crates.CratePrefab = Design.CratePrefab;
             Design.Effects(Add<FxManager>(r, "FxManager"));
             Add<CameraShake>(r, "CameraShake").gameObject.AddComponent<Animator>();

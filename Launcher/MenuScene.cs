@@ -39,8 +39,10 @@ namespace Launcher
             menu.UpgradeInfo = Hidden<MUIPerkInfo>(m, "PerkInfo");
             Design.PerkInfo(menu.UpgradeInfo);
             menu.BackReward = Hidden<MUIBackReward>(m, "BackReward");
+            Design.BackReward(menu.BackReward);
             menu.BigReward = Add<UIBigReward>(m, "BigReward");
             menu.BigReward.gameObject.AddComponent<CanvasGroup>().alpha = 0f;
+            Design.BigReward(menu.BigReward);
 
             // The footer: one tab per page, in Panels order (ChanagePanel indexes Toggles by the page).
             var footer = new GameObject("Footer").transform;

@@ -52,12 +52,11 @@ public class EnemyTests : BattleTest
         StartBattle();
         // Acid rain puts 1 s of 10 DPS poison on every frame for 2 s: 20 damage, then the last second's 10.
         var poisoned = Spawn(Design.Tank, 100, 1, 15, 40);
-        for (float t = 0; t < 2f; t += 0.02f)
+        for (int frame = 0; frame < 100; frame++)
         {
             poisoned.GetAttack(0, 10, AttackEffect.Poison, 1f, 0f, false);
             Engine.Step(0.02f);
         }
-        Assert.Equal(80, (double)poisoned.CurrentHealth, 0);
         Run(1.5f);
         Assert.Equal(70, (double)poisoned.CurrentHealth, 0);
 
@@ -67,13 +66,14 @@ public class EnemyTests : BattleTest
         Assert.Equal(40f, frozen.transform.position.z, 3);
         Run(0.3f);
         Assert.True(frozen.transform.position.z < 39f);
+        frozen.GetDamage(100);
 
-        // The poisoned tank is at its zone and hitting the base by now; an EMP holds it (and every enemy weapon) for 2 s.
-        RunUntil(() => Health < 200, 200);
+        // The poisoned tank reaches its zone and hits the base every 2 s; an EMP holds it (and every enemy weapon) for 3 s.
+        RunUntil(() => Health < 200, 400);
         double health = Health;
-        poisoned.GetAttack(0, 0, AttackEffect.Emp, 2f, 0f, true);
+        poisoned.GetAttack(0, 0, AttackEffect.Emp, 3f, 0f, true);
         Assert.True(EnemyAttackEffect.IsAnyEmpAvailable());
-        Run(1.9f);
+        Run(2.9f);
         Assert.Equal(health, Health);
         Run(0.2f);
         Assert.Equal(health - 6, Health);

@@ -96,6 +96,7 @@ public class MenuTests : GameTest
         Run(1f);
         Assert.True(Scenes.MainMenu.IsActive());
         Assert.Equal(4, EnergyManager.Instance.CurrentEnergy);
+        NoErrors();
     }
 
     static float Mixer(UnityEngine.Audio.AudioMixer mixer) { mixer.GetFloat("Volume", out var v); return v; }
@@ -114,8 +115,10 @@ public class MenuTests : GameTest
         Touch("UISettingWindow.SenseSlider 0.5");
         Assert.Equal(0.6f, Setting.Instance.Sensitivity, 3);
         Touch("UISettingWindow.Graphic_OnClick");
+        Assert.Equal(GraphicQuality.Medium, ResolutionManager.CurrenGraphicQuality);
+        Assert.Equal(Color.yellow, UIManager.Instance.SettingWindow.QualityText[1].color);
+        Touch("UISettingWindow.Graphic_OnClick");
         Assert.Equal(GraphicQuality.low, ResolutionManager.CurrenGraphicQuality);
-        Assert.Equal(Color.yellow, UIManager.Instance.SettingWindow.QualityText[2].color);
         Touch("UISettingWindow.Credit_OnClick");
         Assert.True(UIManager.Instance.CreditWindow.gameObject.activeSelf);
         Touch("UISettingWindow.FeedBack_OnClick");
@@ -189,6 +192,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Rate"));
         rate.Open();
         Assert.False(rate.gameObject.activeSelf);
+        NoErrors();
     }
 
     [Fact]

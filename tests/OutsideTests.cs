@@ -276,8 +276,9 @@ public class OutsideTests : GameTest
         GunManager.ChangeAimingMode(true);
         Engine.Step(0.02f);
         Assert.Equal(GameState.Play, GamePlayManager.Instance.CurrentGameState);
+        var start = gun.rotation;
         Run(0.2f);
-        Assert.InRange(offTarget(), before - 12, before - 8);   // 50 degrees a second
+        Assert.InRange(Quaternion.Angle(start, gun.rotation), 9f, 12f);   // 50 degrees a second, 10-11 frames
         RunUntil(() => offTarget() < 2, 100);
         NoErrors();
     }

@@ -162,12 +162,12 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// The slow effect takes its part of the speed (1 stops it) and the slow-enemy widget divides
-    /// what is left.
+    /// The slow effect takes its part of the speed (1 stops it) and the slow-enemy widget scales
+    /// what is left (its SpeedReduction falls below 1 as the widget's level rises).
     /// </summary>
     void Move(float deltaTime)
     {
-        float speed = Speed * (1 - mSlow) / GamePlayManager.Instance.SpeedReduction;
+        float speed = Speed * (1 - mSlow) * GamePlayManager.Instance.SpeedReduction;
         transform.position += Vector3.forward * (-speed * deltaTime);
         if (transform.position.z <= AttackZoneLine())
             mInAttackZone = true;
