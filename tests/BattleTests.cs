@@ -98,7 +98,7 @@ public class BattleTests : BattleTest
         var tank = Spawn(Design.Tank, 1e4, 1, 0, 40);
         RunUntil(() => guns.InTarget && guns.MainGun.IsShooting);
         Assert.Equal(tank.EnemyCenter.z, guns.Target.position.z, 0);
-        RunUntil(() => tank.CurrentHealth < tank.MaxHealth);
+        RunUntil(() => Object.FindObjectsOfType<Bullet>().Any(b => b.name == "MGBullet(Clone)"));
 
         Drag(0, 400); // up, into the sky
         Assert.Equal(360f - 24f, guns.MoveAbleGun.transform.eulerAngles.x, 1);
@@ -145,7 +145,7 @@ public class BattleTests : BattleTest
         RunUntil(() => Health < 200);
         Assert.Equal(200 - (double)tank.Damage, Health);
 
-        var boss = LoseToABoss();
+        LoseToABoss();
         Assert.Equal(0, Health);
         Assert.True(Play.BossAttacked);
         NoErrors();
@@ -175,11 +175,13 @@ public class BattleTests : BattleTest
         double minion = (double)boss.MaxHealth / 1000;
         RunUntil(() => Enemies.EnemiesInWarfare.Any(e => e != boss && Math.Abs((double)e.MaxHealth - minion) < 1e-3), 150);
 
-        // Below a third of its health the boss's character speaks (one time in two: the draw is seeded to speak).
+        // Below a third of its health the boss's character speaks, one time in two: the next draws are seeded to say yes.
         boss.GetDamage((double)boss.CurrentHealth - (double)boss.MaxHealth / 4);
-        UnityEngine.Random.InitState(Enumerable.Range(0, 1000).First(s => { var r = new System.Random(s); return Enumerable.Range(0, 4).All(i => r.NextDouble() >= 0.5); }));
+        int seed = Enumerable.Range(0, 1000).First(s => { UnityEngine.Random.InitState(s); return Enumerable.Range(0, 4).All(i => UnityEngine.Random.Range(0, 2) == 1); });
+        UnityEngine.Random.InitState(seed);
         Run(1f);
         var character = GUIEffectManager.Instance.CharacterIncoming.GetComponent<CharacterIncoming>();
+        Assert.True(character.Character.GetComponent<Animator>().GetBool("Boss"));
         Assert.Matches(@"^\W{5}[?!]$", character.DialogText.text);
         NoErrors();
     }
