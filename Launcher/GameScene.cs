@@ -60,6 +60,7 @@ namespace Launcher
             perkWindow.RefilEnergy = new GameObject("RefilEnergy");
             perkWindow.RefilEnergy.transform.SetParent(perkWindow.transform, false);
             perkWindow.RefilEnergy.AddComponent<Animator>();
+            perkWindow.RefilGem = Add<Text>(perkWindow.RefilEnergy.transform, "RefilGem"); // the refill button's gem price
             // One button per perk slot, in slot order.
             var perkButtons = Add<GUIPerkManager>(perkWindow.transform, "GUIPerkManager");
             for (int i = 0; i < PerkSlotManager.Instance.Slots.Length; i++)

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -16,19 +15,14 @@ namespace Launcher
     public static class Start
     {
         /// <summary>
-        /// A fresh start, as a new process on the phone: resets the engine, the stand-ins and the game's static state,
-        /// applies the settings (dataPath null: the GAME_DATA_PATH variable), registers the scene builders and loads
-        /// Login (built at the next Engine.Step).
+        /// The start: applies the settings (dataPath null: the GAME_DATA_PATH variable), registers the scene builders
+        /// and loads Login (built at the next Engine.Step).
         /// </summary>
         public static void Setup(string dataPath = null, bool debugBuild = false)
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
-            Engine.Reset();
-            StandIns.ResetAll();
-            ResetStatics();
             if (dataPath != null) Application.persistentDataPath = dataPath;
-            PlayerPrefs.Reload();
             Application.version = "1.0.0";
             Application.productName = "Base Defence";
             Application.identifier = "com.example.basedefence";
@@ -36,53 +30,6 @@ namespace Launcher
             Debug.isDebugBuild = debugBuild;
             SceneBuilders.Register();
             SceneManager.LoadScene(Scenes.Login.ToString());
-        }
-
-        /// <summary>
-        /// Static fields keep their values between boots in one process, where a phone starts a new one: the first
-        /// Setup keeps a deep copy of the game types' writable static fields, and every Setup puts a copy of it back.
-        /// The copy is held in a readonly box, so a test harness that restores static fields leaves it alone.
-        /// </summary>
-        sealed class Statics { public List<(FieldInfo field, object value)> Pristine; }
-        static readonly Statics sStatics = new Statics();
-        static void ResetStatics()
-        {
-            if (sStatics.Pristine == null)
-            {
-                var types = typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
-                foreach (var t in types) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
-                sStatics.Pristine = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null), new Dictionary<object, object>(ReferenceEqualityComparer.Instance)))).ToList();
-                return;
-            }
-            foreach (var (field, value) in sStatics.Pristine) field.SetValue(null, Copy(value, new Dictionary<object, object>(ReferenceEqualityComparer.Instance)));
-        }
-
-        static object Copy(object o, Dictionary<object, object> copies)
-        {
-            if (o == null || o is string || o is Type || o is Delegate || o is Object || o.GetType().IsPrimitive || o.GetType().IsEnum) return o;
-            if (copies.TryGetValue(o, out var done)) return done;
-            if (o is Array array)
-            {
-                var arrayCopy = (Array)array.Clone();
-                copies[o] = arrayCopy;
-                if (!array.GetType().GetElementType().IsPrimitive)
-                    for (int i = 0; i < array.Length; i++) arrayCopy.SetValue(Copy(array.GetValue(i), copies), i);
-                return arrayCopy;
-            }
-            var copy = RuntimeHelpers.GetUninitializedObject(o.GetType());
-            copies[o] = copy;
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(copy, Copy(f.GetValue(o), copies));
-            return copy;
-        }
-
-        /// <summary>Setup, then frames of <paramref name="dt"/> until the menu takes touches (at most 10 s of game time).</summary>
-        public static void Boot(string dataPath, bool debugBuild = false, float dt = 1f / 60f)
-        {
-            Setup(dataPath, debugBuild);
-            for (float t = 0; t < 10f && !Ready; t += dt) Engine.Step(dt);
         }
 
         /// <summary>True when a touch reaches the game: the boot is over and no loading overlay blocks the screen.</summary>
@@ -95,12 +42,6 @@ namespace Launcher
                 var overlay = Loading.Instance != null ? Loading.Instance.GetComponent<CanvasGroup>() : null;
                 return overlay == null || !overlay.blocksRaycasts;
             }
-        }
-
-        /// <summary>Runs frames of <paramref name="dt"/> seconds for <paramref name="seconds"/> of game time.</summary>
-        public static void Run(float seconds, float dt = 1f / 60f)
-        {
-            for (float t = 0; t < seconds && !Engine.QuitRequested; t += dt) Engine.Step(dt);
         }
 
         /// <summary>

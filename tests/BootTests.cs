@@ -26,7 +26,7 @@ public class BootTests : GameTest
     [Fact]
     public void Boot_ShowsLoginLoadsDefaultsAndOpensTheMenuBehindTheOverlay()
     {
-        Launcher.Start.Setup(DataPath);
+        Setup();
         Engine.Step(0.02f);
         Assert.True(Scenes.Login.IsActive());
         Assert.Contains("Ver 1.0.0", Screen());

@@ -1,17 +1,31 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Boots the game through the Launcher's own scene builders in a fresh data folder, as a new run of the player would,
-/// and steps frames in simulated time.
+/// Boots the game through the Launcher's own scene builders in a fresh data folder and steps frames in simulated
+/// time. Each test is a new phone (the engine's statics as first seen), each boot a new process of the game (the
+/// game's, the SDK stand-ins' and the start's statics as first seen); the data folder stays for the whole test.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+    static readonly Assembly Phone = typeof(Engine).Assembly;
+    static readonly List<(FieldInfo field, object value)> sStatics = TakeStatics();
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        Restore(Phone);
+    }
 
     public void Dispose()
     {
@@ -19,15 +33,27 @@ public abstract class GameTest : IDisposable
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }
 
-    /// <summary>Starts the game in this test's data folder and runs it until the menu takes touches.</summary>
+    /// <summary>A new process of the game in this test's data folder: Login is built at the next frame.</summary>
+    protected void Setup(bool debugBuild = false)
+    {
+        Engine.Reset();
+        Restore(null);
+        Launcher.Start.Setup(DataPath, debugBuild);
+    }
+
+    /// <summary>Starts the game and runs it until the menu takes touches.</summary>
     protected void Boot(bool debugBuild = false)
     {
-        Launcher.Start.Boot(DataPath, debugBuild, 0.02f);
+        Setup(debugBuild);
+        for (int i = 0; i < 500 && !Launcher.Start.Ready; i++) Engine.Step(0.02f);
         Assert.True(Launcher.Start.Ready, "the game did not reach the menu");
     }
 
     /// <summary>Steps frames of <paramref name="dt"/> for the given seconds of game time.</summary>
-    protected static void Run(float seconds, float dt = 0.02f) => Launcher.Start.Run(seconds, dt);
+    protected static void Run(float seconds, float dt = 0.02f)
+    {
+        for (float t = 0; t < seconds && !Engine.QuitRequested; t += dt) Engine.Step(dt);
+    }
 
     protected static void RunUntil(Func<bool> done, int maxFrames = 3000, float dt = 0.02f)
     {
@@ -39,4 +65,48 @@ public abstract class GameTest : IDisposable
     protected static string Touch(string line) => Launcher.Start.Touch(line);
 
     protected static void NoErrors() => Assert.Empty(Engine.Exceptions);
+
+    static List<(FieldInfo, object)> TakeStatics()
+    {
+        var types = new[] { typeof(GameManager).Assembly, Phone, typeof(Launcher.Start).Assembly }
+            .SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters).ToList();
+        foreach (var t in types) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+        return types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && (!f.IsInitOnly || f.GetValue(null) is IList { IsFixedSize: false } || f.GetValue(null) is IDictionary)).Select(f => (f, Copy(f.GetValue(null), NewCopies()))).ToList();
+    }
+
+    /// <summary>Puts a copy of the first-seen value back into every static field of the phone, or of everything else.</summary>
+    static void Restore(Assembly only)
+    {
+        foreach (var (field, value) in sStatics)
+        {
+            if ((field.DeclaringType.Assembly == Phone) != (only == Phone)) continue;
+            var fresh = Copy(value, NewCopies());
+            if (!field.IsInitOnly) field.SetValue(null, fresh);
+            else if (field.GetValue(null) is IList list) { list.Clear(); foreach (var item in (IList)fresh) list.Add(item); }
+            else if (field.GetValue(null) is IDictionary map) { map.Clear(); foreach (DictionaryEntry e in (IDictionary)fresh) map[e.Key] = e.Value; }
+        }
+    }
+
+    static Dictionary<object, object> NewCopies() => new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+
+    static object Copy(object o, Dictionary<object, object> copies)
+    {
+        if (o == null || o is string || o is Type || o is Delegate || o is MemberInfo || o is UnityEngine.Object || o.GetType().IsPrimitive || o.GetType().IsEnum) return o;
+        if (copies.TryGetValue(o, out var done)) return done;
+        if (o is Array array)
+        {
+            var arrayCopy = (Array)array.Clone();
+            copies[o] = arrayCopy;
+            if (!array.GetType().GetElementType().IsPrimitive)
+                for (int i = 0; i < array.Length; i++) arrayCopy.SetValue(Copy(array.GetValue(i), copies), i);
+            return arrayCopy;
+        }
+        var copy = RuntimeHelpers.GetUninitializedObject(o.GetType());
+        copies[o] = copy;
+        for (var t = o.GetType(); t != null; t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                f.SetValue(copy, Copy(f.GetValue(o), copies));
+        return copy;
+    }
 }

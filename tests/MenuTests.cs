@@ -198,7 +198,6 @@ public class MenuTests : GameTest
     [Fact]
     public void Notifications_OldOnesCancelledAtStart_ReminderOnLoad_DailyGiftAndOfflineCoinNotices()
     {
-        AndroidNotificationCenter.Reset();
         AndroidNotificationCenter.SendNotification(new AndroidNotification("old", "from the last run", DateTime.Now.AddDays(1)), "old");
         Boot();
         var reminder = Assert.Single(AndroidNotificationCenter.Scheduled);

@@ -17,7 +17,7 @@ public class OutsideTests : GameTest
     [Fact]
     public void AdPlugin_InitCreatesOnePersistentObjectThatInitsTheJavaLibraryOnce()
     {
-        Launcher.Start.Setup(DataPath);
+        Setup();
         ir.brisato.plugin.adsdk.init("developer-id", true, false);
         ir.brisato.plugin.adsdk.init("other-id", false, true);
         RunUntil(() => Launcher.Start.Ready);   // Login, then the menu: the plugin's object is kept
@@ -108,7 +108,7 @@ public class OutsideTests : GameTest
     [Fact]
     public void TestScene_LoadsLoginAsSoonAsItStarts()
     {
-        Launcher.Start.Setup(DataPath);
+        Setup();
         Engine.RegisterScene("TestScene", () => new GameObject("TestScene").AddComponent<TestScene>());
         SceneManager.LoadScene("TestScene");
         Engine.Step(0.02f);

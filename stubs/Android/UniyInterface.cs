@@ -20,11 +20,6 @@ namespace ir.brisato.Unity
         /// <summary>Test hook: every init call in order.</summary>
         public static readonly List<InitCall> InitCalls = new List<InitCall>();
 
-        public static void Reset()
-        {
-            InitCalls.Clear();
-        }
-
         public static void init(object activity, string developerId, bool isTestMode, bool isEnable)
         {
             InitCalls.Add(new InitCall { Activity = activity, DeveloperId = developerId, IsTestMode = isTestMode, IsEnable = isEnable });

@@ -34,12 +34,6 @@ public class AppMetrica
     /// </summary>
     public static readonly List<string> Events = new List<string>();
 
-    /// <summary>Test hook: no reports.</summary>
-    public static void Reset()
-    {
-        Events.Clear();
-    }
-
     public void ReportEvent(string message)
     {
         Record("Event:" + message);

@@ -71,20 +71,6 @@ namespace BazaarPlugin
         internal static void Inventory(List<BazaarPurchase> purchases, List<BazaarSkuInfo> skus) =>
             queryInventorySucceededEvent?.Invoke(purchases, skus);
 
-        /// <summary>Test hook: drops every subscriber (the game subscribes again on each Init).</summary>
-        public static void Reset()
-        {
-            billingSupportedEvent = null;
-            billingNotSupportedEvent = null;
-            purchaseSucceededEvent = null;
-            purchaseFailedEvent = null;
-            consumePurchaseSucceededEvent = null;
-            consumePurchaseFailedEvent = null;
-            querySkuDetailsSucceededEvent = null;
-            querySkuDetailsFailedEvent = null;
-            queryInventorySucceededEvent = null;
-            queryInventoryFailedEvent = null;
-        }
     }
 
     public static class BazaarIAB
@@ -117,15 +103,6 @@ namespace BazaarPlugin
 
         /// <summary>The purchases the player owns now (read-only copy).</summary>
         public static List<BazaarPurchase> OwnedPurchases => new List<BazaarPurchase>(sOwned);
-
-        /// <summary>Empties the catalogue and the owned purchases, cancels a pending PayNextPurchase, drops subscribers.</summary>
-        public static void Reset()
-        {
-            sCatalogue.Clear();
-            sOwned.Clear();
-            sPayNext = false;
-            IABEventManager.Reset();
-        }
 
         // ---- The plugin's calls ----
 

@@ -93,14 +93,6 @@ public static class InAppEvents
     internal static void PurchaseFinished(IabResult r, CharkhoonehPurchase p) => OnPurchaseFinished?.Invoke(r, p);
     internal static void ConsumeFinished(IabResult r, CharkhoonehPurchase p) => OnConsumeFinished?.Invoke(r, p);
 
-    /// <summary>Test hook: drops every subscriber (the game subscribes again on each Init).</summary>
-    public static void Reset()
-    {
-        OnSetupFinished = null;
-        OnQueryInventoryFinished = null;
-        OnPurchaseFinished = null;
-        OnConsumeFinished = null;
-    }
 }
 
 public static class InAppHelper
@@ -133,15 +125,6 @@ public static class InAppHelper
 
     /// <summary>The purchases the player owns now (copy).</summary>
     public static List<CharkhoonehPurchase> OwnedPurchases => new List<CharkhoonehPurchase>(sOwned);
-
-    /// <summary>Empties the catalogue and the owned purchases, cancels a pending PayNextPurchase, drops subscribers.</summary>
-    public static void Reset()
-    {
-        sCatalogue.Clear();
-        sOwned.Clear();
-        sPayNext = false;
-        InAppEvents.Reset();
-    }
 
     // ---- The plugin's calls ----
 

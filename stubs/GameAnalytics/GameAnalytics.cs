@@ -21,13 +21,6 @@ namespace GameAnalyticsSDK
         /// </summary>
         public static readonly List<string> Events = new List<string>();
 
-        /// <summary>Test hook: not initialized, no events.</summary>
-        public static void Reset()
-        {
-            Initialized = false;
-            Events.Clear();
-        }
-
         public static void Initialize()
         {
             Initialized = true;

@@ -56,15 +56,6 @@ public class StoreHandler : MonoBehaviour
     /// <summary>The purchases the player owns now (copy).</summary>
     public static List<Purchase> OwnedPurchases => new List<Purchase>(sOwned);
 
-    /// <summary>Empties the catalogue and the owned purchases and cancels a pending PayNextPurchase.</summary>
-    public static void Reset()
-    {
-        sCatalogue.Clear();
-        sOwned.Clear();
-        sPayNext = false;
-        sNextOrder = 0;
-    }
-
     // ---- The plugin's calls ----
 
     public void SetUpBillingService(IBillingListener listener)

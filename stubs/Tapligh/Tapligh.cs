@@ -25,21 +25,6 @@ namespace Tapligh
         // Zones with a loaded ad and the ad's token.
         static readonly Dictionary<string, string> sLoaded = new Dictionary<string, string>();
 
-        /// <summary>Test hook: back to not initialized, no listeners, no loaded ads.</summary>
-        public static void Reset()
-        {
-            OnLoadErrorListener = null;
-            OnLoadReadyListener = null;
-            OnAdListener = null;
-            OnRewardReadyListener = null;
-            OnTokenVerifyFinishedListener = null;
-            AppToken = null;
-            IsTestMode = false;
-            sInitialized = false;
-            sNextToken = 0;
-            sLoaded.Clear();
-        }
-
         public static void Initialize(string token, bool isTestMode)
         {
             AppToken = token;

@@ -73,16 +73,6 @@ namespace TapsellSDK
         static Action<TapsellAdFinishedResult> sRewardListener;
         static int sNextAdId;
 
-        /// <summary>Test hook: forgets the key, listener and records.</summary>
-        public static void Reset()
-        {
-            AppKey = null;
-            Banners.Clear();
-            Clicks.Clear();
-            sRewardListener = null;
-            sNextAdId = 0;
-        }
-
         public static void initialize(string key)
         {
             AppKey = key;

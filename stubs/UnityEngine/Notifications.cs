@@ -53,8 +53,6 @@ namespace Unity.Notifications.Android
         public static IReadOnlyList<AndroidNotificationChannel> Channels => sChannels;
         /// <summary>The notifications sent and not cancelled, in sending order (for tests).</summary>
         public static IReadOnlyList<ScheduledNotification> Scheduled => sScheduled;
-        /// <summary>Forgets every channel and notification (for tests).</summary>
-        public static void Reset() { sChannels.Clear(); sScheduled.Clear(); sLastId = 0; }
 
         public static bool Initialize() => true;
 

@@ -195,7 +195,5 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => sDown.Add(key);
         /// <summary>Called by the engine loop at the end of each frame: keys pressed in it are no longer "down".</summary>
         public static void EndFrame() => sDown.Clear();
-        /// <summary>No key down, no touch, the pointer at the origin (between tests).</summary>
-        public static void Reset() { sDown.Clear(); touchCount = 0; mousePosition = Vector3.zero; }
     }
 }
