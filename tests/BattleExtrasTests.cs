@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -359,8 +360,10 @@ public class BattleExtrasTests : BattleTest
         var gun = GunManager.Instance.MainGun.GunProperty;
         Assert.Equal(15d / 5 * 1.4, (double)gun.Damage, 4); // DPS 15 at 5 shots a second, 40% more
 
-        // An enemy walks at 90% of its speed; a hit takes a shield; 4% of the base comes back every 5 s.
-        var jeep = Spawn(Design.Jeep, 1e4, 0, 15, 40);
+        // An enemy walks at 90% of its speed and pays its coins 30% up, once; a hit takes a shield; 4% of the base comes back every 5 s.
+        var totals = new List<double> { (double)Reward.Coin };
+        GamePlayManager.OnGameCoinChanged += (now, last) => totals.Add((double)now);
+        var jeep = Spawn(Design.Jeep, 1e4, 1000, 15, 40);
         float z = jeep.transform.position.z;
         Run(0.5f);
         Assert.Equal(Design.Jeep.Speed * 0.9 * 0.5, z - jeep.transform.position.z, 1);
@@ -377,6 +380,7 @@ public class BattleExtrasTests : BattleTest
         Assert.Equal(128.8, (double)Play.BaseCurrentHealth, 4);
         Run(0.2f);
         Assert.Equal(137.6, (double)Play.BaseCurrentHealth, 4);
+        Assert.Contains(1300d, totals.Zip(totals.Skip(1), (a, b) => Math.Round(b - a, 2)));
 
         // The stars of the won stage.
         RunUntil(() => Gui.EndWindow.ContniueBotton.activeInHierarchy);

@@ -468,7 +468,7 @@ public class GamePlayManager : MonoBehaviour
     {
         if (mGameState == GameState.Play || mGameState == GameState.ShowPerks || mGameState == GameState.Start)
         {
-            mGameReward.AddCoin(GoldBoost * amount, position);
+            mGameReward.AddCoin(amount, position);
         }
     }
 
