@@ -1,5 +1,5 @@
 // The design data that the scene files and prefabs held in Unity, in its plainest working form, in one place:
-// every value a manager reads from its serialized fields, and the prefab templates. Later issues add here.
+// every value a manager reads from its serialized fields, and the prefab templates.
 using System;
 using System.Collections.Generic;
 using System.Linq;

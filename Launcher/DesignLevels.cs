@@ -1,4 +1,4 @@
-// The design data of the level-ups, loot boxes, achievements and energy (issue 12, jobs 5-7) that Design.cs
+// The design data of the level-ups, loot boxes, achievements and energy that Design.cs
 // does not hold: the loot-box window's card slots and the achievement card template. The boxes themselves,
 // the achievements with their goals and the energy settings are set by the Login builder in Design.cs.
 using System;

@@ -1,4 +1,4 @@
-// The main menu's design data (issue 9): footer labels and badge signs, the two-language labels, the
+// The main menu's design data: footer labels and badge signs, the two-language labels, the
 // inner layout of the menu's widgets and windows, the settings window's widgets wired to its handlers
 // as the scene did, and the menu and battle music.
 using System;

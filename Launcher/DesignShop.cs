@@ -1,4 +1,4 @@
-// The shop's design data (issue 11) beside Design.cs's shop contents, gem packs, offers and daily gifts:
+// The shop's design data beside Design.cs's shop contents, gem packs, offers and daily gifts:
 // the store this build is made for, and the shop's prefab templates (card, daily free gift, daily offer).
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stands in for the MainMenu scene file's progression parts of the home page (issue 12): the achievements
+// Stands in for the MainMenu scene file's progression parts of the home page: the achievements
 // window with its grid of cards, and the achievement alert on the home page, hidden until an achievement
 // is reached. The card template is Design.AchivmentCardPrefab (DesignLevels.cs).
 using System;

@@ -1,4 +1,4 @@
-// Stands in for the MainMenu scene file's own part (issue 9): the menu camera and background holder of
+// Stands in for the MainMenu scene file's own part: the menu camera and background holder of
 // MainMenuManger, and MUIManager's widgets: counters, level and energy bars, the loot-box claim button,
 // the big-reward overlay, the perk-info and back-reward windows, the play button and the five footer
 // tabs with their badges. The design values are in DesignMenu.cs.

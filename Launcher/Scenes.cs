@@ -52,7 +52,7 @@ namespace Launcher
             return c;
         }
 
-        /// <summary>The IDataClients in the order issue 8 lists them; each node is named by its GameObject.</summary>
+        /// <summary>The IDataClients in the order the save lists them; each node is named by its GameObject.</summary>
         static readonly Type[] ClientOrder =
         {
             typeof(Player), typeof(Perk), typeof(PerkSlotManager), typeof(GunManager), typeof(WidgetManager), typeof(UpgradeManger),

@@ -1,4 +1,4 @@
-// Stands in for the MainMenu scene file's shop parts (issue 11): the shop panel's sections (special offer,
+// Stands in for the MainMenu scene file's shop parts: the shop panel's sections (special offer,
 // daily deals with the video-for-gems card, gem packs, coin packs, chests), its card prefabs and the
 // content-info window; and the home panel's promotion button, offline-gold button and gift button.
 // The design values are in Design.cs and DesignShop.cs.
