@@ -223,6 +223,11 @@ public class ShopTests : GameTest
         Restart();
         Assert.Equal("offer_starter", SpecialOfferManager.Instance.CurrentOffer.Key);
         Assert.Equal(start, TimeStamp.ToEpochTime(SpecialOfferManager.Instance.CurrentOffer.StartTime));
+        // Five minutes left: the countdown pads its seconds.
+        Restart(("SpecialOfferManager", "SpecialTime", Epoch(TimeSpan.FromSeconds(308 - 259200))));
+        OpenShop();
+        Engine.Step(0.02f);
+        Assert.Matches(@"^5:0[5-7]$", Find<UISpecialOffer>().Timer.text);
 
         Restart(("SpecialOfferManager", "SpecialTime", Epoch(TimeSpan.FromHours(-73))), ("Player", "GamePlayed", 5));
         Assert.Null(SpecialOfferManager.Instance.CurrentOffer);
