@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         /// <summary>Binds the calling thread to the Java VM; 0 means success.</summary>
         public static int AttachCurrentThread() => 0;
-        public static int DetachCurrentThread() => 0;
     }
 
     /// <summary>A Java object: here a C# object of the Java-class stand-in.</summary>
@@ -55,7 +54,6 @@ namespace UnityEngine
             throw new AndroidJavaException("java.lang.NoSuchFieldError: no static field with name='" + fieldName + "' in class " + mType.FullName);
         }
 
-        public IntPtr GetRawObject() => IntPtr.Zero;
         public void Dispose() { }
 
         object CallMethod(string methodName, bool isStatic, object[] args)

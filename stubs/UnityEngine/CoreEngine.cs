@@ -302,7 +302,7 @@ namespace UnityEngine
 
         static object CloneAsset(Object original)
         {
-            var copy = (Object)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(original.GetType());
+            var copy = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(original.GetType());
             foreach (var f in AllFields(original.GetType())) f.SetValue(copy, f.GetValue(original));
             copy.name = original.name + "(Clone)";
             return copy;
@@ -341,7 +341,7 @@ namespace UnityEngine
         }
 
         internal static bool IsSerialized(FieldInfo f) =>
-            !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+            !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
             && f.DeclaringType.Assembly != typeof(Object).Assembly;
 
         static void CopyFields(object from, object to, Dictionary<object, object> map)
@@ -375,7 +375,7 @@ namespace UnityEngine
             }
             if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && type.Assembly != typeof(object).Assembly)
             {
-                var copy = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+                var copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
                 foreach (var f in AllFields(type)) f.SetValue(copy, IsSerialized(f) ? CopyValue(f.GetValue(value), map, depth + 1) : f.GetValue(value));
                 return copy;
             }
@@ -491,7 +491,6 @@ namespace UnityEngine
         internal bool mDone;
         public bool isDone => mDone;
         public float progress => mDone ? 1f : 0.9f * Mathf.Clamp01(1f - (mReadyFrame - Engine.Frame) / 2f);
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public static class Time
@@ -502,10 +501,8 @@ namespace UnityEngine
         public static float unscaledDeltaTime => sUnscaledDeltaTime;
         public static float time => sTime;
         public static float unscaledTime => sUnscaledTime;
-        public static float realtimeSinceStartup => sUnscaledTime;
         public static float timeScale { get => sTimeScale; set => sTimeScale = Math.Max(0f, value); }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static int frameCount => Engine.Frame;
         internal static void Advance(float dt)
         {
             sUnscaledDeltaTime = dt; sUnscaledTime += dt;
@@ -528,7 +525,6 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static bool isFocused { get; internal set; } = true;
         public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>The data folder: the GAME_DATA_PATH environment variable, or a folder under the user's home.</summary>
         public static string persistentDataPath
@@ -565,7 +561,6 @@ namespace UnityEngine.SceneManagement
         public string name => mName;
     }
 
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {

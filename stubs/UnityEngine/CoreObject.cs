@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public virtual string name { get => mName; set => mName = value; }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         static bool IsNull(Object o) => (object)o == null || o.mDestroyed;
@@ -36,7 +35,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Engine.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -163,7 +161,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Engine.GameObjects.FirstOrDefault(g => !g.mDestroyed && g.activeInHierarchy && g.name == name);
         public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.GameObjects.Where(g => !g.mDestroyed && g.activeInHierarchy && g.tag == tag).ToArray();
     }
 
@@ -212,7 +209,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.mStopped = true; }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -252,15 +248,10 @@ namespace UnityEngine
             if (!wasActive && isActive) Engine.Activate(gameObject);
             else if (wasActive && !isActive) Engine.Deactivate(gameObject);
         }
-        public void SetAsLastSibling() { if (mParent == null) return; mParent.mChildren.Remove(this); mParent.mChildren.Add(this); }
-        public void SetAsFirstSibling() { if (mParent == null) return; mParent.mChildren.Remove(this); mParent.mChildren.Insert(0, this); }
-        public void SetSiblingIndex(int i) { if (mParent == null) return; mParent.mChildren.Remove(this); mParent.mChildren.Insert(Math.Min(i, mParent.mChildren.Count), this); }
-        public int GetSiblingIndex() => mParent == null ? 0 : mParent.mChildren.IndexOf(this);
 
         public Vector3 localPosition { get => mLocalPosition; set => mLocalPosition = value; }
         public Quaternion localRotation { get => mLocalRotation; set => mLocalRotation = value; }
         public Vector3 localScale { get => mLocalScale; set => mLocalScale = value; }
-        public Vector3 localEulerAngles { get => mLocalRotation.eulerAngles; set => mLocalRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale);
 
         public Vector3 position

@@ -19,8 +19,6 @@ namespace UnityEngine.Events
             if (i >= 0) mListeners = mListeners.Where((d, j) => j != i).ToArray();
         }
 
-        /// <summary>Removes every listener added from script.</summary>
-        public void RemoveAllListeners() => mListeners = new Delegate[0];
     }
 
     /// <summary>An event the widgets raise (Button.onClick); listeners run in the order they were added.</summary>

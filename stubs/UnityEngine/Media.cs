@@ -44,9 +44,6 @@ namespace UnityEngine
     /// <summary>The state an Animator is in: the one last played (no controller runs).</summary>
     public struct AnimatorStateInfo
     {
-        readonly string mName;
-        internal AnimatorStateInfo(string name) { mName = name; }
-        public bool IsName(string name) => mName != null && (mName == name || mName.EndsWith("." + name, StringComparison.Ordinal));
         public float normalizedTime => 0f;
         public float length => 0f;
     }
@@ -75,15 +72,12 @@ namespace UnityEngine
         public void Play(string stateName) => mState = stateName;
         public void Play(string stateName, int layer) => mState = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => mState = stateName;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(mState);
     }
 
     /// <summary>Script attached to an Animator state; the stand-in has no state machine that calls it.</summary>
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     /// <summary>Legacy animation player: keeps its clip and whether it plays.</summary>
@@ -112,7 +106,6 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get => mVolume; set => mVolume = Mathf.Clamp01(value); }
-        public bool mute { get; set; }
         public bool loop { get; set; }
         public bool isPlaying => mPlaying && isActiveAndEnabled;
 

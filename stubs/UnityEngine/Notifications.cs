@@ -74,8 +74,6 @@ namespace Unity.Notifications.Android
             return id;
         }
 
-        public static void CancelNotification(int id) => sScheduled.RemoveAll(n => n.Id == id);
-        public static void CancelAllScheduledNotifications() => sScheduled.Clear();
         public static void CancelAllNotifications() => sScheduled.Clear();
     }
 }

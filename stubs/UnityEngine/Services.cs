@@ -107,16 +107,12 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value ?? "");
 
         /// <summary>The stored int, or defaultValue when the key is missing or holds another kind.</summary>
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public struct Resolution
@@ -135,10 +131,7 @@ namespace UnityEngine
         /// <summary>The size the game renders at; the start may set it, and SetResolution changes it.</summary>
         public static int width { get => sWidth; set => sWidth = value; }
         public static int height { get => sHeight; set => sHeight = value; }
-        public static float dpi { get; set; } = 420f;
         public static bool fullScreen { get; set; } = true;
-        /// <summary>The display's own size, which SetResolution does not change.</summary>
-        public static Resolution currentResolution { get; set; } = new Resolution { width = 1080, height = 1920, refreshRate = 60 };
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
@@ -151,7 +144,6 @@ namespace UnityEngine
     public static class QualitySettings
     {
         static int sLevel;
-        public static int GetQualityLevel() => sLevel;
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => sLevel = Math.Max(0, index);
     }
 
@@ -190,7 +182,6 @@ namespace UnityEngine
 
         // Hooks for the start and the tests.
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
-        public static void SetTouchCount(int count) => touchCount = Math.Max(0, count);
         /// <summary>Presses the key: GetKeyDown answers true until the end of the current frame.</summary>
         public static void PressKey(KeyCode key) => sDown.Add(key);
         /// <summary>Called by the engine loop at the end of each frame: keys pressed in it are no longer "down".</summary>

@@ -14,7 +14,6 @@ namespace UnityEngine
         public float alpha { get => mAlpha; set => mAlpha = Mathf.Clamp01(value); }
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     /// <summary>Edge offsets of a layout (padding).</summary>
@@ -38,7 +37,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public virtual bool raycastTarget { get; set; } = true;
     }
 
     public class Text : Graphic
@@ -84,7 +82,6 @@ namespace UnityEngine.UI
             get => mIsOn;
             set { if (mIsOn == value) return; mIsOn = value; onValueChanged.Invoke(value); }
         }
-        public void SetIsOnWithoutNotify(bool value) => mIsOn = value;
     }
 
     public class Slider : Selectable
@@ -100,7 +97,6 @@ namespace UnityEngine.UI
 
         /// <summary>Kept between minValue and maxValue (rounded with wholeNumbers); a change raises onValueChanged.</summary>
         public float value { get => mValue; set => Set(value, true); }
-        public void SetValueWithoutNotify(float input) => Set(input, false);
 
         void Set(float input, bool notify)
         {
