@@ -310,13 +310,13 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> map, bool isRoot)
         {
-            var go = new GameObject(isRoot ? source.name + "(Clone)" : source.name) { tag = source.tag, layer = source.layer };
+            var go = new GameObject(isRoot ? source.name + "(Clone)" : source.name) { tag = source.tag };
             go.mActiveSelf = false;
             map[source] = go;
             map[source.transform] = go.transform;
             var st = (RectTransform)source.transform; var dt = (RectTransform)go.transform;
             dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
-            dt.sizeDelta = st.sizeDelta; dt.anchorMin = st.anchorMin; dt.anchorMax = st.anchorMax; dt.pivot = st.pivot;
+            dt.sizeDelta = st.sizeDelta; dt.anchorMin = st.anchorMin; dt.anchorMax = st.anchorMax;
             if (parent != null) dt.SetParent(parent, false);
             foreach (var c in source.mComponents)
             {
@@ -461,18 +461,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> mPredicate;
-        public WaitUntil(Func<bool> predicate) { mPredicate = predicate; }
-        public override bool keepWaiting => !mPredicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> mPredicate;
-        public WaitWhile(Func<bool> predicate) { mPredicate = predicate; }
-        public override bool keepWaiting => mPredicate();
     }
 
     public sealed class Coroutine : YieldInstruction

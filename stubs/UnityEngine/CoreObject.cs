@@ -8,7 +8,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, HideInHierarchy = 1 }
 
 #pragma warning disable CS0660, CS0661
     public class Object
@@ -95,8 +95,6 @@ namespace UnityEngine
         public Transform transform => mTransform;
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
         public bool activeSelf => mActiveSelf;
         public bool activeInHierarchy => !mDestroyed && mActiveSelf && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy);
         public UnityEngine.SceneManagement.Scene scene => new UnityEngine.SceneManagement.Scene(mScene);
@@ -122,7 +120,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => mComponents.FirstOrDefault(c => !c.mDestroyed && type.IsInstanceOfType(c));
-        public T[] GetComponents<T>() => mComponents.Where(c => !c.mDestroyed && c is T).Cast<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
@@ -138,16 +135,6 @@ namespace UnityEngine
             foreach (var c in go.mComponents) if (!c.mDestroyed && c is T t) list.Add(t);
             foreach (var child in go.mTransform.mChildren.ToArray()) Collect(child.gameObject, includeInactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = mTransform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null && !c.Equals(null)) return c;
-            }
-            return default;
-        }
-
         public void SetActive(bool value)
         {
             if (mDestroyed || mActiveSelf == value) return;
@@ -157,11 +144,7 @@ namespace UnityEngine
             else if (wasActive && !activeInHierarchy) Engine.Deactivate(this);
         }
 
-        public void SendMessage(string methodName) { foreach (var c in mComponents.ToArray()) Engine.Send(c, methodName); }
 
-        public static GameObject Find(string name) => Engine.GameObjects.FirstOrDefault(g => !g.mDestroyed && g.activeInHierarchy && g.name == name);
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.GameObjects.Where(g => !g.mDestroyed && g.activeInHierarchy && g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -174,16 +157,12 @@ namespace UnityEngine
         public Transform transform => mGameObject?.transform;
         public override string name { get => mGameObject?.name ?? base.name; set { if (mGameObject != null) mGameObject.name = value; else base.name = value; } }
         public string tag { get => mGameObject.tag; set => mGameObject.tag = value; }
-        public bool CompareTag(string t) => mGameObject.CompareTag(t);
         public T GetComponent<T>() => mGameObject.GetComponent<T>();
         public Component GetComponent(Type type) => mGameObject.GetComponent(type);
-        public T[] GetComponents<T>() => mGameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => mGameObject.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => mGameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => mGameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => mGameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => mGameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => mGameObject.SendMessage(methodName);
     }
 
     public class Behaviour : Component
@@ -223,17 +202,6 @@ namespace UnityEngine
         public int childCount => mChildren.Count;
         public Transform GetChild(int index) => mChildren[index];
         public IEnumerator GetEnumerator() => mChildren.ToList().GetEnumerator();
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (var part in n.Split('/'))
-            {
-                t = t.mChildren.FirstOrDefault(c => c.name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
-
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -295,7 +263,5 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }
