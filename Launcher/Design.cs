@@ -53,13 +53,6 @@ namespace Launcher
             return go.AddComponent<T>();
         }
 
-        static T Child<T>(Transform parent, string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
-        }
-
         static Number[] Costs(params double[] values) => values.Select(v => (Number)v).ToArray();
 
         // ---- prefabs (created once per boot, by the Login builder) ----
@@ -113,7 +106,7 @@ namespace Launcher
 
         static void Provider<T>(Transform parent, AdProviders type, AdPlatform platform) where T : AdProviderControler
         {
-            var p = Child<T>(parent, type + "Controler");
+            var p = SceneBuilders.Add<T>(parent, type + "Controler");
             p.ProviderType = type;
             p.Platform = platform;
         }
@@ -121,13 +114,13 @@ namespace Launcher
         /// <summary>The three markets under the IAPManager.</summary>
         public static void Markets(Transform iapManager)
         {
-            var bazaar = Child<CafeBazarIAP>(iapManager, "CafeBazarIAP");
+            var bazaar = SceneBuilders.Add<CafeBazarIAP>(iapManager, "CafeBazarIAP");
             bazaar.MarketType = global::Markets.CafeBazaar;
             bazaar.PublicKey = "YOUR_MARKET_PUBLIC_KEY";
-            var myket = Child<MyketIAP>(iapManager, "MyketIAP");
+            var myket = SceneBuilders.Add<MyketIAP>(iapManager, "MyketIAP");
             myket.MarketType = global::Markets.Myket;
             myket.gameObject.AddComponent<StoreHandler>();
-            Child<CharkhoonehIAP>(iapManager, "CharkhoonehIAP").MarketType = global::Markets.Charkhooneh;
+            SceneBuilders.Add<CharkhoonehIAP>(iapManager, "CharkhoonehIAP").MarketType = global::Markets.Charkhooneh;
         }
 
         public static void Market(MarketManager market) => market.CurrentMarket = MarketOfBuild();
@@ -206,7 +199,7 @@ namespace Launcher
         {
             manager.WidgetsData = WidgetTable.Select(w => new WidgetData { Type = w.type, MaxLevel = 10, EnDescription = w.en, FaDescription = w.fa }).ToArray();
             foreach (var w in WidgetTable)
-                ((Widget)Child<Transform>(manager.transform, w.type.ToString()).gameObject.AddComponent(w.widget)).TypeOfWidget = w.type;
+                ((Widget)SceneBuilders.Add<Transform>(manager.transform, w.type.ToString()).gameObject.AddComponent(w.widget)).TypeOfWidget = w.type;
         }
 
         static readonly (Type perk, int energy, float duration, int coins, int gems)[] PerkTable =
@@ -229,7 +222,7 @@ namespace Launcher
         {
             foreach (var p in PerkTable)
             {
-                var perk = (Perk)Child<Transform>(perkManager, p.perk.Name).gameObject.AddComponent(p.perk);
+                var perk = (Perk)SceneBuilders.Add<Transform>(perkManager, p.perk.Name).gameObject.AddComponent(p.perk);
                 perk.EnergyNeed = p.energy;
                 perk.BaseDuration = p.duration;
                 perk.BuyCoinCost = p.coins;
@@ -274,7 +267,7 @@ namespace Launcher
             }).ToArray();
             foreach (var g in GunTable)
             {
-                var gun = Child<Gun>(g.type == GunType.MG ? moveable.transform : manager.transform, g.type.ToString());
+                var gun = SceneBuilders.Add<Gun>(g.type == GunType.MG ? moveable.transform : manager.transform, g.type.ToString());
                 gun.gameObject.AddComponent<AudioSource>();
                 gun.typeOfGun = g.type;
                 gun.GunProperty = new GunData
@@ -307,7 +300,7 @@ namespace Launcher
             manager.Icon = boxes.Select(b => new Sprite { name = b.Item1 + "Icon" }).ToArray();
             manager.Boxes = boxes.Select(b =>
             {
-                var box = Child<LootBox>(manager.transform, b.Item1 + "Box");
+                var box = SceneBuilders.Add<LootBox>(manager.transform, b.Item1 + "Box");
                 box.gameObject.AddComponent<Animator>();
                 box.TypeOfBox = b.Item1;
                 box.LootBoxInfo = new lootBoxInfo { NumberOfType = b.Item2, NumberOfCard = b.Item3 };
@@ -376,7 +369,7 @@ namespace Launcher
         {
             window.QualityText = new[] { "HIGH", "MEDIUM", "LOW" }.Select(q =>
             {
-                var text = Child<Text>(window.transform, q);
+                var text = SceneBuilders.Add<Text>(window.transform, q);
                 text.text = q;
                 return text;
             }).ToArray();

@@ -81,13 +81,13 @@ namespace Launcher
             Carrier = NewEnemy<ArmouredCarrier>("ArmoredCar", EnemyType.ArmoredCar, EnemyArmorType.Heavy, EnemyMovementType.Grounded, 5, 4, 2f, 1f);
             Carrier.ShootingDistance = 35f;
             Carrier.gameObject.AddComponent<AudioSource>();
-            Carrier.DoorsAnimator = new[] { -1, 1 }.Select(side => { var door = Child<Animator>(Carrier.transform, side < 0 ? "LeftDoor" : "RightDoor"); door.transform.localPosition = new Vector3(side, 1.5f, 0); return door; }).ToArray();
-            Carrier.Poses = Carrier.DoorsAnimator.Select(door => { var pose = Child<Transform>(Carrier.transform, door.name + "Pose"); pose.localPosition = door.transform.localPosition + Vector3.up; return pose; }).ToArray();
-            Carrier.Gunner = Child<Animator>(Carrier.transform, "Gunner").gameObject;
-            Carrier.RocketLauncher = Child<Animator>(Carrier.transform, "RocketLauncher").gameObject;
-            Carrier.GunRifeling = Child<Transform>(Carrier.transform, "GunRifeling");
+            Carrier.DoorsAnimator = new[] { -1, 1 }.Select(side => { var door = SceneBuilders.Add<Animator>(Carrier.transform, side < 0 ? "LeftDoor" : "RightDoor"); door.transform.localPosition = new Vector3(side, 1.5f, 0); return door; }).ToArray();
+            Carrier.Poses = Carrier.DoorsAnimator.Select(door => { var pose = SceneBuilders.Add<Transform>(Carrier.transform, door.name + "Pose"); pose.localPosition = door.transform.localPosition + Vector3.up; return pose; }).ToArray();
+            Carrier.Gunner = SceneBuilders.Add<Animator>(Carrier.transform, "Gunner").gameObject;
+            Carrier.RocketLauncher = SceneBuilders.Add<Animator>(Carrier.transform, "RocketLauncher").gameObject;
+            Carrier.GunRifeling = SceneBuilders.Add<Transform>(Carrier.transform, "GunRifeling");
             Carrier.GunRifeling.localPosition = new Vector3(0, 2, -2);
-            Carrier.RocketRifeling = Child<Transform>(Carrier.transform, "RocketRifeling");
+            Carrier.RocketRifeling = SceneBuilders.Add<Transform>(Carrier.transform, "RocketRifeling");
             Carrier.RocketRifeling.localPosition = new Vector3(0, 3, -2);
             Carrier.GunEffect = MuzzleFlash;
             Carrier.RocketBullet = Rocket;
@@ -99,7 +99,7 @@ namespace Launcher
             TankBoss.SpawnEnemy = Jeep;
             TankBoss.SpawnRate = 0.5f;
             TankBoss.initializeType = EnemyInitializeType.Normal;
-            TankBoss.SpawnTransform = Child<Transform>(TankBoss.transform, "SpawnTransform");
+            TankBoss.SpawnTransform = SceneBuilders.Add<Transform>(TankBoss.transform, "SpawnTransform");
             TankBoss.SpawnTransform.localPosition = new Vector3(0, 0, -4);
             TankBoss.Effect = SpawnSmoke;
 
@@ -176,11 +176,11 @@ namespace Launcher
             enemy.CenterOffset = body;
             enemy.Damage = damage;
             enemy.AttackInterval = interval;
-            enemy.IndictorTransform = Child<Transform>(enemy.transform, "Indicator");
+            enemy.IndictorTransform = SceneBuilders.Add<Transform>(enemy.transform, "Indicator");
             enemy.IndictorTransform.localPosition = body + Vector3.up * 2;
             if (movement == EnemyMovementType.Grounded)
             {
-                var parachute = Child<Parachute>(enemy.transform, "Parachute");
+                var parachute = SceneBuilders.Add<Parachute>(enemy.transform, "Parachute");
                 parachute.gameObject.AddComponent<Animator>();
                 parachute.gameObject.SetActive(false);
             }
@@ -192,9 +192,9 @@ namespace Launcher
         {
             var moveable = manager.MoveAbleGun.transform;
             moveable.position = GunPosition;
-            manager.GunCamera = Child<Camera>(moveable, "GunCamera");
+            manager.GunCamera = SceneBuilders.Add<Camera>(moveable, "GunCamera");
             manager.GunCamera.fieldOfView = 60f;
-            manager.Target = Child<Transform>(moveable, "Target");
+            manager.Target = SceneBuilders.Add<Transform>(moveable, "Target");
             manager.Target.localPosition = new Vector3(0, 0, 200);
         }
 
@@ -212,7 +212,7 @@ namespace Launcher
         {
             var place = GunPlaces.First(p => p.type == gun.typeOfGun);
             gun.transform.localPosition = place.position;
-            gun.Rifling = Child<Transform>(gun.transform, "Rifling");
+            gun.Rifling = SceneBuilders.Add<Transform>(gun.transform, "Rifling");
             gun.Rifling.localPosition = new Vector3(0, 0.5f, 1);
             gun.BulletPrfab = GunBullets[gun.typeOfGun];
             gun.GunProperty.AOE = place.aoe;

@@ -16,8 +16,8 @@ namespace Launcher
         /// </summary>
         public static void LootBoxCards(UILootBoxWindow window)
         {
-            window.Cards = Enumerable.Range(1, 5).Select(i => Child<UILootBoxCard>(window.transform, "Card" + i)).ToArray();
-            window.TapText = Child<Transform>(window.transform, "TapText").gameObject;
+            window.Cards = Enumerable.Range(1, 5).Select(i => SceneBuilders.Add<UILootBoxCard>(window.transform, "Card" + i)).ToArray();
+            window.TapText = SceneBuilders.Add<Transform>(window.transform, "TapText").gameObject;
             Label(window.TapText.transform, "TAP TO CONTINUE", "برای ادامه لمس کنید");
         }
 
@@ -34,10 +34,10 @@ namespace Launcher
                 if (sAchivmentCard == null)
                 {
                     var card = Prefab<UIAchivmentCard>("UIAchivmentCard");
-                    card.Stars = Enumerable.Range(1, 3).Select(i => Child<Transform>(card.transform, "Star" + i).gameObject).ToArray();
-                    card.ClaimButton = Child<Button>(card.transform, "ClaimButton").gameObject;
+                    card.Stars = Enumerable.Range(1, 3).Select(i => SceneBuilders.Add<Transform>(card.transform, "Star" + i).gameObject).ToArray();
+                    card.ClaimButton = SceneBuilders.Add<Button>(card.transform, "ClaimButton").gameObject;
                     Label(card.ClaimButton.transform, "CLAIM", "دریافت");
-                    card.CompleteLayout = Child<Transform>(card.transform, "CompleteLayout").gameObject;
+                    card.CompleteLayout = SceneBuilders.Add<Transform>(card.transform, "CompleteLayout").gameObject;
                     Label(card.CompleteLayout.transform, "COMPLETED", "تکمیل شد");
                     sAchivmentCard = card;
                 }

@@ -22,7 +22,7 @@ namespace Launcher
         /// <summary>A label in both languages: a Text that LanguageText fills with the current language's words.</summary>
         public static LanguageText Label(Transform parent, string en, string fa)
         {
-            var label = Child<Text>(parent, "Label").gameObject.AddComponent<LanguageText>();
+            var label = SceneBuilders.Add<Text>(parent, "Label").gameObject.AddComponent<LanguageText>();
             label.EnText = en;
             label.FaText = fa;
             return label;
@@ -31,33 +31,33 @@ namespace Launcher
         /// <summary>The loot-box claim button: the next box's icon on it, the count in a badge beside it.</summary>
         public static void LootBoxButton(MUILootBoxReward button)
         {
-            button.ClaimButton = Child<Button>(button.transform, "ClaimButton").gameObject;
-            button.LastUnclaimedChest = Child<Image>(button.ClaimButton.transform, "LastUnclaimedChest");
-            button.UnClaimedNumberField = Child<Image>(button.transform, "UnClaimedNumberField").gameObject;
-            button.UnClaimedNumberText = Child<Text>(button.UnClaimedNumberField.transform, "UnClaimedNumberText");
+            button.ClaimButton = SceneBuilders.Add<Button>(button.transform, "ClaimButton").gameObject;
+            button.LastUnclaimedChest = SceneBuilders.Add<Image>(button.ClaimButton.transform, "LastUnclaimedChest");
+            button.UnClaimedNumberField = SceneBuilders.Add<Image>(button.transform, "UnClaimedNumberField").gameObject;
+            button.UnClaimedNumberText = SceneBuilders.Add<Text>(button.UnClaimedNumberField.transform, "UnClaimedNumberText");
         }
 
         /// <summary>The reward overlay: the amount inside its count layout (hidden for a level-up box).</summary>
         public static void BigReward(UIBigReward reward)
         {
-            reward.CountLayout = Child<Transform>(reward.transform, "CountLayout").gameObject;
-            reward.AmountText = Child<Text>(reward.CountLayout.transform, "AmountText");
+            reward.CountLayout = SceneBuilders.Add<Transform>(reward.transform, "CountLayout").gameObject;
+            reward.AmountText = SceneBuilders.Add<Text>(reward.CountLayout.transform, "AmountText");
         }
 
         /// <summary>The welcome-back window's words in both languages (it shows the current language's).</summary>
         public static void BackReward(MUIBackReward window)
         {
-            window.EnDescrition = Child<Text>(window.transform, "EnDescrition");
+            window.EnDescrition = SceneBuilders.Add<Text>(window.transform, "EnDescrition");
             window.EnDescrition.text = "Welcome back, commander! A gift for your return.";
-            window.FaDescrition = Child<Text>(window.transform, "FaDescrition");
+            window.FaDescrition = SceneBuilders.Add<Text>(window.transform, "FaDescrition");
             window.FaDescrition.text = "خوش برگشتی فرمانده! هدیه ای برای بازگشت تو.";
         }
 
         /// <summary>The perk info window: one icon and one energy label.</summary>
         public static void PerkInfo(MUIPerkInfo info)
         {
-            info.Icons = new[] { Child<Image>(info.transform, "Icon") };
-            info.EnergyText = new[] { Child<Text>(info.transform, "Energy") };
+            info.Icons = new[] { SceneBuilders.Add<Image>(info.transform, "Icon") };
+            info.EnergyText = new[] { SceneBuilders.Add<Text>(info.transform, "Energy") };
         }
 
         /// <summary>
@@ -67,13 +67,13 @@ namespace Launcher
         public static void MenuWindows(UIManager ui)
         {
             var window = ui.SettingWindow;
-            window.MusicToggle = Child<Toggle>(window.transform, "MusicToggle");
+            window.MusicToggle = SceneBuilders.Add<Toggle>(window.transform, "MusicToggle");
             window.MusicToggle.isOn = true;
             window.MusicToggle.onValueChanged.AddListener(_ => window.Music_Onclick());
-            window.SoundToggle = Child<Toggle>(window.transform, "SoundToggle");
+            window.SoundToggle = SceneBuilders.Add<Toggle>(window.transform, "SoundToggle");
             window.SoundToggle.isOn = true;
             window.SoundToggle.onValueChanged.AddListener(_ => window.Sound_Onclick());
-            window.SenseSlider = Child<Slider>(window.transform, "SenseSlider");
+            window.SenseSlider = SceneBuilders.Add<Slider>(window.transform, "SenseSlider");
             window.SenseSlider.onValueChanged.AddListener(_ => window.ChangeSesitivity());
             Label(window.transform, "SETTINGS", "تنظیمات");
             Label(ui.LanguageWindow.transform, "LANGUAGE", "زبان");

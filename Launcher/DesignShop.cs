@@ -30,7 +30,7 @@ namespace Launcher
             // The card count row holds its number (RefreshContenData reads the Text under it).
             var amount = new GameObject("CardAmount");
             amount.transform.SetParent(ShopCard.transform, false);
-            Child<Text>(amount.transform, "Count");
+            SceneBuilders.Add<Text>(amount.transform, "Count");
             ShopCard.CardAmount = amount;
             FreeGiftCard = Prefab<MUIFreeGift>("MUIFreeGift");
             DailyOfferCard = Prefab<MUIDailyOfferCard>("MUIDailyOfferCard");
