@@ -42,16 +42,11 @@ namespace Launcher
             throw new MissingFieldException(obj.GetType().Name, name);
         }
 
-        /// <summary>The inactive, persistent root of the prefab templates (see CONTRACT): they never wake.</summary>
+        /// <summary>The inactive, persistent root of the prefab templates: they never wake.</summary>
         public static GameObject Prefabs { get; private set; }
 
         /// <summary>A prefab template: an active object under the inactive Prefabs root; Instantiate names its clones "name(Clone)".</summary>
-        public static T Prefab<T>(string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(Prefabs.transform, false);
-            return go.AddComponent<T>();
-        }
+        public static T Prefab<T>(string name) where T : Component => SceneBuilders.Add<T>(Prefabs.transform, name);
 
         static Number[] Costs(params double[] values) => values.Select(v => (Number)v).ToArray();
 
