@@ -13,14 +13,12 @@ namespace Launcher
         {
             var p = panel.transform;
             panel.DebugButton = Add<Button>(p, "DebugButton").gameObject;
-            var window = new GameObject("ButtonWindow");
-            window.transform.SetParent(p, false);
-            sHidden.Add(window);
-            panel.ButtonWindow = window;
+            var window = Child(p, "ButtonWindow");
+            panel.ButtonWindow = Hide(window.gameObject);
             panel.FpsText = Add<Text>(p, "FpsText");
-            panel.StageNumber = Add<Text>(window.transform, "StageNumber");
+            panel.StageNumber = Add<Text>(window, "StageNumber");
             // The dropdown's On Value Changed calls ValueChange, as the scene wired it.
-            panel.WidgetDropDone = Add<Dropdown>(window.transform, "WidgetDropDone");
+            panel.WidgetDropDone = Add<Dropdown>(window, "WidgetDropDone");
             panel.WidgetDropDone.onValueChanged.AddListener(_ => panel.ValueChange());
         }
     }

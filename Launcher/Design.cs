@@ -1,78 +1,73 @@
 // The design data that the scene files and prefabs held in Unity, in its plainest working form, in one place:
-// every value a manager reads from its serialized fields, and the prefab templates.
+// every serialized value a manager needs beyond its script's own defaults, and the prefab templates.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
+using static Launcher.SceneBuilders;
 
 namespace Launcher
 {
     public static partial class Design
     {
-        // ---- helpers ----
+        // ---- reflection (the tests read and set private state with Get and Set; Start finds widgets with Member) ----
 
-        /// <summary>Sets a field (public or private, declared anywhere up the class chain) or a settable property.</summary>
+        /// <summary>The field or property of that name, public or private, declared anywhere up the class chain; null if none.</summary>
+        internal static MemberInfo Member(Type type, string name)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var member = (MemberInfo)t.GetField(name, all) ?? t.GetProperty(name, all);
+                if (member != null) return member;
+            }
+            return null;
+        }
+
         public static void Set(object obj, string name, object value)
         {
-            for (var t = obj.GetType(); t != null; t = t.BaseType)
+            switch (Member(obj.GetType(), name))
             {
-                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                var f = t.GetField(name, all);
-                if (f != null) { f.SetValue(obj, value); return; }
-                var p = t.GetProperty(name, all);
-                if (p != null && p.CanWrite) { p.SetValue(obj, value); return; }
+                case FieldInfo f: f.SetValue(obj, value); break;
+                case PropertyInfo p: p.SetValue(obj, value); break;
+                default: throw new MissingFieldException(obj.GetType().Name, name);
             }
-            throw new MissingFieldException(obj.GetType().Name, name);
         }
 
-        /// <summary>Reads a field or property the same way (tests read private state with it).</summary>
         public static T Get<T>(object obj, string name)
         {
-            for (var t = obj.GetType(); t != null; t = t.BaseType)
+            switch (Member(obj.GetType(), name))
             {
-                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                var f = t.GetField(name, all);
-                if (f != null) return (T)f.GetValue(obj);
-                var p = t.GetProperty(name, all);
-                if (p != null && p.CanRead) return (T)p.GetValue(obj);
+                case FieldInfo f: return (T)f.GetValue(obj);
+                case PropertyInfo p: return (T)p.GetValue(obj);
+                default: throw new MissingFieldException(obj.GetType().Name, name);
             }
-            throw new MissingFieldException(obj.GetType().Name, name);
         }
 
-        /// <summary>The inactive, persistent root of the prefab templates: they never wake.</summary>
-        public static GameObject Prefabs { get; private set; }
-
-        /// <summary>A prefab template: an active object under the inactive Prefabs root; Instantiate names its clones "name(Clone)".</summary>
-        public static T Prefab<T>(string name) where T : Component => SceneBuilders.Add<T>(Prefabs.transform, name);
-
-        static Number[] Costs(params double[] values) => values.Select(v => (Number)v).ToArray();
-
         // ---- prefabs (created once per boot, by the Login builder) ----
+
+        /// <summary>The inactive, persistent root of the prefab templates: they never wake, and Instantiate names
+        /// a template's clones "name(Clone)".</summary>
+        public static Transform Prefabs { get; private set; }
+
         public static UIDialogBox DialogPrefab;
         public static UIAlert AlertPrefab;
         public static UIDropItem CoinDrop, GemDrop, StarDrop, EnergyDrop;
 
         public static void CreatePrefabs()
         {
-            Prefabs = new GameObject("Prefabs");
-            Prefabs.SetActive(false);
-            Object.DontDestroyOnLoad(Prefabs);
-
-            DialogPrefab = Prefab<UIDialogBox>("UIDialogBox");
-            AlertPrefab = Prefab<UIAlert>("UIAlert");
+            Prefabs = Root("Prefabs", true).transform;
+            DialogPrefab = Add<UIDialogBox>(Prefabs, "UIDialogBox");
+            AlertPrefab = Add<UIAlert>(Prefabs, "UIAlert");
             AlertPrefab.AlertColor = Color.red;
-
             CoinDrop = Drop("CoinDrop"); GemDrop = Drop("GemDrop"); StarDrop = Drop("StarDrop"); EnergyDrop = Drop("EnergyDrop");
-
             BattlePrefabs(); // DesignBattle.cs: enemies, bullets, effects, crate, maps' art
+            MenuPrefabs(); // DesignMenu.cs: the menu's cards, buttons and slots
         }
 
         static UIDropItem Drop(string name)
         {
-            var item = Prefab<UIDropItem>(name);
+            var item = Add<UIDropItem>(Prefabs, name);
             item.gameObject.AddComponent<CanvasGroup>();
             item.WaitTime = 0f;
             item.TravelTime = 0.5f;
@@ -91,34 +86,40 @@ namespace Launcher
         }
 
         /// <summary>The four ad networks' controllers under the AdManager; only the Android ones run on the phone.</summary>
-        public static void Ads(Transform adManager)
+        public static void Ads(AdManager manager)
         {
-            Provider<TapsellPlusControler>(adManager, AdProviders.TapsellPlus, AdPlatform.AndroidOnly);
-            Provider<TaplighControler>(adManager, AdProviders.Tapligh, AdPlatform.AndroidOnly);
-            Provider<TapsellControler>(adManager, AdProviders.Tapsell, AdPlatform.AndroidOnly);
-            Provider<DummyControler>(adManager, AdProviders.Dummy, AdPlatform.Editor);
+            Provider<TapsellPlusControler>(manager, AdProviders.TapsellPlus, AdPlatform.AndroidOnly);
+            Provider<TaplighControler>(manager, AdProviders.Tapligh, AdPlatform.AndroidOnly);
+            Provider<TapsellControler>(manager, AdProviders.Tapsell, AdPlatform.AndroidOnly);
+            Provider<DummyControler>(manager, AdProviders.Dummy, AdPlatform.Editor);
         }
 
-        static void Provider<T>(Transform parent, AdProviders type, AdPlatform platform) where T : AdProviderControler
+        static void Provider<T>(AdManager manager, AdProviders type, AdPlatform platform) where T : AdProviderControler
         {
-            var p = SceneBuilders.Add<T>(parent, type + "Controler");
+            var p = Add<T>(manager.transform, type + "Controler");
             p.ProviderType = type;
             p.Platform = platform;
         }
 
         /// <summary>The three markets under the IAPManager.</summary>
-        public static void Markets(Transform iapManager)
+        public static void Markets(IAPManager manager)
         {
-            var bazaar = SceneBuilders.Add<CafeBazarIAP>(iapManager, "CafeBazarIAP");
+            var bazaar = Add<CafeBazarIAP>(manager.transform, "CafeBazarIAP");
             bazaar.MarketType = global::Markets.CafeBazaar;
             bazaar.PublicKey = "YOUR_MARKET_PUBLIC_KEY";
-            var myket = SceneBuilders.Add<MyketIAP>(iapManager, "MyketIAP");
+            var myket = Add<MyketIAP>(manager.transform, "MyketIAP");
             myket.MarketType = global::Markets.Myket;
             myket.gameObject.AddComponent<StoreHandler>();
-            SceneBuilders.Add<CharkhoonehIAP>(iapManager, "CharkhoonehIAP").MarketType = global::Markets.Charkhooneh;
+            Add<CharkhoonehIAP>(manager.transform, "CharkhoonehIAP").MarketType = global::Markets.Charkhooneh;
         }
 
-        public static void Market(MarketManager market) => market.CurrentMarket = MarketOfBuild();
+        /// <summary>The store the build sells through: Cafe Bazaar, or the one the GAME_MARKET environment variable
+        /// names (CafeBazaar, Myket, Charkhooneh).</summary>
+        public static void Market(MarketManager market)
+        {
+            var name = Environment.GetEnvironmentVariable("GAME_MARKET");
+            market.CurrentMarket = string.IsNullOrEmpty(name) ? global::Markets.CafeBazaar : (global::Markets)Enum.Parse(typeof(global::Markets), name, true);
+        }
 
         public static void Shop(ShopManager shop)
         {
@@ -149,12 +150,9 @@ namespace Launcher
             };
         }
 
+        /// <summary>The daily free gifts (RandomGift picks indexes 0..5); the video deal keeps the game's own values.</summary>
         public static void DailyDeals(DailyDealManager deals)
         {
-            deals.VideoForDay = 5;
-            deals.GemAmountForVideo = 5;
-            deals.TimeForNextAdd = 30f;
-            // RandomGift picks indexes 0..5.
             deals.Gifts = new[]
             {
                 new DailyFree { Type = RewardType.Coin, Count = 10 },
@@ -166,12 +164,9 @@ namespace Launcher
             };
         }
 
+        /// <summary>The energy's refill time and maximum; its prices keep the game's own values.</summary>
         public static void Energy(EnergyManager energy)
         {
-            energy.LevelEnergy = 5;
-            energy.VideoEnergy = 5;
-            energy.BuyEnergyAmount = 20;
-            energy.EnegyGemCost = 1;
             energy.RefilTime = 300f;
             energy.BaseEnergy = 30;
         }
@@ -194,7 +189,7 @@ namespace Launcher
         {
             manager.WidgetsData = WidgetTable.Select(w => new WidgetData { Type = w.type, MaxLevel = 10, EnDescription = w.en, FaDescription = w.fa }).ToArray();
             foreach (var w in WidgetTable)
-                ((Widget)SceneBuilders.Add<Transform>(manager.transform, w.type.ToString()).gameObject.AddComponent(w.widget)).TypeOfWidget = w.type;
+                ((Widget)Child(manager.transform, w.type.ToString()).gameObject.AddComponent(w.widget)).TypeOfWidget = w.type;
         }
 
         static readonly (Type perk, int energy, float duration, int coins, int gems)[] PerkTable =
@@ -212,20 +207,21 @@ namespace Launcher
             (typeof(PerkEMP), 4, 5f, 0, 30),
         };
 
-        /// <summary>The ten perks under the PerkManager, each object named after its class (its save key).</summary>
-        public static void Perks(Transform perkManager)
+        /// <summary>The ten perks under the PerkManager, each object named after its class (its save key);
+        /// the missile rush fires homing missiles.</summary>
+        public static void Perks(PerkManager manager)
         {
             foreach (var p in PerkTable)
             {
-                var perk = (Perk)SceneBuilders.Add<Transform>(perkManager, p.perk.Name).gameObject.AddComponent(p.perk);
+                var perk = (Perk)Child(manager.transform, p.perk.Name).gameObject.AddComponent(p.perk);
                 perk.EnergyNeed = p.energy;
                 perk.BaseDuration = p.duration;
                 perk.BuyCoinCost = p.coins;
                 perk.BuyGemCost = p.gems;
                 double first = Math.Max(100, p.coins / 2);
-                perk.LevelUpCost = Costs(first, first * 3, first * 9, first * 27);
+                perk.LevelUpCost = new[] { first, first * 3, first * 9, first * 27 }.Select(cost => (Number)cost).ToArray();
+                if (perk is PerkMissleRush rush) rush.RocketPrefab = Missile;
             }
-            BattlePerks(perkManager); // DesignBattleExtras.cs
         }
 
         public static void PerkSlots(PerkSlotManager slots)
@@ -250,24 +246,21 @@ namespace Launcher
         /// <summary>The unlock order and one gun per entry; the main gun sits under the MoveAbleGun.</summary>
         public static void Guns(GunManager manager)
         {
-            manager.GunRotationSpeed = 50f;
-            var moveable = new GameObject("MoveAbleGun");
-            moveable.transform.SetParent(manager.transform, false);
-            manager.MoveAbleGun = moveable;
+            manager.MoveAbleGun = Child(manager.transform, "MoveAbleGun").gameObject;
             GunRig(manager); // DesignBattle.cs
             manager.UnlockOrder = GunTable.Select(g => new GunBasicData
             {
-                Name = g.name, Type = g.type, BuyWithGem = g.gem, GemCost = g.gem ? (int)g.cost : 0, BuyWithIAP = g.iap,
+                Type = g.type, BuyWithGem = g.gem, GemCost = g.gem ? (int)g.cost : 0, BuyWithIAP = g.iap,
                 EnDescription = g.name, FaDescription = g.name, GunBaseCost = g.cost, GunBaseDPS = g.dps, FirstUpgradeCost = Math.Max(10, g.cost / 10),
             }).ToArray();
             foreach (var g in GunTable)
             {
-                var gun = SceneBuilders.Add<Gun>(g.type == GunType.MG ? moveable.transform : manager.transform, g.type.ToString());
+                var gun = Add<Gun>(g.type == GunType.MG ? manager.MoveAbleGun.transform : manager.transform, g.type.ToString());
                 gun.gameObject.AddComponent<AudioSource>();
                 gun.typeOfGun = g.type;
                 gun.GunProperty = new GunData
                 {
-                    AimType = g.aim, EnemyAttackType = g.target, Range = 200f, BaseFireRate = g.rate, BulletSpeed = 150f, EffectType = g.effect,
+                    AimType = g.aim, EnemyAttackType = g.target, BaseFireRate = g.rate, BulletSpeed = 150f, EffectType = g.effect,
                     EffectDuration = g.effect == AttackEffect.Nothing ? 0f : 3f, SpeedReduction = g.effect == AttackEffect.Freeze ? 0.5f : 0f,
                     EMP = g.effect == AttackEffect.Emp, EffectDPSMultiplier = g.effect == AttackEffect.Poison ? 0.5f : 0f,
                 };
@@ -278,15 +271,10 @@ namespace Launcher
 
         public static void Upgrades(UpgradeManger upgrades)
         {
-            upgrades.Upgrades = Enum.GetValues(typeof(UpgradeType)).Cast<UpgradeType>()
-                .Select(t => new UpgradeData { Type = t, DescriptionEn = t.ToString(), DescriptionFa = t.ToString() }).ToArray();
+            upgrades.Upgrades = Enum.GetValues(typeof(UpgradeType)).Cast<UpgradeType>().Select(t => new UpgradeData { Type = t }).ToArray();
         }
 
-        public static void Deck(DeckManager deck)
-        {
-            deck.HowManyDeckAvailable = 8;
-            deck.HowManyUnlockAtFirst = 3;
-        }
+        public static void Deck(DeckManager deck) => deck.HowManyDeckAvailable = 8;
 
         /// <summary>The four loot boxes in lootBoxType order, with their icons.</summary>
         public static void LootBoxes(LootBoxManager manager)
@@ -295,7 +283,7 @@ namespace Launcher
             manager.Icon = boxes.Select(b => new Sprite { name = b.Item1 + "Icon" }).ToArray();
             manager.Boxes = boxes.Select(b =>
             {
-                var box = SceneBuilders.Add<LootBox>(manager.transform, b.Item1 + "Box");
+                var box = Add<LootBox>(manager.transform, b.Item1 + "Box");
                 box.gameObject.AddComponent<Animator>();
                 box.TypeOfBox = b.Item1;
                 box.LootBoxInfo = new lootBoxInfo { NumberOfType = b.Item2, NumberOfCard = b.Item3 };
@@ -357,18 +345,6 @@ namespace Launcher
                     Step("Releasing the screen opens the perks; a perk costs energy.", "با رها کردن صفحه قدرت ها باز می شوند؛ هر قدرت انرژی می خواهد."),
                 } },
             };
-        }
-
-        /// <summary>The settings window's quality labels, High, Medium, low (GraphicQuality order).</summary>
-        public static void SettingWindow(UISettingWindow window)
-        {
-            window.QualityText = new[] { "HIGH", "MEDIUM", "LOW" }.Select(q =>
-            {
-                var text = SceneBuilders.Add<Text>(window.transform, q);
-                text.text = q;
-                return text;
-            }).ToArray();
-            window.SelectedColor = Color.yellow;
         }
 
         public static void Resolution(ResolutionManager resolution)

@@ -2,10 +2,11 @@
 // layout, the enemies (movement, armour and attack data, the armoured carrier, the boss), their rockets,
 // the guns' bullets, the effects, the crate and the map of ten stages.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
+using static Launcher.SceneBuilders;
 
 namespace Launcher
 {
@@ -34,7 +35,7 @@ namespace Launcher
         public static GameObject DesertFront;
         public static Crate CratePrefab;
         /// <summary>The bullet of each gun type, and a homing missile (the missile-rush perk's).</summary>
-        public static readonly System.Collections.Generic.Dictionary<GunType, Bullet> GunBullets = new System.Collections.Generic.Dictionary<GunType, Bullet>();
+        public static readonly Dictionary<GunType, Bullet> GunBullets = new Dictionary<GunType, Bullet>();
         public static Bullet Missile;
         public static ParticleFX GroundDecal, WaterExplotion, AtomicBombFx, BangEffect, BossExplotion, BigExplosion, NormalExplosion,
             SmallExplotion, AcidRainFx, EmpFx, MuzzleFlash, SpawnSmoke, BulletHit;
@@ -81,14 +82,12 @@ namespace Launcher
             Carrier = NewEnemy<ArmouredCarrier>("ArmoredCar", EnemyType.ArmoredCar, EnemyArmorType.Heavy, EnemyMovementType.Grounded, 5, 4, 2f, 1f);
             Carrier.ShootingDistance = 35f;
             Carrier.gameObject.AddComponent<AudioSource>();
-            Carrier.DoorsAnimator = new[] { -1, 1 }.Select(side => { var door = SceneBuilders.Add<Animator>(Carrier.transform, side < 0 ? "LeftDoor" : "RightDoor"); door.transform.localPosition = new Vector3(side, 1.5f, 0); return door; }).ToArray();
-            Carrier.Poses = Carrier.DoorsAnimator.Select(door => { var pose = SceneBuilders.Add<Transform>(Carrier.transform, door.name + "Pose"); pose.localPosition = door.transform.localPosition + Vector3.up; return pose; }).ToArray();
-            Carrier.Gunner = SceneBuilders.Add<Animator>(Carrier.transform, "Gunner").gameObject;
-            Carrier.RocketLauncher = SceneBuilders.Add<Animator>(Carrier.transform, "RocketLauncher").gameObject;
-            Carrier.GunRifeling = SceneBuilders.Add<Transform>(Carrier.transform, "GunRifeling");
-            Carrier.GunRifeling.localPosition = new Vector3(0, 2, -2);
-            Carrier.RocketRifeling = SceneBuilders.Add<Transform>(Carrier.transform, "RocketRifeling");
-            Carrier.RocketRifeling.localPosition = new Vector3(0, 3, -2);
+            Carrier.DoorsAnimator = new[] { -1, 1 }.Select(side => { var door = Add<Animator>(Carrier.transform, side < 0 ? "LeftDoor" : "RightDoor"); door.transform.localPosition = new Vector3(side, 1.5f, 0); return door; }).ToArray();
+            Carrier.Poses = Carrier.DoorsAnimator.Select(door => Child(Carrier.transform, door.name + "Pose", door.transform.localPosition + Vector3.up)).ToArray();
+            Carrier.Gunner = Add<Animator>(Carrier.transform, "Gunner").gameObject;
+            Carrier.RocketLauncher = Add<Animator>(Carrier.transform, "RocketLauncher").gameObject;
+            Carrier.GunRifeling = Child(Carrier.transform, "GunRifeling", new Vector3(0, 2, -2));
+            Carrier.RocketRifeling = Child(Carrier.transform, "RocketRifeling", new Vector3(0, 3, -2));
             Carrier.GunEffect = MuzzleFlash;
             Carrier.RocketBullet = Rocket;
             Carrier.GunBullet = Shell;
@@ -99,18 +98,16 @@ namespace Launcher
             TankBoss.SpawnEnemy = Jeep;
             TankBoss.SpawnRate = 0.5f;
             TankBoss.initializeType = EnemyInitializeType.Normal;
-            TankBoss.SpawnTransform = SceneBuilders.Add<Transform>(TankBoss.transform, "SpawnTransform");
-            TankBoss.SpawnTransform.localPosition = new Vector3(0, 0, -4);
+            TankBoss.SpawnTransform = Child(TankBoss.transform, "SpawnTransform", new Vector3(0, 0, -4));
             TankBoss.Effect = SpawnSmoke;
 
-            DesertBack = Prefab<BackGround>("Desert");
+            DesertBack = Add<BackGround>(Prefabs, "Desert");
             DesertBack.Terrain = TerrainType.Land;
             DesertBack.FogDencity = 0.01f;
-            DesertFront = new GameObject("DesertFront");
-            DesertFront.transform.SetParent(Prefabs.transform, false);
+            DesertFront = Child(Prefabs, "DesertFront").gameObject;
 
             // The crate falls from 40 m at 4 m/s and is shot on the way down.
-            CratePrefab = Prefab<Crate>("Crate");
+            CratePrefab = Add<Crate>(Prefabs, "Crate");
             CratePrefab.gameObject.tag = "Crate";
             CratePrefab.Speed = 4f;
             CratePrefab.CrateAnimator = CratePrefab.gameObject.AddComponent<Animator>();
@@ -118,29 +115,28 @@ namespace Launcher
             box.radius = 1.5f;
             CratePrefab.DetectioCollider = box;
 
-            EnemyPointer = Prefab<GUIEnemyIndicator>("EnemyPointer");
-            DamageText = Prefab<GUIDamageText>("DamageText");
+            EnemyPointer = Add<GUIEnemyIndicator>(Prefabs, "EnemyPointer");
+            DamageText = Add<GUIDamageText>(Prefabs, "DamageText");
             DamageText.gameObject.AddComponent<Text>();
-            RewardPopup = Prefab<GUIReward>("RewardPopup");
+            RewardPopup = Add<GUIReward>(Prefabs, "RewardPopup");
             RewardPopup.gameObject.AddComponent<CanvasGroup>();
-            PerkSign = Prefab<GUIPerkAndAbilitySign>("PerkSign");
+            PerkSign = Add<GUIPerkAndAbilitySign>(Prefabs, "PerkSign");
             PerkSign.gameObject.AddComponent<CanvasGroup>();
         }
 
         static T Effect<T>(string name, float time) where T : ParticleFX
         {
-            var fx = Prefab<T>(name);
+            var fx = Add<T>(Prefabs, name);
             fx.Time = time;
             return fx;
         }
 
         static Bullet NewBullet(string name, BulletType type)
         {
-            var bullet = Prefab<Bullet>(name);
+            var bullet = Add<Bullet>(Prefabs, name);
             bullet.Type = type;
             bullet.HitFX = BulletHit;
-            bullet.BulletObject = new GameObject("Body");
-            bullet.BulletObject.transform.SetParent(bullet.transform, false);
+            bullet.BulletObject = Child(bullet.transform, "Body").gameObject;
             var collider = bullet.gameObject.AddComponent<SphereCollider>();
             collider.radius = 0.5f;
             collider.isTrigger = true;
@@ -149,11 +145,10 @@ namespace Launcher
 
         static EnemyBullet NewEnemyBullet(string name, float speed)
         {
-            var bullet = Prefab<EnemyBullet>(name);
+            var bullet = Add<EnemyBullet>(Prefabs, name);
             bullet.gameObject.tag = "EnemyRocket";
             bullet.gameObject.AddComponent<SphereCollider>().radius = 1f;
             bullet.Speed = speed;
-            bullet.BaseDistance = 0f;
             return bullet;
         }
 
@@ -161,7 +156,7 @@ namespace Launcher
         /// root; ground units wait at attack zone 0, air units at zone 1; ground units carry a parachute.</summary>
         static T NewEnemy<T>(string name, EnemyType type, EnemyArmorType armor, EnemyMovementType movement, float speed, double damage, float interval, float height) where T : Enemy
         {
-            var enemy = Prefab<T>(name);
+            var enemy = Add<T>(Prefabs, name);
             enemy.gameObject.tag = "Enemy";
             var body = new Vector3(0, height, 0);
             var collider = enemy.gameObject.AddComponent<SphereCollider>();
@@ -171,16 +166,14 @@ namespace Launcher
             enemy.ArmorType = armor;
             enemy.MovementType = movement;
             enemy.Speed = speed;
-            enemy.ShootingDistance = 20f;
             enemy.AttackZoneIndex = movement == EnemyMovementType.Arial ? 1 : 0;
             enemy.CenterOffset = body;
             enemy.Damage = damage;
             enemy.AttackInterval = interval;
-            enemy.IndictorTransform = SceneBuilders.Add<Transform>(enemy.transform, "Indicator");
-            enemy.IndictorTransform.localPosition = body + Vector3.up * 2;
+            enemy.IndictorTransform = Child(enemy.transform, "Indicator", body + Vector3.up * 2);
             if (movement == EnemyMovementType.Grounded)
             {
-                var parachute = SceneBuilders.Add<Parachute>(enemy.transform, "Parachute");
+                var parachute = Add<Parachute>(enemy.transform, "Parachute");
                 parachute.gameObject.AddComponent<Animator>();
                 parachute.gameObject.SetActive(false);
             }
@@ -192,10 +185,8 @@ namespace Launcher
         {
             var moveable = manager.MoveAbleGun.transform;
             moveable.position = GunPosition;
-            manager.GunCamera = SceneBuilders.Add<Camera>(moveable, "GunCamera");
-            manager.GunCamera.fieldOfView = 60f;
-            manager.Target = SceneBuilders.Add<Transform>(moveable, "Target");
-            manager.Target.localPosition = new Vector3(0, 0, 200);
+            manager.GunCamera = Add<Camera>(moveable, "GunCamera");
+            manager.Target = Child(moveable, "Target", new Vector3(0, 0, 200));
         }
 
         static readonly (GunType type, Vector3 position, float aoe)[] GunPlaces =
@@ -212,8 +203,7 @@ namespace Launcher
         {
             var place = GunPlaces.First(p => p.type == gun.typeOfGun);
             gun.transform.localPosition = place.position;
-            gun.Rifling = SceneBuilders.Add<Transform>(gun.transform, "Rifling");
-            gun.Rifling.localPosition = new Vector3(0, 0.5f, 1);
+            gun.Rifling = Child(gun.transform, "Rifling", new Vector3(0, 0.5f, 1));
             gun.BulletPrfab = GunBullets[gun.typeOfGun];
             gun.GunProperty.AOE = place.aoe;
         }

@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace Launcher
 {
@@ -23,11 +22,11 @@ namespace Launcher
             // ---- the battlefield ----
             var enemies = Add<EnemyManager>(r, "EnemyManager");
             var e = enemies.transform;
-            enemies.SpawnPoints = Design.SpawnPositions.Select((p, i) => Point(e, "SpawnPoint" + i, p)).ToArray();
-            enemies.BossSpawnPoint = Point(e, "BossSpawnPoint", Design.BossSpawnPosition);
-            enemies.RunAwayPoints = Design.RunAwayPositions.Select((p, i) => Point(e, "RunAwayPoint" + i, p)).ToArray();
+            enemies.SpawnPoints = Design.SpawnPositions.Select((p, i) => Child(e, "SpawnPoint" + i, p)).ToArray();
+            enemies.BossSpawnPoint = Child(e, "BossSpawnPoint", Design.BossSpawnPosition);
+            enemies.RunAwayPoints = Design.RunAwayPositions.Select((p, i) => Child(e, "RunAwayPoint" + i, p)).ToArray();
             enemies.AttackZone = (int[])Design.AttackZones.Clone();
-            enemies.ZoneObject = Design.AttackZones.Select((z, i) => Hide(Point(e, "AttackZone" + i, new Vector3(0, 0, z)).gameObject)).ToArray();
+            enemies.ZoneObject = Design.AttackZones.Select((z, i) => Hide(Child(e, "AttackZone" + i, new Vector3(0, 0, z)).gameObject)).ToArray();
             Add<EnemyPool>(r, "EnemyPool");
             Add<BulletManager>(r, "BulletManager");
             var crates = Add<CrateManager>(r, "CrateManager");
@@ -36,8 +35,8 @@ namespace Launcher
             Design.Effects(Add<FxManager>(r, "FxManager"));
             Add<CameraShake>(r, "CameraShake").gameObject.AddComponent<Animator>();
             Add<CharacterManager>(r, "Character").gameObject.AddComponent<Animator>();
-            var foreground = Point(r, "ForGround", Vector3.zero);
-            var background = Point(r, "BackGround", new Vector3(0, 0, 100));
+            var foreground = Child(r, "ForGround");
+            var background = Child(r, "BackGround", new Vector3(0, 0, 100));
 
             // ---- the HUD ----
             var gui = Add<GUIManager>(r, "Canvas");
@@ -47,19 +46,15 @@ namespace Launcher
             header.CoinCounter = Counter(header.transform, "CoinCounter", CurrencyType.Coin);
             header.GemCounter = Counter(header.transform, "GemCounter", CurrencyType.Gem);
             header.HealthBar = Add<UITransitionSlider>(header.transform, "HealthBar");
-            header.SheildBar = new GameObject("SheildBar");
-            header.SheildBar.transform.SetParent(header.transform, false);
+            header.SheildBar = Hide(Child(header.transform, "SheildBar").gameObject);
             header.ShildNumber = Add<UICounter>(header.SheildBar.transform, "ShieldNumber");
             header.ShildNumber.gameObject.AddComponent<Text>();
-            Hide(header.SheildBar);
-            header.QuitObject = Label(header.transform, "Quit", "Quit");
+            header.QuitObject = Caption(header.transform, "Quit", "Quit").gameObject;
 
             var perkWindow = gui.PerkWindow = Add<GUIPauseWindow>(c, "PerkWindow");
             perkWindow.CanvasGroup = perkWindow.gameObject.AddComponent<CanvasGroup>();
             perkWindow.CanvasGroup.alpha = 0f;
-            perkWindow.RefilEnergy = new GameObject("RefilEnergy");
-            perkWindow.RefilEnergy.transform.SetParent(perkWindow.transform, false);
-            perkWindow.RefilEnergy.AddComponent<Animator>();
+            perkWindow.RefilEnergy = Add<Animator>(perkWindow.transform, "RefilEnergy").gameObject;
             perkWindow.RefilGem = Add<Text>(perkWindow.RefilEnergy.transform, "RefilGem"); // the refill button's gem price
             // One button per perk slot, in slot order.
             var perkButtons = Add<GUIPerkManager>(perkWindow.transform, "GUIPerkManager");
@@ -95,26 +90,24 @@ namespace Launcher
             effects.AcidRain = Flash(fx, "AcidRain"); effects.AddShiled = Flash(fx, "AddShield"); effects.EMPPerk = Flash(fx, "EMPPerk");
             effects.BossReach = Flash(fx, "BossReach");
             var reached = effects.BossReach.gameObject.AddComponent<GUIBossReached>();
-            reached.EnDialoge = Label(effects.BossReach.transform, "EnDialoge", "The enemy boss reached our base!").GetComponent<Text>();
-            reached.FaDialoge = Label(effects.BossReach.transform, "FaDialoge", "رئیس دشمن به مقر ما رسید!").GetComponent<Text>();
+            reached.EnDialoge = Caption(effects.BossReach.transform, "EnDialoge", "The enemy boss reached our base!");
+            reached.FaDialoge = Caption(effects.BossReach.transform, "FaDialoge", "رئیس دشمن به مقر ما رسید!");
             effects.CharacterIncoming = Flash(fx, "CharacterIncoming");
             var character = effects.CharacterIncoming.gameObject.AddComponent<CharacterIncoming>();
-            character.Character = new GameObject("Character");
-            character.Character.transform.SetParent(character.transform, false);
-            character.Character.AddComponent<Animator>();
+            character.Character = Add<Animator>(character.transform, "Character").gameObject;
 
             // The windows that open over the battle.
             var end = gui.EndWindow = Hidden<GUIEndGameMenu>(c, "EndWindow");
             end.CoinText = Counter(end.transform, "CoinText", CurrencyType.Coin);
             end.GearText = Counter(end.transform, "StarText", CurrencyType.None);
-            end.VictoryLayout = Label(end.transform, "VictoryLayout", "VICTORY");
-            end.DefeatLayout = Label(end.transform, "DefeatLayout", "DEFEAT");
-            end.VideoButton = Label(end.transform, "VideoButton", "x2 coins for a video");
-            end.ContniueBotton = Label(end.transform, "ContinueButton", "CONTINUE");
+            end.VictoryLayout = Caption(end.transform, "VictoryLayout", "VICTORY").gameObject;
+            end.DefeatLayout = Caption(end.transform, "DefeatLayout", "DEFEAT").gameObject;
+            end.VideoButton = Caption(end.transform, "VideoButton", "x2 coins for a video").gameObject;
+            end.ContniueBotton = Caption(end.transform, "ContinueButton", "CONTINUE").gameObject;
             end.PromotionWindow = Hidden<UiPromotionWindow>(end.transform, "PromotionWindow");
             var last = gui.LastChnaceWindow = Hidden<GUILastChance>(c, "LastChanceWindow");
-            Label(last.transform, "Title", "LAST CHANCE");
-            last.LastChanceButton = Label(last.transform, "VideoButton", "Watch a video");
+            Caption(last.transform, "Title", "LAST CHANCE");
+            last.LastChanceButton = Caption(last.transform, "VideoButton", "Watch a video").gameObject;
 
             // Last: its Start raises the Start state.
             var play = Add<GamePlayManager>(r, "GamePlayManager");
@@ -124,34 +117,12 @@ namespace Launcher
             Activate(root);
         }
 
-        static Transform Point(Transform parent, string name, Vector3 position)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            go.transform.position = position;
-            return go.transform;
-        }
-
-        static GameObject Hide(GameObject go)
-        {
-            sHidden.Add(go);
-            return go;
-        }
-
         static UICurrencyCounter Counter(Transform parent, string name, CurrencyType type)
         {
             var counter = Add<UICurrencyCounter>(parent, name);
             counter.type = type;
             counter.Canvas = counter.gameObject.AddComponent<CanvasGroup>();
             return counter;
-        }
-
-        /// <summary>A widget that shows a fixed text (a title, a button's caption).</summary>
-        static GameObject Label(Transform parent, string name, string text)
-        {
-            var label = Add<Text>(parent, name);
-            label.text = text;
-            return label.gameObject;
         }
 
         /// <summary>A full-screen effect: faded out until it plays.</summary>

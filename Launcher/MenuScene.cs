@@ -17,8 +17,7 @@ namespace Launcher
             var camera = Add<Camera>(root, "Main Camera");
             camera.gameObject.tag = "MainCamera";
             manager.CameraAnimator = camera.gameObject.AddComponent<Animator>();
-            manager.BackTransform = new GameObject("Back").transform;
-            manager.BackTransform.SetParent(root, false);
+            manager.BackTransform = Child(root, "Back");
 
             var m = menu.transform;
             // The strip holds the five pages side by side, one screen wide each.
@@ -30,10 +29,9 @@ namespace Launcher
             menu.GemCounter.type = CurrencyType.Gem;
             menu.LevelBar = Add<MUILevelBar>(m, "LevelBar");
             menu.EnergyBar = Add<UIEnergyBar>(m, "EnergyBar");
-            menu.ProgressBar = Add<MUILootBoxReward>(m, "LootBoxReward");
-            Design.LootBoxButton(menu.ProgressBar);
+            Design.LootBoxButton(Add<MUILootBoxReward>(m, "LootBoxReward"));
             menu.PlayButton = Add<Button>(m, "PlayButton");
-            Design.Label(menu.PlayButton.transform, "PLAY", "شروع");
+            Label(menu.PlayButton.transform, "PLAY", "شروع");
 
             // Windows and overlays over the pages.
             menu.UpgradeInfo = Hidden<MUIPerkInfo>(m, "PerkInfo");
@@ -45,8 +43,7 @@ namespace Launcher
             Design.BigReward(menu.BigReward);
 
             // The footer: one tab per page, in Panels order (ChanagePanel indexes Toggles by the page).
-            var footer = new GameObject("Footer").transform;
-            footer.SetParent(m, false);
+            var footer = Child(m, "Footer");
             menu.Toggles = Array.ConvertAll((Panels[])Enum.GetValues(typeof(Panels)), panel =>
             {
                 var tab = Add<MUIFooterButton>(footer, panel.ToString());
@@ -55,9 +52,9 @@ namespace Launcher
                 tab.Notification = Add<UINotification>(tab.transform, "Badge");
                 tab.Notification.gameObject.AddComponent<Image>();
                 tab.Notification.Signs = Design.BadgeSigns;
-                Add<Text>(tab.Notification.transform, "Sign").text = "!";
+                Caption(tab.Notification.transform, "Sign", "!");
                 var (en, fa) = Design.FooterLabels[(int)panel];
-                Design.Label(tab.transform, en, fa);
+                Label(tab.transform, en, fa);
                 return tab;
             });
         }

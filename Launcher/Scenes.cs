@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace Launcher
@@ -19,7 +20,8 @@ namespace Launcher
             Engine.RegisterScene(Scenes.Game.ToString(), Game);
         }
 
-        static GameObject Root(string name, bool persistent)
+        /// <summary>An inactive root (a scene's part, activated with the others; or the prefabs' root, never).</summary>
+        internal static GameObject Root(string name, bool persistent)
         {
             var go = new GameObject(name);
             go.SetActive(false);
@@ -27,6 +29,7 @@ namespace Launcher
             return go;
         }
 
+        /// <summary>A child object with one component.</summary>
         public static T Add<T>(Transform parent, string name) where T : Component
         {
             var go = new GameObject(name);
@@ -34,22 +37,54 @@ namespace Launcher
             return go.AddComponent<T>();
         }
 
+        /// <summary>An empty child object (a point, a holder, a layout) at a local position.</summary>
+        public static Transform Child(Transform parent, string name, Vector3 localPosition = default)
+        {
+            var child = new GameObject(name).transform;
+            child.SetParent(parent, false);
+            child.localPosition = localPosition;
+            return child;
+        }
+
+        /// <summary>A Text that shows a fixed text (a title, a caption, a sign).</summary>
+        public static Text Caption(Transform parent, string name, string text)
+        {
+            var caption = Add<Text>(parent, name);
+            caption.text = text;
+            return caption;
+        }
+
+        /// <summary>A label in both languages: a Text that LanguageText fills with the current language's words.</summary>
+        public static LanguageText Label(Transform parent, string en, string fa)
+        {
+            var label = Add<Text>(parent, "Label").gameObject.AddComponent<LanguageText>();
+            label.EnText = en;
+            label.FaText = fa;
+            return label;
+        }
+
         /// <summary>Objects that a scene file keeps inactive (closed windows, overlays): they wake with the
         /// others, so the engine wires their widgets, and are then hidden.</summary>
         static readonly List<GameObject> sHidden = new List<GameObject>();
+
+        static GameObject Hide(GameObject go)
+        {
+            sHidden.Add(go);
+            return go;
+        }
+
+        static T Hidden<T>(Transform parent, string name) where T : Component
+        {
+            var c = Add<T>(parent, name);
+            Hide(c.gameObject);
+            return c;
+        }
 
         static void Activate(params GameObject[] roots)
         {
             foreach (var root in roots) root.SetActive(true);
             foreach (var go in sHidden) go.SetActive(false);
             sHidden.Clear();
-        }
-
-        static T Hidden<T>(Transform parent, string name) where T : Component
-        {
-            var c = Add<T>(parent, name);
-            sHidden.Add(c.gameObject);
-            return c;
         }
 
         /// <summary>The IDataClients in the order the save lists them; each node is named by its GameObject.</summary>
@@ -76,15 +111,15 @@ namespace Launcher
             Design.Music(Add<MusicManager>(m, "MusicManager"));
             Add<NotificationManager>(m, "NotificationManager");
             Add<Analytics>(m, "Analytics");
-            Design.Ads(Add<AdManager>(m, "AdManager").transform);
-            Design.Markets(Add<IAPManager>(m, "IAPManager").transform);
+            Design.Ads(Add<AdManager>(m, "AdManager"));
+            Design.Markets(Add<IAPManager>(m, "IAPManager"));
             Design.Market(Add<MarketManager>(m, "MarketManager"));
             Design.Shop(Add<ShopManager>(m, "ShopManager"));
             Add<SpecialOfferManager>(m, "SpecialOfferManager");
             Design.DailyDeals(Add<DailyDealManager>(m, "DailyDealManager"));
             Design.Energy(Add<EnergyManager>(m, "EnergyManager"));
             Design.Widgets(Add<WidgetManager>(m, "WidgetManager"));
-            Design.Perks(Add<PerkManager>(m, "PerkManager").transform);
+            Design.Perks(Add<PerkManager>(m, "PerkManager"));
             Design.PerkSlots(Add<PerkSlotManager>(m, "PerkSlotManager"));
             Design.Guns(Add<GunManager>(m, "GunManager"));
             Design.Upgrades(Add<UpgradeManger>(m, "UpgradeManger"));
@@ -123,7 +158,7 @@ namespace Launcher
             ui.LanguageWindow = Hidden<UILanguageSelect>(u, "LanguageWindow");
             ui.PromotionWindow = Hidden<UiPromotionWindow>(u, "PromotionWindow");
             ui.EnergyWindow = Hidden<UIEnergyWindow>(u, "EnergyWindow");
-            Design.MenuWindows(ui);
+            Design.WindowTitles(ui);
             Add<Alert>(u, "Alert").AlertPrefab = Design.AlertPrefab;
             var loading = Add<Loading>(u, "Loading");
             var overlay = loading.gameObject.AddComponent<CanvasGroup>();
@@ -155,7 +190,7 @@ namespace Launcher
             loading.LoadingLayout.SetActive(false);
         }
 
-        /// <summary>The debug panel's widgets (Launcher/DebugScene.cs).</summary>
+        /// <summary>The debug panel's widgets (DebugScene.cs).</summary>
         static partial void DebugScene(DebugPanel panel);
 
         // ---------------------------------------------------------------- MainMenu
@@ -165,14 +200,13 @@ namespace Launcher
             var root = Root("MainMenu", false);
             Add<MainMenuManger>(root.transform, "MainMenuManger");
             var menu = Add<MUIManager>(root.transform, "MUIManager");
-            var panels = new GameObject("Panels");
-            panels.transform.SetParent(menu.transform, false);
-            menu.PanelsParrent = panels;
-            var shop = Add<MUIShopWindow>(panels.transform, "Shop");
-            var gadgets = Add<MUICardWindow>(panels.transform, "Gadgets");
-            var home = Add<MUIHomePanel>(panels.transform, "Home");
-            var guns = Add<MUIGunPanel>(panels.transform, "Guns");
-            var perks = Add<MUIPerkWindow>(panels.transform, "Perks");
+            var panels = Child(menu.transform, "Panels");
+            menu.PanelsParrent = panels.gameObject;
+            var shop = Add<MUIShopWindow>(panels, "Shop");
+            var gadgets = Add<MUICardWindow>(panels, "Gadgets");
+            var home = Add<MUIHomePanel>(panels, "Home");
+            var guns = Add<MUIGunPanel>(panels, "Guns");
+            var perks = Add<MUIPerkWindow>(panels, "Perks");
             menu.MUIPanels = new MUIPanel[] { shop, gadgets, home, guns, perks };
             MenuUI(menu);
             ShopPanel(shop);
@@ -184,17 +218,17 @@ namespace Launcher
             Activate(root);
         }
 
-        // Each part of the menu is built in its own file; a part not written yet leaves its panel blank.
-        /// <summary>MUIManager's own widgets (footer, counters, windows), the settings, language, rating and tutorials.</summary>
+        /// <summary>The menu camera and MUIManager's own widgets: counters, bars, play button, windows, footer (MenuScene.cs).</summary>
         static partial void MenuUI(MUIManager menu);
-        /// <summary>The shop panel's cards, windows and prefabs.</summary>
+        /// <summary>The shop panel's sections and window (ShopScene.cs).</summary>
         static partial void ShopPanel(MUIShopWindow shop);
-        /// <summary>The home panel's shop parts: promotion banner, offline gold, gifts.</summary>
+        /// <summary>The home panel's shop parts: promotion banner, offline gold, gifts (ShopScene.cs).</summary>
         static partial void HomeShop(MUIHomePanel home);
+        /// <summary>The progression pages (ProgressionScene.cs).</summary>
         static partial void GadgetsPanel(MUICardWindow gadgets);
         static partial void GunsPanel(MUIGunPanel guns);
         static partial void PerksPanel(MUIPerkWindow perks);
-        /// <summary>The home panel's progression parts: achievements window and its cards.</summary>
+        /// <summary>The home panel's progression parts: the achievements window and alert (HomeProgressScene.cs).</summary>
         static partial void HomeProgress(MUIHomePanel home);
     }
 }

@@ -1,7 +1,7 @@
 // Stands in for the MainMenu scene file's shop parts: the shop panel's sections (special offer,
-// daily deals with the video-for-gems card, gem packs, coin packs, chests), its card prefabs and the
-// content-info window; and the home panel's promotion button, offline-gold button and gift button.
-// The design values are in Design.cs and DesignShop.cs.
+// daily deals with the video-for-gems card, gem packs, coin packs, chests) and its content-info
+// window; and the home panel's promotion button, offline-gold button and gift button.
+// The card templates and the shop's contents are Design's.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +12,6 @@ namespace Launcher
     {
         static partial void ShopPanel(MUIShopWindow shop)
         {
-            Design.ShopPrefabs();
             shop.CardPrefab = Design.ShopCard;
             shop.FreePrefab = Design.FreeGiftCard;
             shop.DailyOfferPrefab = Design.DailyOfferCard;
@@ -27,17 +26,17 @@ namespace Launcher
             var offer = Add<UISpecialOffer>(c, "SpecialOffer");
             for (int i = 0; i < 4; i++) Add<UISpecialOfferContent>(offer.transform, "Reward" + i);
             offer.Pluses = new GameObject[3];
-            for (int i = 0; i < 3; i++) offer.Pluses[i] = ShopNode(offer.transform, "Plus" + i).gameObject;
+            for (int i = 0; i < 3; i++) offer.Pluses[i] = Child(offer.transform, "Plus" + i).gameObject;
             ShopSection(offer.transform, 400f);
 
-            shop.DailyDealsParent = ShopSection(ShopNode(c, "DailyDeals"), 400f);
+            shop.DailyDealsParent = ShopSection(Child(c, "DailyDeals"), 400f);
             // The video card's countdown sits on its timer layout, shown while waiting for the next video.
             var video = Add<MUIShopVideo>(shop.DailyDealsParent, "VideoForGems");
-            video.TimerLayout = ShopNode(video.transform, "TimerLayout").gameObject;
+            video.TimerLayout = Child(video.transform, "TimerLayout").gameObject;
             video.TimerText = Add<Text>(video.TimerLayout.transform, "TimerText");
-            shop.GemsParent = ShopSection(ShopNode(c, "Gems"), 600f);
-            shop.CoinsParent = ShopSection(ShopNode(c, "Coins"), 600f);
-            shop.BoxesParent = ShopSection(ShopNode(c, "Chests"), 600f);
+            shop.GemsParent = ShopSection(Child(c, "Gems"), 600f);
+            shop.CoinsParent = ShopSection(Child(c, "Coins"), 600f);
+            shop.BoxesParent = ShopSection(Child(c, "Chests"), 600f);
 
             shop.ContentInfo = Hidden<UIContentInfo>(shop.transform, "ContentInfo");
         }
@@ -49,17 +48,10 @@ namespace Launcher
             home.OfflineMoney = Add<UIOfflineGoldButton>(h, "OfflineGold");
             // The gift's label, icon and amount are on its button, which hides once the gift is claimed.
             var gift = Add<MUIGiftManager>(h, "Gift");
-            gift.Button = ShopNode(gift.transform, "Button").gameObject;
+            gift.Button = Child(gift.transform, "Button").gameObject;
             gift.ButtonText = Add<Text>(gift.Button.transform, "ButtonText");
             gift.RewardType = Add<Image>(gift.Button.transform, "RewardType");
             gift.CountText = Add<Text>(gift.Button.transform, "CountText");
-        }
-
-        static Transform ShopNode(Transform parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            return go.transform;
         }
 
         static Transform ShopSection(Transform section, float height)

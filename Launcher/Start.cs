@@ -88,8 +88,7 @@ namespace Launcher
 
         static string Call(Component target, string member, string[] args)
         {
-            var widget = Field(target.GetType(), member);
-            if (widget != null && args.Length == 1)
+            if (args.Length == 1 && Design.Member(target.GetType(), member) is FieldInfo widget)
             {
                 switch (widget.GetValue(target))
                 {
@@ -112,16 +111,6 @@ namespace Launcher
             if (type.IsEnum) return Enum.Parse(type, text, true);
             if (type == typeof(string)) return text;
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-        }
-
-        static FieldInfo Field(Type type, string name)
-        {
-            for (var t = type; t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f;
-            }
-            return null;
         }
 
         static readonly Dictionary<string, Type> sTypes = new Dictionary<string, Type>();

@@ -8,11 +8,11 @@ using Object = UnityEngine.Object;
 /// <summary>Issue 6: AdManager with the real provider controllers and the ad SDK stand-ins.</summary>
 public class AdTests : GameTest
 {
-    static AdManager Manager => Object.FindObjectOfType<AdManager>();
+    static AdManager Manager => Find<AdManager>();
     static AdProviders ReadyWith(AdZoneType zone) => Launcher.Design.Get<Dictionary<AdZoneType, AdProviders>>(Manager, "mReadyAds")[zone];
 
     [Fact]
-    public void RewardedVideo_IsRequestedShownAndPaid()
+    public void RewardedVideo_IsRequestedShownAndWatched()
     {
         Boot();
         var needed = new List<AdZoneType>();
@@ -21,16 +21,14 @@ public class AdTests : GameTest
         RunUntil(() => AdManager.AdVideoAvailable(AdZoneType.FreeGem));
         Assert.Equal(new[] { AdZoneType.FreeGem }, needed);
 
-        int gems = Player.Gems.Gems;
         var watched = new List<AdZoneType>();
         AdManager.OnVideoWatched += watched.Add;
         string result = null;
-        AdManager.ShowAdd(AdZoneType.FreeGem, () => { result = "watched"; DailyDealManager.Instance.ClaimVideoAdReward(); }, () => result = "not watched");
+        AdManager.ShowAdd(AdZoneType.FreeGem, () => result = "watched", () => result = "not watched");   // the gems it pays: ShopTests.VideoForGems
         Assert.False(AdManager.AdVideoAvailable(AdZoneType.FreeGem));
         Run(2f);
         Assert.Equal("watched", result);
         Assert.Equal(new[] { AdZoneType.FreeGem }, watched);
-        Assert.Equal(gems + DailyDealManager.Instance.GemAmountForVideo, Player.Gems.Gems);
         // The spent video is replaced by a new one.
         Assert.True(AdManager.AdVideoAvailable(AdZoneType.FreeGem));
         NoErrors();
@@ -97,7 +95,7 @@ public class AdTests : GameTest
 
         // The player closes a rewarded video before its end: TapsellPlus reports the close with no reward.
         AdManager.ShowAdd(AdZoneType.DoubleCoin, () => result = "watched", () => result = "not watched");
-        Object.FindObjectOfType<TapsellPlusControler>().CheckClose(AdZoneType.DoubleCoin);
+        Find<TapsellPlusControler>().CheckClose(AdZoneType.DoubleCoin);
         Run(0.5f);
         Assert.Equal("not watched", result);
         Assert.Equal(new[] { AdZoneType.Interstitial }, watched);

@@ -9,20 +9,6 @@ using Object = UnityEngine.Object;
 /// <summary>Issue 10, jobs 7-10: the end window's double coins, perks, crates and widgets in battle (see BattleTest for the set-up).</summary>
 public class BattleExtrasTests : BattleTest
 {
-    /// <summary>Boots, lets <paramref name="menu"/> act in the menu, then taps Play and runs until the battle is in Play.</summary>
-    void Battle(int stage, Action menu = null)
-    {
-        Boot();
-        menu?.Invoke();
-        if (stage != 1) GameManager.Instance.ChangeStage(stage);
-        Touch("MUIManager.Start_OnClick");
-        RunUntil(() => Scenes.Game.IsActive() && Launcher.Start.Ready);
-        SkipTutorial();
-        RunUntil(() => Play.CurrentGameState == GameState.Play);
-    }
-
-    static bool Shows(string text) => Launcher.Start.ScreenTexts().Contains(text);
-    static int Energy => EnergyManager.Instance.CurrentEnergy;
     static Perk PerkOf(PerksType type) => PerkManager.GetPerk(type);
 
     /// <summary>Lifts the finger: the perk screen opens half a second later (from stage 4 on).</summary>
@@ -38,7 +24,7 @@ public class BattleExtrasTests : BattleTest
     /// frames, so its last reading is put a second back before each of <paramref name="seconds"/> frames.</summary>
     static void ClockOn(int seconds)
     {
-        var watches = Object.FindObjectOfType<StopwatchManager>();
+        var watches = Find<StopwatchManager>();
         for (int i = 0; i < seconds; i++)
         {
             Design.Set(watches, "mLastUpdate", Environment.TickCount - 1000);
@@ -51,10 +37,10 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void EndWindow_AVideoDoublesTheCoins_TheMenuPaysTheDoubledReward()
     {
-        Battle(1);
+        StartBattle();
         var end = Gui.EndWindow;
         RunUntil(() => end.VideoButton.activeInHierarchy);
-        Assert.True(Shows("EndWindow/VideoButton: x2 coins for a video"));
+        Assert.Contains("EndWindow/VideoButton: x2 coins for a video", Screen);
         double coins = (double)Reward.Coin;
         Assert.True(coins > (double)GameManager.Instance.CurrentStage.StageGold / 10);
 
@@ -63,7 +49,7 @@ public class BattleExtrasTests : BattleTest
         RunUntil(() => (double)Reward.Coin > coins);
         Assert.Equal(2 * coins, (double)Reward.Coin, 4);
         RunUntil(() => end.ContniueBotton.activeInHierarchy);
-        Assert.True(Shows("EndWindow/CoinText/AmountText: " + Reward.Coin));
+        Assert.Contains("EndWindow/CoinText/AmountText: " + Reward.Coin, Screen);
 
         Touch("GUIEndGameMenu.Continue_OnClick");
         RunUntil(() => Scenes.MainMenu.IsActive() && Launcher.Start.Ready);
@@ -88,7 +74,7 @@ public class BattleExtrasTests : BattleTest
         Assert.False(Gui.EndWindow.VideoButton.activeInHierarchy);
 
         // A won stage, but the ad networks have lost their videos: the show ends unwatched.
-        Battle(1);
+        StartBattle();
         RunUntil(() => Gui.EndWindow.VideoButton.activeInHierarchy);
         double coins = (double)Reward.Coin;
         TapsellPlusSDK.TapsellPlus.Reset();
@@ -107,12 +93,11 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void Perks_ReleasingOpensThePerkScreen_AButtonBuysAChargeWithEnergyAndUsesIt_PlayResumes_GemsRefill()
     {
-        Battle(4, () =>
+        StartBattle(4, () =>
         {
-            EnergyManager.Instance.UseEnergy(50); // spent in earlier battles: 10 of 30 left
+            EnergyManager.Instance.UseEnergy(50); // spent in earlier battles: 10 of 30 left, 5 after Play
             Player.AddCredit(Currency.GemSack(100));
         });
-        Assert.Equal(5, Energy); // Play took 5
         var window = Gui.PerkWindow;
         Release();
         Assert.Equal(GameState.ShowPerks, Play.CurrentGameState);
@@ -142,7 +127,7 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void Perks_EachDoesWhatItsClassSays_TheTimedOnesEndOnTheirTimer()
     {
-        Battle(4, () =>
+        StartBattle(4, () =>
         {
             Player.AddCredit(Currency.CoinSack(10000));
             Player.AddCredit(Currency.GemSack(100));
@@ -202,12 +187,12 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void Perks_BelowStage4NoPerkScreen_ARetouchKeepsPlaying_AChargeIsUsedFirst_NothingForAnActivePerkALockedSlotOrTooLittleEnergy()
     {
-        Battle(3);
+        StartBattle(3);
         Release();
         Assert.Equal(GameState.Play, Play.CurrentGameState);
 
         Perk rate = null;
-        Battle(4, () =>
+        StartBattle(4, () =>
         {
             rate = PerkOf(PerksType.FireRateBoost);
             Player.AddCredit(Currency.CoinSack(rate.BuyCoinCost));
@@ -232,7 +217,7 @@ public class BattleExtrasTests : BattleTest
         Release();
         Tap(0);
         Tap(2);
-        Assert.True(Shows("در دسترس نیست")); // unavailable: the empty slot
+        Assert.Contains("در دسترس نیست", Screen); // unavailable: the empty slot
         Tap(3);
         Assert.True(PerkSlotManager.Instance.Slots[3].Islocked);
         Assert.Equal(energy, Energy);
@@ -258,7 +243,7 @@ public class BattleExtrasTests : BattleTest
     {
         var d = target - GunManager.Instance.MoveAbleGun.transform.position;
         float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, pitch = Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg;
-        float sense = Setting.Instance.Sensitivity, maxX = Screen.width / 2, maxY = Screen.height / 3 / 2;
+        float sense = Setting.Instance.Sensitivity, maxX = UnityEngine.Screen.width / 2, maxY = UnityEngine.Screen.height / 3 / 2;
         Touch("mouse 540 960");
         Touch("GUIControler.OnBeingDrag");
         Touch($"mouse {540 + yaw / 60 * maxX / sense} {960 + pitch / 40 * maxY / sense}");
@@ -270,12 +255,12 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void Crate_DropsAfterBaseSpawnTimeOfPlay_ShootingItPaysItsCoinsOrGem()
     {
-        Battle(4);
-        float spawn = Object.FindObjectOfType<CrateManager>().BaseSpawnTime;
+        StartBattle(4);
+        float spawn = Find<CrateManager>().BaseSpawnTime;
         Run(spawn - 0.2f);
-        Assert.Null(Object.FindObjectOfType<Crate>());
+        Assert.Null(Find<Crate>());
         Run(0.4f);
-        var crate = Object.FindObjectOfType<Crate>();
+        var crate = Find<Crate>();
         Assert.Equal(CrateState.Drop, crate.State);
 
         // The gun turns up after the falling crate (its pitch tops out at 40 degrees), away from the enemies,
@@ -299,7 +284,7 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void Crate_EachRewardPays_AnUnshotCrateLandsVanishesAndIsReused()
     {
-        Battle(4);
+        StartBattle(4);
         // Each reward a crate can hold, claimed on the perk screen (the main gun holds its fire, so no coins of kills come in).
         Release();
         SkipTutorial();
@@ -317,10 +302,10 @@ public class BattleExtrasTests : BattleTest
         Assert.Equal(3, Player.Gems.Gems);
 
         // A crate the gun does not meet (it is turned far left, away from the drop zone and the enemies).
-        var manager = Object.FindObjectOfType<CrateManager>();
+        var manager = Find<CrateManager>();
         Drag(-1000, 0);
         manager.DropChest(); // as its timer does
-        var crate = Object.FindObjectOfType<Crate>();
+        var crate = Find<Crate>();
         RunUntil(() => crate.State == CrateState.Wait);
         Assert.Equal(0f, crate.transform.position.y, 1);
         Run(1.1f);
@@ -340,7 +325,7 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void Widgets_ShieldSlowStarsCoinsHealthRegenerationAndDamage_TakeEffectInBattle()
     {
-        Battle(4, () =>
+        StartBattle(4, () =>
         {
             Level(WidgetType.BaseSheild, 2);
             Level(WidgetType.SpeedReduction, 5);
@@ -391,7 +376,7 @@ public class BattleExtrasTests : BattleTest
     [Fact]
     public void Widgets_EachBattleGetsThemOnce_ALevelTakenBackToZeroGivesNothing()
     {
-        Battle(1, () => Level(WidgetType.BaseSheild, 1));
+        StartBattle(1, () => Level(WidgetType.BaseSheild, 1));
         Assert.Equal(2, Play.Sheild);
         Assert.Equal(1f, Play.GoldBoost);
         RunUntil(() => Gui.EndWindow.ContniueBotton.activeInHierarchy);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,21 +17,6 @@ public abstract class BattleTest : GameTest
     protected static double Health => (double)Play.BaseCurrentHealth;
     protected static GameReward Reward => Design.Get<GameReward>(Play, "mGameReward");
     protected static GUIManager Gui => GUIManager.Instance;
-
-    /// <summary>Boots, buys the given guns, picks the stage, taps Play and runs until the battle is in Play.</summary>
-    protected void StartBattle(int stage = 1, params GunType[] guns)
-    {
-        Boot();
-        foreach (var gun in guns) GunManager.Instance.UnlockOrder.First(g => g.Type == gun).ChangeLevel(1);
-        if (stage != 1) GameManager.Instance.ChangeStage(stage);
-        Assert.Equal("", Touch("MUIManager.Start_OnClick"));
-        RunUntil(() => Scenes.Game.IsActive() && Launcher.Start.Ready);
-        SkipTutorial();
-        RunUntil(() => Play.CurrentGameState == GameState.Play);
-    }
-
-    /// <summary>The first stage's shooting tutorial holds the game's time until it is tapped.</summary>
-    protected static void SkipTutorial() => RunUntil(() => Time.timeScale > 0 || Touch("Tutorial.On_Click") == null);
 
     /// <summary>An enemy sent out by the EnemyManager at a point of the test's (as the boss sends its minions).</summary>
     protected static Enemy Spawn(Enemy prefab, double health, double reward, float x, float z)
@@ -62,6 +46,9 @@ public abstract class BattleTest : GameTest
     }
 
     protected static bool Shown(Component window) => window.gameObject.activeInHierarchy;
+
+    /// <summary>Buys a gun (in the menu, before Play).</summary>
+    protected static void Unlock(GunType gun) => GunManager.Instance.GetGunWithType(gun).BasicData.ChangeLevel(1);
 }
 
 /// <summary>Issue 10, jobs 1-6, 11 and 12: the battle from the menu to the end window and back.</summary>
@@ -71,12 +58,12 @@ public class BattleTests : BattleTest
     public void Start_FillsTheBaseLaysTheMapAndPlaysFourSecondsLaterWithTheGunsAndTheQueue()
     {
         Boot();
-        GunManager.Instance.UnlockOrder[1].ChangeLevel(1); // the Mini Gunner, a side gun
+        Unlock(GunType.MiniGunner); // a side gun
         Touch("MUIManager.Start_OnClick");
         RunUntil(() => Scenes.Game.IsActive() && Launcher.Start.Ready);
         Assert.Equal(GameState.Start, Play.CurrentGameState);
         Assert.Equal((double)GameManager.Instance.HQHealth, Health);
-        Assert.Contains("Header/HealthNumber: 200/200", Touch("screen"));
+        Assert.Contains("Header/HealthNumber: 200/200", Screen);
         Assert.Equal("DesertFront(Clone)", Play.ForGroundPos.GetChild(0).name);
         Assert.Equal("Desert(Clone)", Play.BackGroundPos.GetChild(0).name);
 
@@ -93,7 +80,7 @@ public class BattleTests : BattleTest
     [Fact]
     public void Aiming_ADragTurnsTheGunAndItsCrosshair_TheSideGunTakesTheNearestEnemy()
     {
-        StartBattle(1, GunType.MiniGunner);
+        StartBattle(1, () => Unlock(GunType.MiniGunner));
         var guns = GunManager.Instance;
         var tank = Spawn(Design.Tank, 1e4, 1, 0, 40);
         RunUntil(() => guns.InTarget && guns.MainGun.IsShooting);
@@ -118,7 +105,7 @@ public class BattleTests : BattleTest
     [Fact]
     public void Hits_FlakBurstsOverTheNearestAircraft_DamageNumbersAndPointersShow()
     {
-        StartBattle(1, GunType.AntiAircraft);
+        StartBattle(1, () => Unlock(GunType.AntiAircraft));
         // The anti-aircraft gun hunts aircraft only: the nearer jeep is left alone.
         var jeep = Spawn(Design.Jeep, 1e4, 1, 15, 20);
         var heli = Spawn(Design.Helicopter, 1e4, 1, -10, 35);
@@ -130,7 +117,7 @@ public class BattleTests : BattleTest
 
         // Each enemy has its pointer; a hit on screen shows its damage.
         Assert.Equal(Enemies.EnemiesInWarfare.Count, Object.FindObjectsOfType<GUIEnemyIndicator>().Length);
-        Assert.Contains("DamageText(Clone): -20", Touch("screen"));
+        Assert.Contains("DamageText(Clone): -20", Screen);
         NoErrors();
     }
 
@@ -202,7 +189,7 @@ public class BattleTests : BattleTest
         RunUntil(() => Gui.EndWindow.ContniueBotton.activeSelf);
         var reward = Reward;
         Assert.Equal(110, reward.Stars);
-        var screen = Touch("screen");
+        var screen = Screen;
         Assert.Contains("EndWindow/StarText/AmountText: 110", screen);
         Assert.Contains("EndWindow/CoinText/AmountText: " + reward.Coin, screen);
 
@@ -272,7 +259,7 @@ public class BattleTests : BattleTest
         RunUntil(() => Shown(Gui.LastChnaceWindow));
         Assert.False(Gui.LastChnaceWindow.LastChanceButton.activeSelf);
         Touch("GUILastChance.ShowVideo_OnClick");
-        Assert.Contains("ویدیوي براي مشاهده موجود نیست", Touch("screen"));
+        Assert.Contains("ویدیوي براي مشاهده موجود نیست", Screen);
         Assert.Equal(GameState.Loss, Play.CurrentGameState);
 
         Run(4.8f);

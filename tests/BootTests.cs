@@ -9,9 +9,7 @@ using Object = UnityEngine.Object;
 /// <summary>Issue 8: the boot, the save, and the on-screen log, dialog box and alert.</summary>
 public class BootTests : GameTest
 {
-    string SaveFolder => Path.Combine(DataPath, "internal", "DataStore");
     string[] Snapshots() => Directory.Exists(SaveFolder) ? Directory.GetFiles(SaveFolder).OrderBy(f => f).ToArray() : new string[0];
-    static string Screen() => Touch("screen");
 
     /// <summary>A snapshot's contents, decrypted with the key its file name gives (the game's own Crypt).</summary>
     static string Open(string file) =>
@@ -29,9 +27,9 @@ public class BootTests : GameTest
         Setup();
         Engine.Step(0.02f);
         Assert.True(Scenes.Login.IsActive());
-        Assert.Contains("Ver 1.0.0", Screen());
+        Assert.Contains("Ver 1.0.0", Screen);
         // OnGameStarted was raised inside GameManager.Start, with the defaults of a first run.
-        Assert.True(Launcher.Design.Get<bool>(Object.FindObjectOfType<LoginManager>(), "mGameLoaded"));
+        Assert.True(Launcher.Design.Get<bool>(Find<LoginManager>(), "mGameLoaded"));
         Assert.Equal((0d, 2, 0, 1), ((double)Player.Coins.Coins, Player.Gems.Gems, Player.Stars, Player.Instance.StageNumber));
         NoErrors();
 
@@ -99,20 +97,20 @@ public class BootTests : GameTest
 
         // The on-screen log: Log.d and Log.e lines, the newest LogLimit (20) kept.
         Touch("Log.CountInstances");
-        Assert.Contains("Found 1 Instances of Log", Screen());
+        Assert.Contains("Found 1 Instances of Log", Screen);
         for (int i = 0; i < 20; i++) Log.e("line " + i);
         var log = Log.Instance.OutputText.text;
         Assert.DoesNotContain("Found 1", log);
         Assert.StartsWith("line 0", log);
-        Assert.Contains("line 19", Screen());
+        Assert.Contains("line 19", Screen);
 
         // The alert: a pooled UIAlert shows the text for 3 s, then is hidden and used again.
         Touch("DebugPanel.Attack_OnClick");
-        Assert.Contains("حمله به خودت می کنی", Screen());
+        Assert.Contains("حمله به خودت می کنی", Screen);
         var alert = Assert.Single(Object.FindObjectsOfType<UIAlert>());
         Assert.Equal(Color.white, alert.AlertText.color);
         Run(3.1f);
-        Assert.DoesNotContain("حمله به خودت می کنی", Screen());
+        Assert.DoesNotContain("حمله به خودت می کنی", Screen);
         Alert.Show("Deck full", "دست شما پر است", AlertType.Alert);
         Assert.Same(alert, Assert.Single(Object.FindObjectsOfType<UIAlert>()));
         Assert.Equal((alert.AlertColor, "دست شما پر است"), (alert.AlertText.color, alert.AlertText.text));
@@ -120,15 +118,15 @@ public class BootTests : GameTest
         // The dialog box: the back key asks to quit (in the language set, Persian on a first run); OK runs the action.
         Touch("key Escape");
         Run(0.1f);
-        Assert.Contains("آیا مایل به خروج هستید؟", Screen());
-        Assert.DoesNotContain("ARE YOU SURE TO EXIT?", Screen());
+        Assert.Contains("آیا مایل به خروج هستید؟", Screen);
+        Assert.DoesNotContain("ARE YOU SURE TO EXIT?", Screen);
         // A second dialog while the first is open gets its own box; a closed box is used again.
         DialogBox.Show(DialogType.Dialog, "Second", "دوم");
         var boxes = Object.FindObjectsOfType<UIDialogBox>();
         Assert.Equal(2, boxes.Length);
         Assert.Equal(new[] { true, false }, boxes.Select(b => b.NoButton.activeSelf));
         boxes[1].CloseWindow();
-        Assert.DoesNotContain("دوم", Screen());
+        Assert.DoesNotContain("دوم", Screen);
         DialogBox.Show(DialogType.Dialog, "Third", "سوم");
         Assert.Equal(2, UIManager.Instance.DialogBox.transform.childCount);
         boxes[1].CloseWindow();

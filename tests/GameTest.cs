@@ -66,6 +66,56 @@ public abstract class GameTest : IDisposable
 
     protected static void NoErrors() => Assert.Empty(Engine.Exceptions);
 
+    /// <summary>Every visible UI text, as the start's `screen` line prints them.</summary>
+    protected static string Screen => Launcher.Start.ScreenTexts();
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+    protected static int Energy => EnergyManager.Instance.CurrentEnergy;
+    /// <summary>Where the game keeps its snapshots on the phone: FilesService's internal storage.</summary>
+    protected string SaveFolder => Path.Combine(DataPath, "internal", "DataStore");
+    /// <summary>A saved timestamp: now moved by <paramref name="fromNow"/>, in the game's epoch seconds.</summary>
+    protected static int Epoch(TimeSpan fromNow) => TimeStamp.ToEpochTime(DateTime.Now + fromNow);
+
+    /// <summary>The settings saved by an earlier run: English (before the first boot).</summary>
+    protected void English()
+    {
+        Application.persistentDataPath = DataPath;
+        PlayerPrefs.Reload();
+        PlayerPrefs.SetInt("SettingSet", 1);
+        PlayerPrefs.SetInt("Language", (int)Language.En);
+    }
+
+    /// <summary>Quits (the game saves), changes values in that save (node, key, value), and starts again.</summary>
+    protected void Restart(params (string node, string key, object value)[] changes)
+    {
+        Application.Quit();
+        if (changes.Length > 0)
+        {
+            var store = GameManager.DataStore;
+            store.PopulateSnapshots();
+            var shot = store.GetSnapshots(true)[0];
+            var data = JSONConvert.ToDictionary(shot.Contents);
+            foreach (var (node, key, value) in changes)
+                ((Dictionary<string, object>)((Dictionary<string, object>)data["Root"])[node])[key] = value;
+            new DataSnapshot(shot.Version, shot.TimeStamp, JSONConvert.ToJson(data, true)).SaveLocal();
+        }
+        Boot();
+    }
+
+    /// <summary>Boots, lets <paramref name="menu"/> act in the menu, picks the stage, taps Play and runs until the battle is in Play.</summary>
+    protected void StartBattle(int stage = 1, Action menu = null, bool debugBuild = false)
+    {
+        Boot(debugBuild);
+        menu?.Invoke();
+        if (stage != 1) GameManager.Instance.ChangeStage(stage);
+        Assert.Equal("", Touch("MUIManager.Start_OnClick"));
+        RunUntil(() => Scenes.Game.IsActive() && Launcher.Start.Ready);
+        SkipTutorial();
+        RunUntil(() => GamePlayManager.Instance.CurrentGameState == GameState.Play);
+    }
+
+    /// <summary>The first stage's shooting tutorial holds the game's time until it is tapped.</summary>
+    protected static void SkipTutorial() => RunUntil(() => Time.timeScale > 0 || Touch("Tutorial.On_Click") == null);
+
     static List<(FieldInfo, object)> TakeStatics()
     {
         var types = new[] { typeof(GameManager).Assembly, Phone, typeof(Launcher.Start).Assembly }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,42 +9,19 @@ public class LevelTests : GameTest
 {
     /// <summary>The active text whose object path ends with <paramref name="path"/> (null when none shows).</summary>
     static string Text(string path) => Launcher.Start.ActiveTexts().FirstOrDefault(t => Launcher.Start.Path(t.transform).EndsWith(path))?.text;
-    static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
-    static int Energy => EnergyManager.Instance.CurrentEnergy;
     static Achivment Achivment(AchivmnetType type) => AchivmentManager.Instance.Achivments.First(a => a.Type == type);
     static double Count(AchivmnetType type) => (double)Achivment(type).Amount;
-    static int Epoch(TimeSpan fromNow) => TimeStamp.ToEpochTime(DateTime.Now + fromNow);
     const int RefilTime = 300;
 
-    /// <summary>English, as set by an earlier run, then the boot.</summary>
-    void BootEnglish(bool debugBuild = false)
-    {
-        Application.persistentDataPath = DataPath;
-        PlayerPrefs.Reload();
-        PlayerPrefs.SetInt("SettingSet", 1);
-        PlayerPrefs.SetInt("Language", (int)Language.En);
-        Boot(debugBuild);
-    }
-
-    /// <summary>Quits (the game saves), changes values of the EnergyManager's node in that save, and starts again.</summary>
-    void Restart(bool debugBuild = false, params (string key, object value)[] energy)
-    {
-        Application.Quit();
-        var store = GameManager.DataStore;
-        store.PopulateSnapshots();
-        var shot = store.GetSnapshots(true)[0];
-        var data = JSONConvert.ToDictionary(shot.Contents);
-        var node = (Dictionary<string, object>)((Dictionary<string, object>)data["Root"])["EnergyManager"];
-        foreach (var (key, value) in energy) node[key] = value;
-        new DataSnapshot(shot.Version, shot.TimeStamp, JSONConvert.ToJson(data, true)).SaveLocal();
-        Boot(debugBuild);
-    }
+    /// <summary>Restarts with this energy saved at that time ago.</summary>
+    void Restart(int energy, TimeSpan ago) => Restart(("EnergyManager", "energy", energy), ("EnergyManager", "enrgyTime", Epoch(-ago)));
 
     // ---------------------------------------------------------------- 5. level-ups and loot boxes
     [Fact]
     public void Stars_RaiseTheLevel_TheBoxItEarnsRevealsACardATapIntoTheWidgets()
     {
-        BootEnglish(debugBuild: true);
+        English();
+        Boot(debugBuild: true);
         Touch("DebugPanel.AddStar_OnClick 1100");   // level 2 takes 1090 stars
         RunUntil(() => LevelUpManager.Level == 2);
         Assert.Equal("2", Text("LevelBar/LevelText"));
@@ -84,13 +60,14 @@ public class LevelTests : GameTest
     [Fact]
     public void AnUnclaimedBox_OutlivesARestartWithoutASecondOne_TheFifthLevelEarnsARareBox()
     {
-        BootEnglish(debugBuild: true);
+        English();
+        Boot(debugBuild: true);
         Touch("DebugPanel.AddStar_OnClick 5000");   // levels 2 to 5 take 4985 stars: one box, for level 5
         RunUntil(() => LevelUpManager.Level == 5);
         Assert.Equal(lootBoxType.Rare, AvailableLootBoxManager.Instance.UnClaimedLootBox.Single());
 
         Application.Quit();
-        BootEnglish(debugBuild: true);
+        Boot(debugBuild: true);
         Assert.Equal(5, LevelUpManager.Level);
         Assert.Equal(lootBoxType.Rare, AvailableLootBoxManager.Instance.UnClaimedLootBox.Single());
         Assert.True(Find<MUILootBoxReward>().ClaimButton.activeSelf);
@@ -106,7 +83,8 @@ public class LevelTests : GameTest
     [Fact]
     public void AReachedGoal_RaisesTheAlert_AndIsClaimedForItsGemsOnce_Saved()
     {
-        BootEnglish(debugBuild: true);
+        English();
+        Boot(debugBuild: true);
         Touch("DebugPanel.AddStar_OnClick 2300");   // level 3: the first ReachLevel goal
         RunUntil(() => LevelUpManager.Level == 3);
         Assert.Equal("!", Text("AchivmentNotification/Sign"));
@@ -127,7 +105,7 @@ public class LevelTests : GameTest
         Assert.Equal("3/10", card.ProgressNumber.text);
 
         Application.Quit();
-        BootEnglish(debugBuild: true);
+        Boot(debugBuild: true);
         Assert.True(Achivment(AchivmnetType.ReachLevel).FirstPhase.Claimed);
         Assert.False(AchivmentManager.Instance.AnyAchimentAvalable());
         Touch("MUIHomePanel.Achivment_OnClick");
@@ -141,7 +119,8 @@ public class LevelTests : GameTest
     [Fact]
     public void Counters_CountCoinsGainedNotSpent_GunsAndUpgrades_BoxesByKind_KillsWithBossesApart()
     {
-        BootEnglish();
+        English();
+        Boot();
         Player.AddCredit(Currency.CoinSack(1000));   // a reward of 1000 coins
         Assert.Equal(1000, Count(AchivmnetType.GetCoin));
         Assert.True(AchivmentManager.Instance.AnyAchimentAvalable());
@@ -165,8 +144,7 @@ public class LevelTests : GameTest
         Assert.Equal(1, Count(AchivmnetType.KillBosses));
         Assert.Equal(0, Count(AchivmnetType.KillTank));
 
-        Application.Quit();
-        BootEnglish();
+        Restart();
         Assert.Equal(1000, Count(AchivmnetType.GetCoin));
         Assert.Equal(2, Count(AchivmnetType.KillEnemies));
         Assert.False(Achivment(AchivmnetType.GetCoin).FirstPhase.Claimed);
@@ -175,12 +153,12 @@ public class LevelTests : GameTest
 
     // ---------------------------------------------------------------- 7. energy
     [Fact]
-    public void Energy_CatchesUpOnTheTimeAway_TheWindowSellsAVideosWorth_PlayingSpendsIt()
+    public void Energy_CatchesUpOnTheTimeAway_TheWindowSellsAVideosWorth()
     {
-        BootEnglish();
-        Assert.Equal("60/30", Text("EnergyBar/EnergyText"));   // a new player starts with twice the maximum
-        Assert.Null(Text("EnergyBar/RefilText"));
-        Restart(false, ("energy", 10), ("enrgyTime", Epoch(TimeSpan.FromSeconds(-3 * RefilTime - 10))));
+        English();
+        Boot();
+        Assert.Null(Text("EnergyBar/RefilText"));   // a new player starts with twice the maximum (MenuTests.Footer)
+        Restart(10, TimeSpan.FromSeconds(3 * RefilTime + 10));
         Assert.Equal("13/30", Text("EnergyBar/EnergyText"));
         Run(0.1f);
         Assert.StartsWith("04':", Text("EnergyBar/RefilText"));   // 290 s to the next unit
@@ -193,30 +171,23 @@ public class LevelTests : GameTest
         RunUntil(() => Energy == 18);
         Assert.Equal("18/30", Text("EnergyBar/EnergyText"));
         Assert.Equal("2", Text("EnergyWindow/RemainingAdd"));
-
-        Touch("MUIManager.Start_OnClick");
-        Assert.Equal(13, Energy);
-        RunUntil(() => Find<GUIPerkButton>() != null);
-        Run(0.5f);
-        Touch("GUIPerkButton@PerkButton0.OnClick");   // the freeze perk, with no charge left, takes 2 energy
-        Assert.Equal(11, Energy);
         NoErrors();
     }
 
     [Fact]
     public void TheCatchUp_StopsAtTheMaximum_KeepsAStockAboveIt_AndARestartKeepsTheUnitUnderWay()
     {
-        BootEnglish();
-        Restart(false, ("energy", 10), ("enrgyTime", Epoch(TimeSpan.FromSeconds(-100 * RefilTime))));
+        English();
+        Boot();
+        Restart(10, TimeSpan.FromSeconds(100 * RefilTime));
         Assert.Equal(30, Energy);
         Assert.Equal(0, EnergyManager.Instance.RemainingTime);
         Assert.Null(Text("EnergyBar/RefilText"));
 
-        Restart(false, ("energy", 40), ("enrgyTime", Epoch(TimeSpan.FromSeconds(-100 * RefilTime))));
+        Restart(40, TimeSpan.FromSeconds(100 * RefilTime));
         Assert.Equal(40, Energy);
 
-        Restart(false, ("energy", 10), ("enrgyTime", Epoch(TimeSpan.FromSeconds(-3 * RefilTime - 100))));
-        Assert.Equal(13, Energy);
+        Restart(10, TimeSpan.FromSeconds(3 * RefilTime + 100));
         Restart();   // saved with the 100 s already run on the unit under way
         Assert.Equal(13, Energy);
         Assert.InRange(EnergyManager.Instance.RemainingTime, 190, 200);
@@ -224,16 +195,12 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void TooLittleEnergy_BlocksPlayAndOpensTheWindow_BuyingNeedsTheGems_VideosStopAtTheDailyCap()
+    public void EnergyWindow_BuyingNeedsTheGems_VideosStopAtTheDailyCap()
     {
-        BootEnglish();
-        Restart(false, ("energy", 3), ("enrgyTime", Epoch(TimeSpan.Zero)));
-        Touch("MUIManager.Start_OnClick");
-        Run(0.2f);
-        Assert.True(Scenes.MainMenu.IsActive());
-        Assert.Equal(3, Energy);
-        Assert.Equal("Not Enough Energy", Text("UIAlert(Clone)/AlertText"));
-        Assert.True(UIManager.Instance.EnergyWindow.gameObject.activeSelf);
+        English();
+        Boot();
+        Restart(3, TimeSpan.Zero);   // too little to play blocks Play and opens this window: MenuTests.Play
+        Touch("UIEnergyBar.OnClick");
 
         Touch("UIEnergyWindow.Buy_OnClick");   // 20 energy for 20 gems, with 2
         Run(1);

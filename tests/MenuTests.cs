@@ -9,8 +9,6 @@ using Xunit;
 /// <summary>Issue 9: the main menu, its panels, settings, language, rating, tutorials, notifications and music.</summary>
 public class MenuTests : GameTest
 {
-    static string Screen => Launcher.Start.ScreenTexts();
-
     /// <summary>What the battle does at its end: leaves the reward and goes back to the menu; runs until the new menu takes touches.</summary>
     static void EndBattle(GameReward reward, bool win = false)
     {
@@ -66,6 +64,7 @@ public class MenuTests : GameTest
         Assert.False(Badge(Panels.Shop).activeSelf);
 
         // Coins make the main gun upgradable and a perk buyable: their tabs get badges, the counter counts up.
+        Assert.False(Badge(Panels.Guns).activeSelf);
         Player.AddCredit(Currency.CoinSack(500));
         Assert.True(Badge(Panels.Guns).activeSelf);
         Assert.False(Badge(Panels.Shop).activeSelf, "no badge on the page shown");
@@ -124,15 +123,14 @@ public class MenuTests : GameTest
         Touch("UISettingWindow.FeedBack_OnClick");
         Assert.Equal("bazaar://details?id=com.example.basedefence", Application.OpenedUrls.Last());
 
-        Application.Quit();
-        Boot();
+        Restart();
         Touch("MUIManager.Setting_Onclick");
         Assert.False(UIManager.Instance.SettingWindow.MusicToggle.isOn);
         Assert.False(UIManager.Instance.SettingWindow.SoundToggle.isOn);
         Assert.Equal(-80f, Mixer(Setting.Instance.MusicMixer));
         Assert.Equal(0.5f, UIManager.Instance.SettingWindow.SenseSlider.value);
         Assert.Equal(GraphicQuality.low, ResolutionManager.CurrenGraphicQuality);
-        Assert.False(UnityEngine.Object.FindObjectOfType<ResolutionManager>().enabled, "a manual choice stops the fps watcher");
+        Assert.False(Find<ResolutionManager>().enabled, "a manual choice stops the fps watcher");
         NoErrors();
     }
 
@@ -230,11 +228,6 @@ public class MenuTests : GameTest
         Assert.Equal("", Touch("Tutorial." + handler));
     }
 
-    static void RunUntilBattle()
-    {
-        RunUntil(() => Scenes.Game.IsActive() && GamePlayManager.Instance != null && GamePlayManager.Instance.CurrentGameState == GameState.Play);
-    }
-
     [Fact]
     public void Tutorials_WelcomeThenShooting_StepThroughRunTheirActionAndStaySaved()
     {
@@ -255,8 +248,7 @@ public class MenuTests : GameTest
         Assert.True(Phase(TutrialPhase.Shooting).Finished);
         Assert.DoesNotContain("Tutorial/", Screen);
 
-        Application.Quit();
-        Boot();
+        Restart();
         Assert.True(Phase(TutrialPhase.Welcome).Finished);
         Assert.True(Phase(TutrialPhase.Shooting).Finished);
         Assert.False(Phase(TutrialPhase.UpgradMG).Finished);
@@ -267,8 +259,7 @@ public class MenuTests : GameTest
     public void Tutorials_UpgradeMG_WhenTheMainGunCanBeUpgraded_ItsActionsUpgradeItAndStartTheBattle_NotShownAgain()
     {
         Boot();
-        Application.Quit();
-        Boot();
+        Restart();
         Assert.DoesNotContain("Tutorial/", Screen);
         Player.AddCredit(Currency.CoinSack(100));
         Assert.Contains("Tutorial/FaText: اکنون می توانید تفنگ اصلی را ارتقا دهید.", Screen);
@@ -282,9 +273,8 @@ public class MenuTests : GameTest
         TapTutorial("HighLight_OnClick");
         Assert.True(Phase(TutrialPhase.UpgradMG).Finished);
         RunUntil(() => Scenes.Game.IsActive());
-        Application.Quit();
 
-        Boot();
+        Restart();
         Player.AddCredit(Currency.CoinSack(1000));
         Assert.DoesNotContain("Tutorial/", Screen);
         NoErrors();
@@ -293,10 +283,7 @@ public class MenuTests : GameTest
     [Fact]
     public void Tutorials_GamePlayPerks_OnTheFirstPerkScreenFromStage4()
     {
-        Boot();
-        GameManager.Instance.ChangeStage(4);
-        Touch("MUIManager.Start_OnClick");
-        RunUntilBattle();
+        StartBattle(4);
         Assert.False(Phase(TutrialPhase.Shooting).Finished);
         Touch("GUIControler.OnBeingDrag");
         Touch("GUIControler.OnEndDrag");
@@ -312,7 +299,7 @@ public class MenuTests : GameTest
     public void Music_MenuMusicInTheMenu_GameMusicInBattle()
     {
         Boot();
-        var music = UnityEngine.Object.FindObjectOfType<MusicManager>().GetComponent<AudioSource>();
+        var music = Find<MusicManager>().GetComponent<AudioSource>();
         Assert.Equal("MenuMusic", music.clip.name);
         Assert.True(music.isPlaying);
         Touch("MUIManager.Start_OnClick");

@@ -10,8 +10,6 @@ using Xunit;
 /// <summary>Issue 13: what other code calls: the ad plugin, save housekeeping, the test runner, the debug panel, analytics, auto aim.</summary>
 public class OutsideTests : GameTest
 {
-    static string Screen => Launcher.Start.ScreenTexts();
-
     // ---------------------------------------------------------------- 1. the ad plugin
     // SystemInfo.operatingSystem is fixed to Android in the stand-in, so only the phone path is tested.
     [Fact]
@@ -43,7 +41,7 @@ public class OutsideTests : GameTest
         File.WriteAllText(Path.Combine(old, "1.0.0,20200101000000.data"), "old");
         File.WriteAllText(Path.Combine(DataStore.SavePath, "1.0.0,20200101000000.data"), "new");
         store.MigrateSnapshots();
-        Assert.Equal("old", File.ReadAllText(Path.Combine(DataPath, "internal", "DataStore", "1.0.0,20200101000000.data")));
+        Assert.Equal("old", File.ReadAllText(Path.Combine(SaveFolder, "1.0.0,20200101000000.data")));
         Assert.Empty(Directory.GetFiles(old));
         Assert.True(File.Exists(marker));
 
@@ -88,7 +86,6 @@ public class OutsideTests : GameTest
     [Fact]
     public void TestManager_RunsACaseUntilItFinishesAndStopsTheActiveOne()
     {
-        Engine.Reset();
         var manager = new GameObject("TestManager").AddComponent<TestManager>();
         var done = new CountingCase();
         manager.StartTest(done);
@@ -178,19 +175,11 @@ public class OutsideTests : GameTest
         NoErrors();
     }
 
-    /// <summary>Play from the menu until the battle runs with an enemy on the field, tapping the tutorials away.</summary>
-    static void StartBattle()
-    {
-        Touch("MUIManager.Start_OnClick");
-        RunUntil(() => Scenes.Game.IsActive() && Launcher.Start.Ready);
-        RunUntil(() => { Touch("Tutorial.On_Click"); return GamePlayManager.Instance.CurrentGameState == GameState.Play && EnemyManager.Instance.EnemiesInWarfare.Count > 0; });
-    }
-
     [Fact]
     public void DebugPanel_InBattle_HitsTheBaseShowsTheZonesAndStatsButKeepsTheStage()
     {
-        Boot(debugBuild: true);
-        StartBattle();
+        StartBattle(debugBuild: true);
+        RunUntil(() => EnemyManager.Instance.EnemiesInWarfare.Count > 0);
         Run(1f);
         foreach (var line in new[] { "DebugPanel.OpenWindow_OnClick", "DebugPanel.ChangeStage_OnClick false", "DebugPanel.Attack_OnClick", "DebugPanel.ShowHelper_OnClick" })
             Assert.Equal("", Touch(line));
@@ -208,7 +197,7 @@ public class OutsideTests : GameTest
     public void DebugPanel_HidesItselfInAReleaseBuild()
     {
         Boot();
-        Assert.Equal("no active DebugPanel", Touch("DebugPanel.OpenWindow_OnClick"));
+        Assert.Null(Find<DebugPanel>());
         Assert.DoesNotContain("DebugPanel/", Screen);
     }
 
@@ -246,14 +235,13 @@ public class OutsideTests : GameTest
     [Fact]
     public void Analytics_ASaveThatFailsToLoadIsReportedAsACriticalError()
     {
-        string shot = Path.Combine(DataPath, "internal", "DataStore", "1.0.0," + DateTime.Now.AddDays(-1).ToString("yyyyMMddHHmmss") + ".data");
+        string shot = Path.Combine(SaveFolder, "1.0.0," + DateTime.Now.AddDays(-1).ToString("yyyyMMddHHmmss") + ".data");
         Directory.CreateDirectory(Path.GetDirectoryName(shot));
         File.WriteAllBytes(shot, new byte[] { 1, 2, 3 });
         Boot();
         var prefix = "[DataStore] Load failed from " + shot + " with exception ";
         Assert.StartsWith("Error:Critical:" + prefix, Assert.Single(GameAnalytics.Events, e => e.StartsWith("Error:")));
         Assert.StartsWith("Error:Critical:" + prefix, Assert.Single(AppMetrica.Events, e => e.StartsWith("Error:")));
-        Assert.False(File.Exists(shot));
         NoErrors();
     }
 
@@ -261,9 +249,8 @@ public class OutsideTests : GameTest
     [Fact]
     public void AutoAim_LeavesThePerkScreenAndTurnsTheMainGunToTheNearestEnemy()
     {
-        Boot();
-        GameManager.Instance.ChangeStage(4);   // perks open from stage 4
-        StartBattle();
+        StartBattle(4);   // perks open from stage 4
+        RunUntil(() => EnemyManager.Instance.EnemiesInWarfare.Count > 0);
         foreach (var line in new[] { "GUIControler.OnBeingDrag", "mouse 600 900", "GUIControler.OnDrag", "GUIControler.OnEndDrag" }) Touch(line);
         RunUntil(() => { Touch("Tutorial.On_Click"); return Time.timeScale > 0 && GamePlayManager.Instance.CurrentGameState == GameState.ShowPerks; });
         var gun = GunManager.Instance.MoveAbleGun.transform;

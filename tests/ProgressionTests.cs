@@ -20,26 +20,14 @@ public class ProgressionTests : GameTest
     static string PerkButton(PerksType type) => Nth<MUIPerkButton>(b => b.PerkOfCard.Type == type);
     static string WidgetCard(WidgetType type) => Nth<MUIWidgetCard>(c => c.Data.Type == type);
     static string DeckSlot(int n) => "MUIDeckSlot@DeckSlot(Clone)#" + n;
-    static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool Shows(string text) => Launcher.Start.ScreenTexts().Contains(text);
     static void Coins(double amount) => Player.AddCredit(Currency.CoinSack(amount));
     static void Gems(int amount) => Player.AddCredit(Currency.GemSack(amount));
 
-    /// <summary>Quits (the game saves) and starts again in the same data folder.</summary>
-    void Restart()
-    {
-        Application.Quit();
-        Boot();
-    }
-
     [Fact]
-    public void Guns_UpgradeFromTheInfoWindow_ShowsNewValues_RaisesTheBadge_AndIsSaved()
+    public void Guns_UpgradeFromTheInfoWindow_ShowsNewValues_AndIsSaved()
     {
         Boot();
-        var badge = MUIManager.Instance.Toggles[(int)Panels.Guns].Notification.gameObject;
-        Assert.False(badge.activeSelf);
-        Coins(100);
-        Assert.True(badge.activeSelf);
+        Coins(100);   // the footer badge it raises: MenuTests.Footer
 
         var mg = GunManager.Instance.MainGun;
         Touch(GunCard(GunType.MG) + ".Info_OnClick");
@@ -83,7 +71,7 @@ public class ProgressionTests : GameTest
         var aa = GunManager.Instance.GetGunWithType(GunType.AntiAircraft);
         Touch(GunCard(GunType.AntiAircraft) + ".Button_OnClick");
         Assert.True(aa.Locked);
-        Assert.True(Shows("الماس شما کافی نیست"));
+        Assert.Contains("الماس شما کافی نیست", Screen);
         Gems(48);
         Touch(GunCard(GunType.AntiAircraft) + ".Button_OnClick");
         Assert.False(aa.Locked);
@@ -162,7 +150,7 @@ public class ProgressionTests : GameTest
         Assert.Null(power.PerkSlot);
         Touch(PerkButton(PerksType.PowerBoost) + ".Equip_OnClick");
         Assert.Null(power.PerkSlot);
-        Assert.True(Shows("جاي خالی ندارید"));
+        Assert.Contains("جاي خالی ندارید", Screen);
 
         // Two gems do not open the 20-gem slot: an alert, no dialog.
         Touch("UIPerkSlot@Slot3.OnClick");
@@ -215,7 +203,7 @@ public class ProgressionTests : GameTest
         Touch(WidgetCard(WidgetType.BaseSheild) + ".Info_OnClick");
         Coins(100);
         Touch("MUICardInfoWindow.Upgrade_OnClick");
-        Assert.True(Shows("کارت شما کم است"));
+        Assert.Contains("کارت شما کم است", Screen);
         Assert.Equal(100d, (double)Player.Coins.Coins, 3);
 
         Player.Pay(Currency.CoinSack(98));
@@ -259,7 +247,7 @@ public class ProgressionTests : GameTest
             decks.Take(5).Select(d => d.Card.Type));
         Assert.False(hand.IsInDeck);
         DeckManager.Instance.SetCardToDeck(hand, false);
-        Assert.True(Shows("دست شما پر است"));
+        Assert.Contains("دست شما پر است", Screen);
         NoErrors();
 
         Restart();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BazaarPlugin;
-using Unity.Notifications.Android;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,37 +10,11 @@ using Object = UnityEngine.Object;
 /// <summary>Issue 11: the shop, store purchases, daily deals, offers, gifts and the rewards for coming back.</summary>
 public class ShopTests : GameTest
 {
-    static bool Shows(string text) => Launcher.Start.ScreenTexts().Contains(text);
-    static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     static int Gems => Player.Gems.Gems;
     static double Coins => (double)Player.Coins.Coins;
-    static int Epoch(TimeSpan fromNow) => TimeStamp.ToEpochTime(DateTime.Now + fromNow);
     /// <summary>The n-th shop card: gem packs 0-2, coin packs 3-5, chests 6-9.</summary>
     static string Card(int n) => "MUIShopCard@MUIShopCard(Clone)#" + n;
     static void OpenShop() => Touch("MUIManager.ChanagePanel Shop");
-
-    /// <summary>The settings saved by an earlier run: English.</summary>
-    void English()
-    {
-        Application.persistentDataPath = DataPath;
-        PlayerPrefs.Reload();
-        PlayerPrefs.SetInt("SettingSet", 1);
-        PlayerPrefs.SetInt("Language", (int)Language.En);
-    }
-
-    /// <summary>Quits (the game saves), changes values in that save (node, key, value), and starts again.</summary>
-    void Restart(params (string node, string key, object value)[] changes)
-    {
-        Application.Quit();
-        var store = GameManager.DataStore;
-        store.PopulateSnapshots();
-        var shot = store.GetSnapshots(true)[0];
-        var data = JSONConvert.ToDictionary(shot.Contents);
-        foreach (var (node, key, value) in changes)
-            ((Dictionary<string, object>)((Dictionary<string, object>)data["Root"])[node])[key] = value;
-        new DataSnapshot(shot.Version, shot.TimeStamp, JSONConvert.ToJson(data, true)).SaveLocal();
-        Boot();
-    }
 
     /// <summary>Boots with the build made for that store (the Login scene's MarketManager.CurrentMarket).</summary>
     void WithMarket(Markets market, Action run)
@@ -70,7 +43,7 @@ public class ShopTests : GameTest
         var offer = DailyDealManager.Instance.CurrentOffer;
         Assert.Equal(offer.OfferCost.ToString(), shop.DailyDealsParent.GetComponentInChildren<MUIDailyOfferCard>().OfferText.text);
         Assert.Equal("5", shop.DailyDealsParent.GetComponentInChildren<MUIShopVideo>().VideoAmount.text);
-        Assert.True(Shows("Starter Pack"));
+        Assert.Contains("Starter Pack", Screen);
         Run(0.1f);
         Assert.StartsWith("71:59:", shop.GetComponentInChildren<UISpecialOffer>().Timer.text);
         Assert.StartsWith("Change In : ", shop.EnTimer.text);
@@ -89,13 +62,13 @@ public class ShopTests : GameTest
         LootBoxManager.OnLootBoxOpend += box => opened.Add(box.TypeOfBox);
         OpenShop();
         Touch(Card(4) + ".Buy_OnClick");
-        Assert.True(Shows("Coin 600"));
+        Assert.Contains("Coin 600", Screen);
         Touch("UIContentInfo.Buy_OnClick");
         Assert.Equal((35, 600d), (Gems, Coins));
         Assert.False(Find<MUIShopWindow>().ContentInfo.gameObject.activeSelf);
 
         Touch(Card(7) + ".Buy_OnClick");
-        Assert.True(Shows("This Chest Contains 8 Gadget Cards"));
+        Assert.Contains("This Chest Contains 8 Gadget Cards", Screen);
         Touch("UIContentInfo.Buy_OnClick");
         Assert.Equal(5, Gems);
         Assert.Equal(new[] { lootBoxType.Rare }, opened);
@@ -104,37 +77,27 @@ public class ShopTests : GameTest
         Touch("UIContentInfo.Buy_OnClick");
         Touch(Card(6) + ".Buy_OnClick");
         Touch("UIContentInfo.Buy_OnClick");
-        Assert.True(Shows("Not Enough Gem"));
+        Assert.Contains("Not Enough Gem", Screen);
         Assert.Equal((0, 700d), (Gems, Coins));
         Assert.Single(opened);
         NoErrors();
     }
 
-    // ---------------------------------------------------------------- 3. gem packs and special offers from the store
+    // ---------------------------------------------------------------- 3. special offers from the store (gem packs: 4, guns: ProgressionTests)
     [Fact]
-    public void StorePurchase_UnpaidShowsTheFailedDialog_PaidGemPackAndOfferAreGranted()
+    public void StorePurchase_APaidSpecialOfferGrantsItsRewardsOneAfterAnother()
     {
         English();
         Boot();
         OpenShop();
-        BazaarIAB.AddProduct("gem_pack_small", "inapp", "۱۰۰۰۰۰ ریال", "100 Gems", "");
         BazaarIAB.AddProduct("offer_starter", "inapp", "۲۰۰۰۰۰ ریال", "Starter Pack", "");
-        Touch(Card(0) + ".Buy_OnClick");
-        Run(0.2f);
-        Assert.True(Shows("Purchase failds"));
-        Assert.Equal(2, Gems);
-
-        BazaarIAB.PayNextPurchase();
-        Touch(Card(0) + ".Buy_OnClick");
-        RunUntil(() => Gems == 102, 30);
-        Assert.Empty(BazaarIAB.OwnedPurchases);
-
         // The offer's rewards come one after another; the offer is then gone from the shop.
         var opened = new List<lootBoxType>();
         LootBoxManager.OnLootBoxOpend += box => opened.Add(box.TypeOfBox);
         BazaarIAB.PayNextPurchase();
         Touch("UISpecialOffer.On_Click");
-        RunUntil(() => Gems == 202, 30);
+        RunUntil(() => Gems == 102, 30);
+        Assert.Empty(BazaarIAB.OwnedPurchases);
         Assert.Null(SpecialOfferManager.Instance.CurrentOffer);
         Assert.False(Find<MUIShopWindow>().GetComponentInChildren<UISpecialOffer>(true).gameObject.activeSelf);
         Assert.Equal(0d, Coins);
@@ -187,7 +150,7 @@ public class ShopTests : GameTest
         Assert.True(current.IsIAPAvailable);
         Touch("MUIShopWindow.Restore_OnClick");
         Run(0.2f);
-        Assert.True(Shows("Nothing to restore"));
+        Assert.Contains("Nothing to restore", Screen);
 
         // Owned before: the consumable is consumed and paid, the subscription reported (claimed as the test item).
         AddProduct(market, "gem_pack_small", "inapp", "۱۵۰۰۰۰ ریال", "120 Gems");
@@ -196,13 +159,13 @@ public class ShopTests : GameTest
         Own(market, "test_item", "subs");
         Touch("MUIShopWindow.Restore_OnClick");
         RunUntil(() => Gems == 2 + amount, 30);
-        Assert.True(Shows("Your Test Is Work Correctly"));
+        Assert.Contains("Your Test Is Work Correctly", Screen);
         Assert.Equal(1, Owned(market));
         Assert.Equal(cost, Find<MUIShopWindow>().GemsParent.GetComponentInChildren<MUIShopCard>().CostText.text);
 
         Touch(Card(0) + ".Buy_OnClick");
         Run(0.2f);
-        Assert.True(Shows("Purchase failds"));
+        Assert.Contains("Purchase failds", Screen);
         Assert.Equal(2 + amount, Gems);
         PayNext(market);
         Touch(Card(0) + ".Buy_OnClick");
@@ -223,11 +186,11 @@ public class ShopTests : GameTest
         Restart();
         Assert.Equal("offer_starter", SpecialOfferManager.Instance.CurrentOffer.Key);
         Assert.Equal(start, TimeStamp.ToEpochTime(SpecialOfferManager.Instance.CurrentOffer.StartTime));
-        // Five minutes left: the countdown pads its seconds.
-        Restart(("SpecialOfferManager", "SpecialTime", Epoch(TimeSpan.FromSeconds(308 - 259200))));
+        // Five minutes left: the countdown pads its seconds (5:09 at the restart; the boot takes real seconds).
+        Restart(("SpecialOfferManager", "SpecialTime", Epoch(TimeSpan.FromSeconds(309 - 259200))));
         OpenShop();
         Engine.Step(0.02f);
-        Assert.Matches(@"^5:0[5-7]$", Find<UISpecialOffer>().Timer.text);
+        Assert.Matches(@"^5:0\d$", Find<UISpecialOffer>().Timer.text);
 
         Restart(("SpecialOfferManager", "SpecialTime", Epoch(TimeSpan.FromHours(-73))), ("Player", "GamePlayed", 5));
         Assert.Null(SpecialOfferManager.Instance.CurrentOffer);
@@ -241,20 +204,17 @@ public class ShopTests : GameTest
 
     // ---------------------------------------------------------------- 6. the daily free gift
     [Fact]
-    public void DailyFreeGift_ClaimedOnceADay_SchedulesTheNotice_KeptInTheSave()
+    public void DailyFreeGift_ClaimedOnceADay_KeptInTheSave()
     {
         English();
         Boot();
         OpenShop();
-        Touch("MUIFreeGift.OnClick");
+        Touch("MUIFreeGift.OnClick");   // its notice: MenuTests.Notifications
         Run(1.5f);
         Assert.Equal(100d, Coins);
-        var notice = AndroidNotificationCenter.Scheduled.Last().Notification;
-        Assert.Equal(("Daily Deal", "Your Daily Gift Is Ready"), (notice.Title, notice.Text));
-        Assert.InRange((notice.FireTime - DateTime.Today.AddDays(1)).TotalMinutes, -0.1, 1.1);
         Assert.True(Find<MUIFreeGift>().ClaimedLayout.activeSelf);
         Touch("MUIFreeGift.OnClick");
-        Assert.True(Shows("Already Claimed"));
+        Assert.Contains("Already Claimed", Screen);
 
         Restart();
         OpenShop();
@@ -282,7 +242,7 @@ public class ShopTests : GameTest
         Assert.True(offer.IsCoin ? Coins > 0 : opened.Count == 1);
         Assert.True(Find<MUIDailyOfferCard>().ClaimedLayout.activeSelf);
         Touch("MUIDailyOfferCard.Onclick");
-        Assert.True(Shows("Already Bought"));
+        Assert.Contains("Already Bought", Screen);
         Assert.Equal(500 - offer.OfferCost, Gems);
         NoErrors();
     }
@@ -298,7 +258,7 @@ public class ShopTests : GameTest
         // No ad ready (the network had none): said so, and one is asked for.
         Launcher.Design.Get<System.Collections.IDictionary>(Find<AdManager>(), "mReadyAds").Clear();
         Touch("MUIShopVideo.OnClick");
-        Assert.True(Shows("Ads isn’t available now"));
+        Assert.Contains("Ads isn’t available now", Screen);
         Assert.True(video.NoAdLayout.activeSelf);
         Run(0.1f);
         Assert.True(AdManager.AdVideoAvailable(AdZoneType.FreeGem));
@@ -307,7 +267,7 @@ public class ShopTests : GameTest
         RunUntil(() => Gems == 7, 200);
         Assert.Equal("4", video.VideoAmount.text);
         Touch("MUIShopVideo.OnClick");
-        Assert.True(Shows("Wait For Next"));
+        Assert.Contains("Wait For Next", Screen);
         Assert.True(video.TimerLayout.activeSelf);
         Run(1f);
         Assert.Equal(7, Gems);
@@ -315,7 +275,7 @@ public class ShopTests : GameTest
         Restart(("DailyDealManager", "AddShown", 5));
         OpenShop();
         Touch("MUIShopVideo.OnClick");
-        Assert.True(Shows("You have watched enough ads video today"));
+        Assert.Contains("You have watched enough ads video today", Screen);
         Assert.True(Find<MUIShopVideo>().UnAvalableObject.activeSelf);
         NoErrors();
     }
@@ -404,7 +364,7 @@ public class ShopTests : GameTest
         Assert.True(button.gameObject.activeSelf);
         Assert.Equal("YOUR_MENU_NATIVE_BANNER_ZONE_ID icon", button.IconImage.texture.name);
         Touch("UiPromotion.OnClick");
-        Assert.True(Shows("YOUR_MENU_NATIVE_BANNER_ZONE_ID title"));
+        Assert.Contains("YOUR_MENU_NATIVE_BANNER_ZONE_ID title", Screen);
         Touch("UiPromotionWindow.OnClick");
         Assert.Equal(new[] { "YOUR_MENU_NATIVE_BANNER_ZONE_ID" }, TapsellPlusSDK.TapsellPlus.Clicks);
         Assert.False(UIManager.Instance.PromotionWindow.gameObject.activeSelf);

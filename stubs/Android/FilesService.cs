@@ -12,8 +12,8 @@ namespace com.brirevan.gameservices
 {
     public class FilesService
     {
-        public static string InternalRoot => Path.Combine(Application.persistentDataPath, "internal");
-        public static string ExternalRoot => Path.Combine(Application.persistentDataPath, "external");
+        static string InternalRoot => Path.Combine(Application.persistentDataPath, "internal");
+        static string ExternalRoot => Path.Combine(Application.persistentDataPath, "external");
 
         public static string getInternalStorageDirectory(object activity)
         {
@@ -27,8 +27,7 @@ namespace com.brirevan.gameservices
         /// </summary>
         public static string getPicturesFolder(object activity, string productName)
         {
-            string pictures = Path.Combine(ExternalRoot, "Pictures");
-            string folder = pictures + "/" + (productName ?? "");
+            string folder = Path.Combine(ExternalRoot, "Pictures") + "/" + productName;
             Directory.CreateDirectory(folder);
             Directory.CreateDirectory(Path.Combine(ExternalRoot, "Download"));
             return folder;
@@ -42,12 +41,9 @@ namespace com.brirevan.gameservices
         {
             try
             {
-                string input = Path.Combine(InternalRoot, inputFileName);
                 string output = Path.Combine(ExternalRoot, outputFileName);
-                string dir = Path.GetDirectoryName(output);
-                if (!string.IsNullOrEmpty(dir))
-                    Directory.CreateDirectory(dir);
-                File.Move(input, output, true);
+                Directory.CreateDirectory(Path.GetDirectoryName(output));
+                File.Move(Path.Combine(InternalRoot, inputFileName), output, true);
                 return true;
             }
             catch (Exception exc)

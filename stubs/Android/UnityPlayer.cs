@@ -4,13 +4,9 @@ using System;
 
 namespace com.unity3d.player
 {
-    /// <summary>Stands in for the game's Android activity; it has no members the game calls.</summary>
-    public class UnityPlayerActivity
-    {
-    }
-
     public class UnityPlayer
     {
-        public static object currentActivity = new UnityPlayerActivity();
+        /// <summary>The game's Android activity; the game calls nothing on it, only passes it on.</summary>
+        public static object currentActivity = new object();
     }
 }

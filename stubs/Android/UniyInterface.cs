@@ -9,20 +9,13 @@ namespace ir.brisato.Unity
 {
     public class UniyInterface
     {
-        public class InitCall
-        {
-            public object Activity;
-            public string DeveloperId;
-            public bool IsTestMode;
-            public bool IsEnable;
-        }
-
         /// <summary>Test hook: every init call in order.</summary>
-        public static readonly List<InitCall> InitCalls = new List<InitCall>();
+        public static readonly List<(object Activity, string DeveloperId, bool IsTestMode, bool IsEnable)> InitCalls =
+            new List<(object Activity, string DeveloperId, bool IsTestMode, bool IsEnable)>();
 
         public static void init(object activity, string developerId, bool isTestMode, bool isEnable)
         {
-            InitCalls.Add(new InitCall { Activity = activity, DeveloperId = developerId, IsTestMode = isTestMode, IsEnable = isEnable });
+            InitCalls.Add((activity, developerId, isTestMode, isEnable));
             Debug.Log("[brisato] init " + developerId + " test=" + isTestMode + " enable=" + isEnable);
         }
     }

@@ -21,12 +21,12 @@ namespace BazaarPlugin
         }
 
         public string ProductId { get; private set; }
-        public BazaarPurchaseState PurchaseState { get; private set; }
+        /// <summary>The stand-in holds only purchased products.</summary>
+        public BazaarPurchaseState PurchaseState => BazaarPurchaseState.Purchased;
 
-        public BazaarPurchase(string productId, BazaarPurchaseState state)
+        public BazaarPurchase(string productId)
         {
             ProductId = productId;
-            PurchaseState = state;
         }
     }
 
@@ -49,115 +49,96 @@ namespace BazaarPlugin
         }
     }
 
+    /// <summary>The plugin's events, raised by BazaarIAB; setup and queries never fail here.</summary>
     public static class IABEventManager
     {
-        public static event Action billingSupportedEvent;
-        public static event Action<string> billingNotSupportedEvent;
-        public static event Action<BazaarPurchase> purchaseSucceededEvent;
-        public static event Action<string> purchaseFailedEvent;
-        public static event Action<BazaarPurchase> consumePurchaseSucceededEvent;
-        public static event Action<string> consumePurchaseFailedEvent;
-        public static event Action<List<BazaarSkuInfo>> querySkuDetailsSucceededEvent;
-        public static event Action<string> querySkuDetailsFailedEvent;
-        public static event Action<List<BazaarPurchase>, List<BazaarSkuInfo>> queryInventorySucceededEvent;
-        public static event Action<string> queryInventoryFailedEvent;
-
-        internal static void BillingSupported() => billingSupportedEvent?.Invoke();
-        internal static void PurchaseSucceeded(BazaarPurchase p) => purchaseSucceededEvent?.Invoke(p);
-        internal static void PurchaseFailed(string error) => purchaseFailedEvent?.Invoke(error);
-        internal static void ConsumeSucceeded(BazaarPurchase p) => consumePurchaseSucceededEvent?.Invoke(p);
-        internal static void ConsumeFailed(string error) => consumePurchaseFailedEvent?.Invoke(error);
-        internal static void SkuDetails(List<BazaarSkuInfo> skus) => querySkuDetailsSucceededEvent?.Invoke(skus);
-        internal static void Inventory(List<BazaarPurchase> purchases, List<BazaarSkuInfo> skus) =>
-            queryInventorySucceededEvent?.Invoke(purchases, skus);
-
+        public static Action billingSupportedEvent;
+        public static Action<string> billingNotSupportedEvent;
+        public static Action<BazaarPurchase> purchaseSucceededEvent;
+        public static Action<string> purchaseFailedEvent;
+        public static Action<BazaarPurchase> consumePurchaseSucceededEvent;
+        public static Action<string> consumePurchaseFailedEvent;
+        public static Action<List<BazaarSkuInfo>> querySkuDetailsSucceededEvent;
+        public static Action<string> querySkuDetailsFailedEvent;
+        public static Action<List<BazaarPurchase>, List<BazaarSkuInfo>> queryInventorySucceededEvent;
+        public static Action<string> queryInventoryFailedEvent;
     }
 
     public static class BazaarIAB
     {
         static readonly List<BazaarSkuInfo> sCatalogue = new List<BazaarSkuInfo>();
-        static readonly List<BazaarPurchase> sOwned = new List<BazaarPurchase>();
         static bool sPayNext;
 
         // ---- Test hooks ----
 
+        /// <summary>The purchases the player owns now.</summary>
+        public static readonly List<BazaarPurchase> OwnedPurchases = new List<BazaarPurchase>();
+
         /// <summary>Puts a product in the store's catalogue (type "inapp" or "subs"; price as the store shows it).</summary>
         public static void AddProduct(string productId, string type, string price, string title, string description)
         {
-            sCatalogue.RemoveAll(x => x.ProductId == productId);
             sCatalogue.Add(new BazaarSkuInfo(productId, type, price, title, description));
         }
 
-        /// <summary>Gives the player an owned purchase of that product, as if bought earlier.</summary>
-        public static void AddOwnedPurchase(string productId,
-            BazaarPurchase.BazaarPurchaseState state = BazaarPurchase.BazaarPurchaseState.Purchased)
+        /// <summary>Gives the player a purchase of that product, as if bought earlier.</summary>
+        public static void AddOwnedPurchase(string productId)
         {
-            sOwned.Add(new BazaarPurchase(productId, state));
+            OwnedPurchases.Add(new BazaarPurchase(productId));
         }
 
-        /// <summary>The next purchase (only that one) is paid, if its product is in the catalogue.</summary>
+        /// <summary>The next purchase (only that one) is paid.</summary>
         public static void PayNextPurchase()
         {
             sPayNext = true;
         }
 
-        /// <summary>The purchases the player owns now (read-only copy).</summary>
-        public static List<BazaarPurchase> OwnedPurchases => new List<BazaarPurchase>(sOwned);
-
         // ---- The plugin's calls ----
 
         public static void init(string publicKey)
         {
-            Engine.Later(IABEventManager.BillingSupported);
+            Engine.Later(() => IABEventManager.billingSupportedEvent?.Invoke());
         }
 
         public static void querySkuDetails(string[] skus)
         {
             var found = Details(skus);
-            Engine.Later(() => IABEventManager.SkuDetails(found));
+            Engine.Later(() => IABEventManager.querySkuDetailsSucceededEvent?.Invoke(found));
         }
 
         /// <summary>All owned purchases, with the details of the asked and owned products.</summary>
         public static void queryInventory(string[] skus)
         {
-            var purchases = new List<BazaarPurchase>(sOwned);
+            var purchases = new List<BazaarPurchase>(OwnedPurchases);
             var details = Details(skus.Concat(purchases.Select(x => x.ProductId)));
-            Engine.Later(() => IABEventManager.Inventory(purchases, details));
+            Engine.Later(() => IABEventManager.queryInventorySucceededEvent?.Invoke(purchases, details));
         }
 
         public static void purchaseProduct(string productId)
         {
             bool pay = sPayNext;
             sPayNext = false;
-            if (!sCatalogue.Any(x => x.ProductId == productId))
-            {
-                Debug.Log("[Bazaar] purchase failed, item unavailable: " + productId);
-                Engine.Later(() => IABEventManager.PurchaseFailed("Item unavailable: " + productId));
-                return;
-            }
             if (!pay)
             {
                 Debug.Log("[Bazaar] purchase canceled, not paid: " + productId);
-                Engine.Later(() => IABEventManager.PurchaseFailed("User canceled the purchase of " + productId));
+                Engine.Later(() => IABEventManager.purchaseFailedEvent?.Invoke("User canceled the purchase of " + productId));
                 return;
             }
-            var purchase = new BazaarPurchase(productId, BazaarPurchase.BazaarPurchaseState.Purchased);
-            sOwned.Add(purchase);
+            var purchase = new BazaarPurchase(productId);
+            OwnedPurchases.Add(purchase);
             Debug.Log("[Bazaar] purchase paid: " + productId);
-            Engine.Later(() => IABEventManager.PurchaseSucceeded(purchase));
+            Engine.Later(() => IABEventManager.purchaseSucceededEvent?.Invoke(purchase));
         }
 
         public static void consumeProduct(string productId)
         {
-            var purchase = sOwned.FirstOrDefault(x => x.ProductId == productId
-                && x.PurchaseState == BazaarPurchase.BazaarPurchaseState.Purchased);
+            var purchase = OwnedPurchases.FirstOrDefault(x => x.ProductId == productId);
             if (purchase == null)
             {
-                Engine.Later(() => IABEventManager.ConsumeFailed("Item not owned: " + productId));
+                Engine.Later(() => IABEventManager.consumePurchaseFailedEvent?.Invoke("Item not owned: " + productId));
                 return;
             }
-            sOwned.Remove(purchase);
-            Engine.Later(() => IABEventManager.ConsumeSucceeded(purchase));
+            OwnedPurchases.Remove(purchase);
+            Engine.Later(() => IABEventManager.consumePurchaseSucceededEvent?.Invoke(purchase));
         }
 
         static List<BazaarSkuInfo> Details(IEnumerable<string> skus)

@@ -14,7 +14,6 @@ public class IabResult
 {
     // Response codes of the in-app billing protocol.
     public const int OK = 0;
-    public const int ITEM_UNAVAILABLE = 4;
     public const int ITEM_NOT_OWNED = 8;
     public const int USER_CANCELLED = -1005;
 
@@ -34,20 +33,18 @@ public class IabResult
 public class CharkhoonehPurchase
 {
     readonly string mItemType, mSku;
-    readonly int mState;
 
-    public CharkhoonehPurchase(string itemType, string sku, int purchaseState)
+    public CharkhoonehPurchase(string itemType, string sku)
     {
         mItemType = itemType;
         mSku = sku;
-        mState = purchaseState;
     }
 
     /// <summary>"inapp" or "subs".</summary>
     public string getItemType() => mItemType;
     public string getSku() => mSku;
-    /// <summary>0 when purchased.</summary>
-    public int getPurchaseState() => mState;
+    /// <summary>0: purchased (the stand-in holds only purchased products).</summary>
+    public int getPurchaseState() => 0;
 }
 
 public class CharkhoonehSkuDetails
@@ -65,44 +62,41 @@ public class CharkhoonehSkuDetails
 public class Inventory
 {
     readonly Dictionary<string, CharkhoonehPurchase> mPurchases = new Dictionary<string, CharkhoonehPurchase>();
-    readonly Dictionary<string, CharkhoonehSkuDetails> mDetails = new Dictionary<string, CharkhoonehSkuDetails>();
+    readonly Dictionary<string, string> mDetails;
 
-    public Inventory(IEnumerable<CharkhoonehPurchase> purchases, IEnumerable<KeyValuePair<string, CharkhoonehSkuDetails>> details)
+    /// <summary>The purchases, and the details json of their skus.</summary>
+    public Inventory(IEnumerable<CharkhoonehPurchase> purchases, Dictionary<string, string> details)
     {
         foreach (var p in purchases)
             mPurchases[p.getSku()] = p;
-        foreach (var d in details)
-            mDetails[d.Key] = d.Value;
+        mDetails = details;
     }
 
     public bool hasPurchase(string sku) => mPurchases.ContainsKey(sku);
-    public CharkhoonehPurchase getPurchase(string sku) => mPurchases.TryGetValue(sku, out var p) ? p : null;
+    public CharkhoonehPurchase getPurchase(string sku) => mPurchases[sku];
     public bool hasDetails(string sku) => mDetails.ContainsKey(sku);
-    public CharkhoonehSkuDetails getSkuDetails(string sku) => mDetails.TryGetValue(sku, out var d) ? d : null;
+    public CharkhoonehSkuDetails getSkuDetails(string sku) => new CharkhoonehSkuDetails(mDetails[sku]);
 }
 
+/// <summary>The plugin's events, raised by InAppHelper.</summary>
 public static class InAppEvents
 {
-    public static event Action<IabResult> OnSetupFinished;
-    public static event Action<IabResult, Inventory> OnQueryInventoryFinished;
-    public static event Action<IabResult, CharkhoonehPurchase> OnPurchaseFinished;
-    public static event Action<IabResult, CharkhoonehPurchase> OnConsumeFinished;
-
-    internal static void SetupFinished(IabResult r) => OnSetupFinished?.Invoke(r);
-    internal static void QueryInventoryFinished(IabResult r, Inventory i) => OnQueryInventoryFinished?.Invoke(r, i);
-    internal static void PurchaseFinished(IabResult r, CharkhoonehPurchase p) => OnPurchaseFinished?.Invoke(r, p);
-    internal static void ConsumeFinished(IabResult r, CharkhoonehPurchase p) => OnConsumeFinished?.Invoke(r, p);
-
+    public static Action<IabResult> OnSetupFinished;
+    public static Action<IabResult, Inventory> OnQueryInventoryFinished;
+    public static Action<IabResult, CharkhoonehPurchase> OnPurchaseFinished;
+    public static Action<IabResult, CharkhoonehPurchase> OnConsumeFinished;
 }
 
 public static class InAppHelper
 {
     // sku -> details json
     static readonly Dictionary<string, string> sCatalogue = new Dictionary<string, string>();
-    static readonly List<CharkhoonehPurchase> sOwned = new List<CharkhoonehPurchase>();
     static bool sPayNext;
 
     // ---- Test hooks ----
+
+    /// <summary>The purchases the player owns now.</summary>
+    public static readonly List<CharkhoonehPurchase> OwnedPurchases = new List<CharkhoonehPurchase>();
 
     /// <summary>Puts a product in the store's catalogue (type "inapp" or "subs"). The sku is the store's full sku.</summary>
     public static void AddProduct(string sku, string type, string price, string title, string description)
@@ -111,38 +105,32 @@ public static class InAppHelper
             + "\",\"title\":\"" + title + "\",\"description\":\"" + description + "\"}";
     }
 
-    /// <summary>Gives the player an owned purchase of that sku, as if bought earlier (state 0 = purchased).</summary>
-    public static void AddOwnedPurchase(string sku, string itemType = "inapp", int purchaseState = 0)
+    /// <summary>Gives the player a purchase of that sku ("inapp" or "subs"), as if bought earlier.</summary>
+    public static void AddOwnedPurchase(string sku, string itemType)
     {
-        sOwned.Add(new CharkhoonehPurchase(itemType, sku, purchaseState));
+        OwnedPurchases.Add(new CharkhoonehPurchase(itemType, sku));
     }
 
-    /// <summary>The next purchase (only that one) is paid, if its sku is in the catalogue.</summary>
+    /// <summary>The next purchase (only that one) is paid.</summary>
     public static void PayNextPurchase()
     {
         sPayNext = true;
     }
 
-    /// <summary>The purchases the player owns now (copy).</summary>
-    public static List<CharkhoonehPurchase> OwnedPurchases => new List<CharkhoonehPurchase>(sOwned);
-
     // ---- The plugin's calls ----
 
     public static void initHelper(string publicKey, string secretKey01, string secretKey02, bool debugMode)
     {
-        Engine.Later(() => InAppEvents.SetupFinished(new IabResult(IabResult.OK, "Setup successful.")));
+        Engine.Later(() => InAppEvents.OnSetupFinished?.Invoke(new IabResult(IabResult.OK, "Setup successful.")));
     }
 
     /// <summary>All owned purchases, with the details of the asked and owned skus.</summary>
     public static void queryInventory(string[] skus)
     {
-        var purchases = new List<CharkhoonehPurchase>(sOwned);
+        var purchases = new List<CharkhoonehPurchase>(OwnedPurchases);
         var wanted = new HashSet<string>(skus.Concat(purchases.Select(x => x.getSku())));
-        var details = sCatalogue.Where(x => wanted.Contains(x.Key))
-            .Select(x => new KeyValuePair<string, CharkhoonehSkuDetails>(x.Key, new CharkhoonehSkuDetails(x.Value)))
-            .ToList();
-        var inventory = new Inventory(purchases, details);
-        Engine.Later(() => InAppEvents.QueryInventoryFinished(new IabResult(IabResult.OK, "Inventory refresh successful."), inventory));
+        var inventory = new Inventory(purchases, sCatalogue.Where(x => wanted.Contains(x.Key)).ToDictionary(x => x.Key, x => x.Value));
+        Engine.Later(() => InAppEvents.OnQueryInventoryFinished?.Invoke(new IabResult(IabResult.OK, "Inventory refresh successful."), inventory));
     }
 
     public static void launchPurchase(string sku, string payload)
@@ -159,44 +147,35 @@ public static class InAppHelper
     {
         bool pay = sPayNext;
         sPayNext = false;
-        if (!sCatalogue.ContainsKey(sku))
-        {
-            Debug.Log("[Charkhooneh] purchase failed, item unavailable: " + sku);
-            InStoreActivity(() => InAppEvents.PurchaseFinished(new IabResult(IabResult.ITEM_UNAVAILABLE, "Item unavailable: " + sku), null));
-            return;
-        }
         if (!pay)
         {
             Debug.Log("[Charkhooneh] purchase cancelled, not paid: " + sku);
-            InStoreActivity(() => InAppEvents.PurchaseFinished(new IabResult(IabResult.USER_CANCELLED, "User canceled."), null));
+            InStoreActivity(new IabResult(IabResult.USER_CANCELLED, "User canceled."), null);
             return;
         }
-        var purchase = new CharkhoonehPurchase(itemType, sku, 0);
-        sOwned.Add(purchase);
+        var purchase = new CharkhoonehPurchase(itemType, sku);
+        OwnedPurchases.Add(purchase);
         Debug.Log("[Charkhooneh] purchase paid: " + sku);
-        InStoreActivity(() => InAppEvents.PurchaseFinished(new IabResult(IabResult.OK, "Success"), purchase));
+        InStoreActivity(new IabResult(IabResult.OK, "Success"), purchase);
     }
 
     // The store's purchase screen covers the game: next frame the game loses focus and the result
     // arrives, the frame after it gets focus back (CharkhoonehIAP reports on regaining focus).
-    static void InStoreActivity(Action result)
+    static void InStoreActivity(IabResult result, CharkhoonehPurchase purchase)
     {
         Engine.Later(() =>
         {
             Engine.Broadcast("OnApplicationFocus", false);
-            result();
+            InAppEvents.OnPurchaseFinished?.Invoke(result, purchase);
             Engine.Later(() => Engine.Broadcast("OnApplicationFocus", true));
         });
     }
 
     public static void consumePurchase(CharkhoonehPurchase purchase)
     {
-        if (purchase == null || purchase.getPurchaseState() != 0 || !sOwned.Remove(purchase))
-        {
-            string sku = purchase?.getSku();
-            Engine.Later(() => InAppEvents.ConsumeFinished(new IabResult(IabResult.ITEM_NOT_OWNED, "Item not owned: " + sku), purchase));
-            return;
-        }
-        Engine.Later(() => InAppEvents.ConsumeFinished(new IabResult(IabResult.OK, "Successful consume of sku " + purchase.getSku()), purchase));
+        var result = OwnedPurchases.Remove(purchase)
+            ? new IabResult(IabResult.OK, "Successful consume of sku " + purchase.getSku())
+            : new IabResult(IabResult.ITEM_NOT_OWNED, "Item not owned: " + purchase.getSku());
+        Engine.Later(() => InAppEvents.OnConsumeFinished?.Invoke(result, purchase));
     }
 }

@@ -49,7 +49,7 @@ namespace GameAnalyticsSDK
 
         public static void NewBusinessEvent(string currency, int amount, string itemType, string itemId, string cartType)
         {
-            Record("Business:" + currency + ":" + amount.ToString(CultureInfo.InvariantCulture) + ":" + itemType + ":" + itemId + ":" + cartType);
+            Record("Business:" + currency + ":" + amount + ":" + itemType + ":" + itemId + ":" + cartType);
         }
 
         static void Record(string e)

@@ -21,40 +21,37 @@ public interface IBillingListener
 
 public class StoreHandler : MonoBehaviour
 {
-    // Error codes as MyketIAP reads them.
+    // The error code of a failed consume, as MyketIAP reads it.
     const int ERROR_CONSUME = 5;
-    const int ERROR_PURCHASE = 7;
 
     static readonly List<ProductDetail> sCatalogue = new List<ProductDetail>();
-    static readonly List<Purchase> sOwned = new List<Purchase>();
     static bool sPayNext;
-    static int sNextOrder;
+    static int sNextToken;
 
     IBillingListener mListener;
 
     // ---- Test hooks ----
 
+    /// <summary>The purchases the player owns now.</summary>
+    public static readonly List<Purchase> OwnedPurchases = new List<Purchase>();
+
     /// <summary>Puts a product in the store's catalogue (type "inapp" or "subs"; price as the store shows it).</summary>
     public static void AddProduct(string productId, string type, string price, string title, string description)
     {
-        sCatalogue.RemoveAll(x => x.productId == productId);
         sCatalogue.Add(new ProductDetail { productId = productId, type = type, price = price, title = title, description = description });
     }
 
-    /// <summary>Gives the player an owned purchase of that product, as if bought earlier (state 0 = purchased).</summary>
-    public static void AddOwnedPurchase(string productId, int purchaseState = 0)
+    /// <summary>Gives the player a purchase of that product, as if bought earlier.</summary>
+    public static void AddOwnedPurchase(string productId)
     {
-        sOwned.Add(NewPurchase(productId, purchaseState));
+        OwnedPurchases.Add(NewPurchase(productId));
     }
 
-    /// <summary>The next purchase (only that one) is paid, if its product is in the catalogue.</summary>
+    /// <summary>The next purchase (only that one) is paid.</summary>
     public static void PayNextPurchase()
     {
         sPayNext = true;
     }
-
-    /// <summary>The purchases the player owns now (copy).</summary>
-    public static List<Purchase> OwnedPurchases => new List<Purchase>(sOwned);
 
     // ---- The plugin's calls ----
 
@@ -67,7 +64,7 @@ public class StoreHandler : MonoBehaviour
     /// <summary>All owned purchases, with the details of the asked and owned products.</summary>
     public void UpdatePurchasesAndDetails(Product[] products)
     {
-        var purchases = new List<Purchase>(sOwned);
+        var purchases = new List<Purchase>(OwnedPurchases);
         var wanted = new HashSet<string>(products.Select(x => x.productId).Concat(purchases.Select(x => x.productId)));
         var details = sCatalogue.Where(x => wanted.Contains(x.productId)).ToList();
         Answer(l => l.OnPurchasesAndDetailsUpdated(purchases, details));
@@ -77,60 +74,36 @@ public class StoreHandler : MonoBehaviour
     {
         bool pay = sPayNext;
         sPayNext = false;
-        if (!sCatalogue.Any(x => x.productId == productId))
-        {
-            Debug.Log("[Myket] purchase failed, item unavailable: " + productId);
-            Answer(l => l.OnError(ERROR_PURCHASE, "Item unavailable: " + productId));
-            return;
-        }
         if (!pay)
         {
             Debug.Log("[Myket] purchase cancelled, not paid: " + productId);
             Answer(l => l.OnUserCancelPurchase("User cancelled the purchase of " + productId));
             return;
         }
-        var purchase = NewPurchase(productId, 0);
-        sOwned.Add(purchase);
+        var purchase = NewPurchase(productId);
+        OwnedPurchases.Add(purchase);
         Debug.Log("[Myket] purchase paid: " + productId);
         Answer(l => l.OnPurchaseFinished(purchase));
     }
 
     public void ConsumePurchase(string productId, string purchaseToken)
     {
-        var purchase = sOwned.FirstOrDefault(x => x.productId == productId && x.purchaseToken == purchaseToken && x.purchaseState == 0);
-        if (purchase == null)
+        if (OwnedPurchases.RemoveAll(x => x.purchaseToken == purchaseToken) == 0)
         {
             Answer(l => l.OnError(ERROR_CONSUME, "Item not owned: " + productId));
             return;
         }
-        sOwned.Remove(purchase);
         Answer(l => l.OnConsumeFinished(productId, purchaseToken));
     }
 
-    // The plugin answers on a later frame, and only while this component still exists.
     void Answer(Action<IBillingListener> answer)
     {
-        var listener = mListener;
-        Engine.Later(() =>
-        {
-            if (this != null && listener != null)
-                answer(listener);
-        });
+        Engine.Later(() => answer(mListener));
     }
 
-    static Purchase NewPurchase(string productId, int state)
+    /// <summary>A purchased (state 0) purchase with its own token.</summary>
+    static Purchase NewPurchase(string productId)
     {
-        int n = ++sNextOrder;
-        return new Purchase
-        {
-            orderId = "myket-order-" + n,
-            purchaseToken = "myket-token-" + n,
-            productId = productId,
-            purchaseState = state,
-            purchaseTime = DateTime.UtcNow.ToString("o"),
-            payload = "",
-            packageName = Application.identifier,
-            json = "",
-        };
+        return new Purchase { productId = productId, purchaseToken = "myket-token-" + ++sNextToken };
     }
 }

@@ -1,27 +1,20 @@
 // Stand-in for the Tapsell ad SDK (namespace TapsellSDK) as TapsellControler calls it.
 // No network: every request is answered "ready" on a later frame, a shown video ends as fully
-// watched, a native banner is built from its zone id, and banners shown or hidden are recorded.
+// watched, a native banner is built from its zone id, and banners shown or hidden are logged.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace TapsellSDK
 {
+    /// <summary>Named by the error callbacks; this stand-in reports no errors.</summary>
     public class TapsellError
     {
         public string error;
-
-        public TapsellError(string error)
-        {
-            this.error = error;
-        }
-
-        public override string ToString() => error;
     }
 
     public class TapsellAd
     {
-        public string adId;
         public string zoneId;
     }
 
@@ -37,7 +30,6 @@ namespace TapsellSDK
 
     public class TapsellAdFinishedResult
     {
-        public string adId;
         public string zoneId;
         public bool completed;
         public bool rewarded;
@@ -45,7 +37,6 @@ namespace TapsellSDK
 
     public class TapsellNativeBannerAd
     {
-        public string adId;
         public string zoneId;
         public string title;
         public string description;
@@ -65,13 +56,10 @@ namespace TapsellSDK
     {
         // Test hooks: what the game did with the SDK.
         public static string AppKey;
-        /// <summary>"show:&lt;zoneId&gt;" / "hide:&lt;zoneId&gt;", in call order.</summary>
-        public static readonly List<string> Banners = new List<string>();
         /// <summary>Zone ids of the native banners the game clicked.</summary>
         public static readonly List<string> Clicks = new List<string>();
 
         static Action<TapsellAdFinishedResult> sRewardListener;
-        static int sNextAdId;
 
         public static void initialize(string key)
         {
@@ -87,33 +75,23 @@ namespace TapsellSDK
             Action<string> onNoAdAvailable, Action<TapsellError> onError, Action<string> onNoNetwork,
             Action<TapsellAd> onExpiring)
         {
-            var ad = new TapsellAd { adId = "tapsell-ad-" + (++sNextAdId), zoneId = zoneId };
-            Engine.Later(() => onAdAvailable?.Invoke(ad));
+            var ad = new TapsellAd { zoneId = zoneId };
+            Engine.Later(() => onAdAvailable(ad));
         }
 
-        /// <summary>A shown ad is watched to the end; the reward listener hears it on a later frame.</summary>
+        /// <summary>
+        /// A shown ad is watched to the end; the reward listener hears it on a later frame. The zone's
+        /// kind (rewarded or not) is set on Tapsell's panel; the game's own zone table stands in for it.
+        /// </summary>
         public static void showAd(TapsellAd ad, TapsellShowOptions options)
         {
-            if (ad == null)
-                throw new NullReferenceException("Tapsell.showAd: the ad is null");
             var result = new TapsellAdFinishedResult
             {
-                adId = ad.adId,
                 zoneId = ad.zoneId,
                 completed = true,
-                rewarded = IsRewardedZone(ad.zoneId),
+                rewarded = ad.zoneId.AdType(AdProviders.Tapsell).IsRewarded(),
             };
-            Engine.Later(() => sRewardListener?.Invoke(result));
-        }
-
-        // The zone's kind is set on Tapsell's panel; the game's own zone table stands in for it.
-        static bool IsRewardedZone(string zoneId)
-        {
-            if (AdManagerExtentions.ZoneIDs.TryGetValue(AdProviders.Tapsell, out var zones))
-                foreach (var zone in zones)
-                    if (zone.Value == zoneId)
-                        return zone.Key.IsRewarded();
-            return true;
+            Engine.Later(() => sRewardListener(result));
         }
 
         public static void requestNativeBannerAd(MonoBehaviour mono, string zoneId,
@@ -122,38 +100,28 @@ namespace TapsellSDK
         {
             var ad = new TapsellNativeBannerAd
             {
-                adId = "tapsell-native-" + (++sNextAdId),
                 zoneId = zoneId,
                 title = zoneId + " title",
                 description = zoneId + " description",
                 callToActionText = zoneId + " install",
-                portraitBannerImage = Image(zoneId + " portrait"),
-                landscapeBannerImage = Image(zoneId + " landscape"),
-                iconImage = Image(zoneId + " icon"),
+                portraitBannerImage = new Texture2D { name = zoneId + " portrait" },
+                landscapeBannerImage = new Texture2D { name = zoneId + " landscape" },
+                iconImage = new Texture2D { name = zoneId + " icon" },
             };
-            Engine.Later(() => onRequestFilled?.Invoke(ad));
+            Engine.Later(() => onRequestFilled(ad));
         }
 
-        static Texture2D Image(string name)
-        {
-            var image = new Texture2D(2, 2);
-            image.name = name;
-            return image;
-        }
-
-        /// <summary>The banner is shown at once (recorded); the filled callback comes on a later frame.</summary>
+        /// <summary>The banner is shown at once (logged); the filled callback comes on a later frame.</summary>
         public static void requestBannerAd(string zoneId, int bannerType, int horizontalGravity, int verticalGravity,
             Action<string> onRequestFilled, Action<string> onNoAdAvailable, Action<TapsellError> onError,
             Action<string> onNoNetwork, Action<string> onHideBanner)
         {
-            Banners.Add("show:" + zoneId);
             Debug.Log("[Tapsell] banner shown: " + zoneId);
-            Engine.Later(() => onRequestFilled?.Invoke(zoneId));
+            Engine.Later(() => onRequestFilled(zoneId));
         }
 
         public static void hideBannerAd(string zoneId)
         {
-            Banners.Add("hide:" + zoneId);
             Debug.Log("[Tapsell] banner hidden: " + zoneId);
         }
     }

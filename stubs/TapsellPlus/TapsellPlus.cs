@@ -3,7 +3,7 @@
 // TapsellError is the repo's own (TapsellPlusSDK/TapsellError.cs).
 // No network: a request answers "ready" on a later frame; a shown ad opens, rewards (rewarded
 // videos only) and closes as fully watched; a native banner is built from its zone id; banners
-// shown or hidden are recorded.
+// shown or hidden are logged.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,39 +16,24 @@ namespace TapsellPlusSDK
 
     public class TapsellPlusNativeBannerAd
     {
-        public string zoneId;
-        string mTitle, mDescription, mCallToAction;
-        Texture2D mPortrait, mLandscape, mIcon;
+        readonly string mZoneId;
 
         public TapsellPlusNativeBannerAd(string zoneId)
         {
-            this.zoneId = zoneId;
-            mTitle = zoneId + " title";
-            mDescription = zoneId + " description";
-            mCallToAction = zoneId + " install";
-            mPortrait = Image(zoneId + " portrait");
-            mLandscape = Image(zoneId + " landscape");
-            mIcon = Image(zoneId + " icon");
+            mZoneId = zoneId;
         }
 
-        static Texture2D Image(string name)
-        {
-            var image = new Texture2D(2, 2);
-            image.name = name;
-            return image;
-        }
-
-        public string getTitle() => mTitle;
-        public string getDescription() => mDescription;
-        public string getCallToAction() => mCallToAction;
-        public Texture2D getPortraitBannerImage() => mPortrait;
-        public Texture2D getLandscapeBannerImage() => mLandscape;
-        public Texture2D getIcon() => mIcon;
+        public string getTitle() => mZoneId + " title";
+        public string getDescription() => mZoneId + " description";
+        public string getCallToAction() => mZoneId + " install";
+        public Texture2D getPortraitBannerImage() => new Texture2D { name = mZoneId + " portrait" };
+        public Texture2D getLandscapeBannerImage() => new Texture2D { name = mZoneId + " landscape" };
+        public Texture2D getIcon() => new Texture2D { name = mZoneId + " icon" };
 
         public void clicked()
         {
-            TapsellPlus.Clicks.Add(zoneId);
-            Debug.Log("[TapsellPlus] native banner clicked: " + zoneId);
+            TapsellPlus.Clicks.Add(mZoneId);
+            Debug.Log("[TapsellPlus] native banner clicked: " + mZoneId);
         }
     }
 
@@ -56,20 +41,15 @@ namespace TapsellPlusSDK
     {
         // Test hooks: what the game did with the SDK.
         public static string AppKey;
-        /// <summary>"show:&lt;zoneId&gt;" and "hide" (hideBanner names no zone), in call order.</summary>
-        public static readonly List<string> Banners = new List<string>();
         /// <summary>Zone ids of the native banners the game clicked.</summary>
         public static readonly List<string> Clicks = new List<string>();
 
         // Zones with an ad ready to show, and whether that ad is a rewarded video.
         static readonly Dictionary<string, bool> sReady = new Dictionary<string, bool>();
 
-        /// <summary>Test hook: forgets the key, the ready ads and the records.</summary>
+        /// <summary>Test hook: the network loses the ads it had ready.</summary>
         public static void Reset()
         {
-            AppKey = null;
-            Banners.Clear();
-            Clicks.Clear();
             sReady.Clear();
         }
 
@@ -93,7 +73,7 @@ namespace TapsellPlusSDK
             Engine.Later(() =>
             {
                 sReady[zoneId] = rewarded;
-                onReady?.Invoke(zoneId);
+                onReady(zoneId);
             });
         }
 
@@ -104,18 +84,17 @@ namespace TapsellPlusSDK
         public static void showAd(string zoneId, Action<string> onOpen, Action<string> onClose,
             Action<string> onReward, Action<TapsellError> onError)
         {
-            if (!sReady.TryGetValue(zoneId, out bool rewarded))
+            if (!sReady.Remove(zoneId, out bool rewarded))
             {
-                Engine.Later(() => onError?.Invoke(new TapsellError(zoneId, "No ad is ready for this zone")));
+                Engine.Later(() => onError(new TapsellError(zoneId, "No ad is ready for this zone")));
                 return;
             }
-            sReady.Remove(zoneId);
             Engine.Later(() =>
             {
-                onOpen?.Invoke(zoneId);
+                onOpen(zoneId);
                 if (rewarded)
-                    onReward?.Invoke(zoneId);
-                onClose?.Invoke(zoneId);
+                    onReward(zoneId);
+                onClose(zoneId);
             });
         }
 
@@ -123,21 +102,19 @@ namespace TapsellPlusSDK
             Action<TapsellPlusNativeBannerAd> onRequestResponse, Action<TapsellError> onRequestError)
         {
             var ad = new TapsellPlusNativeBannerAd(zoneId);
-            Engine.Later(() => onRequestResponse?.Invoke(ad));
+            Engine.Later(() => onRequestResponse(ad));
         }
 
-        /// <summary>The banner is shown at once (recorded); the shown callback comes on a later frame.</summary>
+        /// <summary>The banner is shown at once (logged); the shown callback comes on a later frame.</summary>
         public static void showBannerAd(string zoneId, int bannerType, int horizontalGravity, int verticalGravity,
             Action<string> onShown, Action<TapsellError> onError)
         {
-            Banners.Add("show:" + zoneId);
             Debug.Log("[TapsellPlus] banner shown: " + zoneId);
-            Engine.Later(() => onShown?.Invoke(zoneId));
+            Engine.Later(() => onShown(zoneId));
         }
 
         public static void hideBanner()
         {
-            Banners.Add("hide");
             Debug.Log("[TapsellPlus] banner hidden");
         }
     }

@@ -2,11 +2,10 @@
 // scheduled notifications are kept in memory, and the tests can read them.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Unity.Notifications.Android
 {
-    public enum Importance { None = 0, Low = 2, Default = 3, High = 4 }
+    public enum Importance { Default = 3 }
 
     public struct AndroidNotificationChannel
     {
@@ -14,11 +13,6 @@ namespace Unity.Notifications.Android
         public string Name { get; set; }
         public string Description { get; set; }
         public Importance Importance { get; set; }
-
-        public AndroidNotificationChannel(string id, string name, string description, Importance importance)
-        {
-            Id = id; Name = name; Description = description; Importance = importance;
-        }
     }
 
     public struct AndroidNotification
@@ -35,45 +29,27 @@ namespace Unity.Notifications.Android
         }
     }
 
-    /// <summary>A notification sent and not cancelled.</summary>
+    /// <summary>A notification sent and not cancelled, with its channel.</summary>
     public struct ScheduledNotification
     {
-        public int Id { get; internal set; }
         public string ChannelId { get; internal set; }
         public AndroidNotification Notification { get; internal set; }
     }
 
     public static class AndroidNotificationCenter
     {
-        static readonly List<AndroidNotificationChannel> sChannels = new List<AndroidNotificationChannel>();
-        static readonly List<ScheduledNotification> sScheduled = new List<ScheduledNotification>();
-        static int sLastId;
-
         /// <summary>The registered channels, in registration order (for tests).</summary>
-        public static IReadOnlyList<AndroidNotificationChannel> Channels => sChannels;
+        public static readonly List<AndroidNotificationChannel> Channels = new List<AndroidNotificationChannel>();
         /// <summary>The notifications sent and not cancelled, in sending order (for tests).</summary>
-        public static IReadOnlyList<ScheduledNotification> Scheduled => sScheduled;
+        public static readonly List<ScheduledNotification> Scheduled = new List<ScheduledNotification>();
 
-        public static bool Initialize() => true;
+        public static void RegisterNotificationChannel(AndroidNotificationChannel channel) => Channels.Add(channel);
 
-        /// <summary>Adds the channel, or replaces the one with the same Id.</summary>
-        public static void RegisterNotificationChannel(AndroidNotificationChannel channel)
-        {
-            if (string.IsNullOrEmpty(channel.Id)) throw new Exception("Cannot register notification channel, the channel ID is not specified.");
-            int i = sChannels.FindIndex(c => c.Id == channel.Id);
-            if (i >= 0) sChannels[i] = channel; else sChannels.Add(channel);
-        }
+        public static AndroidNotificationChannel[] GetNotificationChannels() => Channels.ToArray();
 
-        public static AndroidNotificationChannel[] GetNotificationChannels() => sChannels.ToArray();
+        public static void SendNotification(AndroidNotification notification, string channelId) =>
+            Scheduled.Add(new ScheduledNotification { ChannelId = channelId, Notification = notification });
 
-        /// <summary>Schedules the notification on the channel and returns its id.</summary>
-        public static int SendNotification(AndroidNotification notification, string channelId)
-        {
-            int id = ++sLastId;
-            sScheduled.Add(new ScheduledNotification { Id = id, ChannelId = channelId, Notification = notification });
-            return id;
-        }
-
-        public static void CancelAllNotifications() => sScheduled.Clear();
+        public static void CancelAllNotifications() => Scheduled.Clear();
     }
 }

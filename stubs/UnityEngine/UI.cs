@@ -24,10 +24,6 @@ namespace UnityEngine
         public int right { get; set; }
         public int top { get; set; }
         public int bottom { get; set; }
-        public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-        public int horizontal => left + right;
-        public int vertical => top + bottom;
     }
 }
 
@@ -64,17 +60,12 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable
-    {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-    }
+    public class Button : Selectable { }
 
     public class Toggle : Selectable
     {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         bool mIsOn = true;
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged { get; set; } = new UnityEvent<bool>();
 
         /// <summary>Setting a different value raises onValueChanged.</summary>
         public bool isOn
@@ -86,46 +77,34 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        float mMin = 0f, mMax = 1f, mValue;
-        bool mWholeNumbers;
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        float mValue;
+        public UnityEvent<float> onValueChanged { get; set; } = new UnityEvent<float>();
 
-        public float minValue { get => mMin; set { mMin = value; Set(mValue, true); } }
-        public float maxValue { get => mMax; set { mMax = value; Set(mValue, true); } }
-        public bool wholeNumbers { get => mWholeNumbers; set { mWholeNumbers = value; Set(mValue, true); } }
-
-        /// <summary>Kept between minValue and maxValue (rounded with wholeNumbers); a change raises onValueChanged.</summary>
-        public float value { get => mValue; set => Set(value, true); }
-
-        void Set(float input, bool notify)
+        /// <summary>Kept between minValue 0 and maxValue 1; a change raises onValueChanged.</summary>
+        public float value
         {
-            float v = Mathf.Clamp(input, Math.Min(mMin, mMax), Math.Max(mMin, mMax));
-            if (mWholeNumbers) v = Mathf.Round(v);
-            if (v == mValue) return;
-            mValue = v;
-            if (notify) onValueChanged.Invoke(v);
+            get => mValue;
+            set
+            {
+                float v = Mathf.Clamp01(value);
+                if (v == mValue) return;
+                mValue = v;
+                onValueChanged.Invoke(v);
+            }
         }
     }
 
     public class Dropdown : Selectable
     {
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-
-        [Serializable]
         public class OptionData
         {
             public string text { get; set; }
-            public Sprite image { get; set; }
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
 
         int mValue;
         public List<OptionData> options { get; set; } = new List<OptionData>();
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+        public UnityEvent<int> onValueChanged { get; set; } = new UnityEvent<int>();
 
         /// <summary>The index of the chosen option, kept within the options; a change raises onValueChanged.</summary>
         public int value
@@ -146,16 +125,14 @@ namespace UnityEngine.UI
         public RectOffset padding { get; set; } = new RectOffset();
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    public class VerticalLayoutGroup : LayoutGroup
     {
         public float spacing { get; set; }
     }
 
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
-        public Vector2 spacing { get; set; } = Vector2.zero;
+        public Vector2 spacing { get; set; }
     }
 }
