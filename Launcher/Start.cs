@@ -58,9 +58,10 @@ namespace Launcher
                 switch (words[0])
                 {
                     case "screen": return ScreenTexts();
-                    case "mouse": Input.SetMousePosition(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0)); return "";
+                    case "mouse": Input.Touch(); Input.SetMousePosition(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0)); return "";
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); return "";
                 }
+                Input.Touch();
                 int dot = words[0].LastIndexOf('.');
                 if (dot <= 0) return "unknown input: " + line;
                 string typeName = words[0].Substring(0, dot), member = words[0].Substring(dot + 1), objectName = null;

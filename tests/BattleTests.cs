@@ -99,6 +99,13 @@ public class BattleTests : BattleTest
         // The side gun shoots at the nearest enemy, here one that the crosshair does not see.
         var jeep = Spawn(Design.Jeep, 1e4, 1, 15, 30);
         RunUntil(() => jeep.CurrentHealth < jeep.MaxHealth, 100);
+
+        // Left alone for 2 s, the screen hints to drag; a touch hides the hint.
+        var controler = Object.FindObjectOfType<GUIControler>();
+        RunUntil(() => controler.PlayHint.activeSelf, 150);
+        Touch("mouse 540 960");
+        Engine.Step(0.02f);
+        Assert.False(controler.PlayHint.activeSelf);
         NoErrors();
     }
 

@@ -104,16 +104,19 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
-        public static int touchCount => 0;
+        /// <summary>The fingers on the screen: one during the frame of a touch the start feeds, none otherwise.</summary>
+        public static int touchCount { get; private set; }
 
         /// <summary>True during the frame in which the key was pressed.</summary>
         public static bool GetKeyDown(KeyCode key) => sDown.Contains(key);
 
         // Hooks for the start and the tests.
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
+        /// <summary>A finger touches the screen until the end of the current frame.</summary>
+        public static void Touch() => touchCount = 1;
         /// <summary>Presses the key: GetKeyDown answers true until the end of the current frame.</summary>
         public static void PressKey(KeyCode key) => sDown.Add(key);
-        /// <summary>Called by the engine loop at the end of each frame: keys pressed in it are no longer "down".</summary>
-        public static void EndFrame() => sDown.Clear();
+        /// <summary>Called by the engine loop at the end of each frame: keys pressed and touches made in it are over.</summary>
+        public static void EndFrame() { sDown.Clear(); touchCount = 0; }
     }
 }
