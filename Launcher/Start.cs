@@ -45,7 +45,7 @@ namespace Launcher
         }
 
         /// <summary>
-        /// One touch: "Type.Method [args]", "Type@Object.Method [args]" or "Type@Object#n.Method [args]" calls the handler on the active component,
+        /// One touch: "Type.Method [arg]", "Type@Object.Method [arg]" or "Type@Object#n.Method [arg]" calls the handler (a button's call: at most one parameter) on the active component,
         /// "Type.Widget value" sets a Toggle, Slider or Dropdown field of it, "mouse x y", "key Escape", "screen".
         /// Returns what the line prints (the texts for screen, a handler's return value, or an error).
         /// </summary>
@@ -99,7 +99,7 @@ namespace Launcher
                 }
             }
             var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .FirstOrDefault(m => m.Name == member && args.Length <= m.GetParameters().Length && args.Length >= m.GetParameters().Count(p => !p.IsOptional));
+                .FirstOrDefault(m => m.Name == member && m.GetParameters().Length <= 1 && args.Length <= m.GetParameters().Length && args.Length >= m.GetParameters().Count(p => !p.IsOptional));
             if (method == null) return "no handler " + target.GetType().Name + "." + member + " taking " + args.Length + " argument(s)";
             var parameters = method.GetParameters();
             var values = parameters.Select((p, i) => i < args.Length ? Parse(args[i], p.ParameterType) : p.DefaultValue).ToArray();

@@ -114,10 +114,10 @@ public class MenuTests : GameTest
         Touch("UISettingWindow.SenseSlider 0.5");
         Assert.Equal(0.6f, Setting.Instance.Sensitivity, 3);
         Touch("UISettingWindow.Graphic_OnClick");
-        Assert.Equal(GraphicQuality.Medium, ResolutionManager.CurrenGraphicQuality);
-        Assert.Equal(Color.yellow, UIManager.Instance.SettingWindow.QualityText[1].color);
-        Touch("UISettingWindow.Graphic_OnClick");
         Assert.Equal(GraphicQuality.low, ResolutionManager.CurrenGraphicQuality);
+        Assert.Equal(Color.yellow, UIManager.Instance.SettingWindow.QualityText[2].color);
+        Touch("UISettingWindow.Graphic_OnClick");
+        Assert.Equal(GraphicQuality.Medium, ResolutionManager.CurrenGraphicQuality);
         Touch("UISettingWindow.Credit_OnClick");
         Assert.True(UIManager.Instance.CreditWindow.gameObject.activeSelf);
         Touch("UISettingWindow.FeedBack_OnClick");
@@ -129,7 +129,7 @@ public class MenuTests : GameTest
         Assert.False(UIManager.Instance.SettingWindow.SoundToggle.isOn);
         Assert.Equal(-80f, Mixer(Setting.Instance.MusicMixer));
         Assert.Equal(0.5f, UIManager.Instance.SettingWindow.SenseSlider.value);
-        Assert.Equal(GraphicQuality.low, ResolutionManager.CurrenGraphicQuality);
+        Assert.Equal(GraphicQuality.Medium, ResolutionManager.CurrenGraphicQuality);
         Assert.False(Find<ResolutionManager>().enabled, "a manual choice stops the fps watcher");
         NoErrors();
     }

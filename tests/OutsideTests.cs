@@ -191,6 +191,7 @@ public class OutsideTests : GameTest
         Assert.All(EnemyManager.Instance.ZoneObject, zone => Assert.True(zone.activeSelf));
         Assert.Contains("DebugPanel/GameStat/DpsText: DPS: 15", Screen);
         Assert.Contains("DebugPanel/GameStat/WaveGoldText: Stgae Gold: 10", Screen);
+        NoErrors();
     }
 
     [Fact]

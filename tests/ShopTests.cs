@@ -109,6 +109,16 @@ public class ShopTests : GameTest
         NoErrors();
     }
 
+    [Fact]
+    public void StorePurchase_ATypedLineReachesOnlyAButtonsCall_NotTheStoresCallback()
+    {
+        Boot();
+        Assert.StartsWith("no handler MyketIAP.OnConsumeFinished", Touch("MyketIAP.OnConsumeFinished gem_pack_small tok"));
+        Run(5f);
+        Assert.Equal(2, Gems);
+        NoErrors();
+    }
+
     // ---------------------------------------------------------------- 4. the three stores
     static void AddProduct(Markets market, string key, string type, string price, string title)
     {

@@ -70,6 +70,7 @@ public class GunManager : MonoBehaviour, IDataClient
         {
             if (gun.gameObject.activeSelf)
             {
+                gun.GunProperty.SetData(gun);
                 dps +=  gun.GunProperty.Dps;
             }
         }

@@ -39,12 +39,13 @@ public class UISettingWindow : UIWindow
         UIManager.Instance.OpenLanguageWindow();
     }
     /// <summary>
-    /// Steps the quality down and wraps: High goes to Medium, Medium to low, and low back to High.
+    /// Steps the quality down and wraps from 0 to 2. For example 2 goes to 1, 1 goes to 0, and 0
+    /// goes back to 2.
     /// </summary>
     public void Graphic_OnClick()
     {
         SoundManager.PlayButtonClick();
-        GraphicQuality quality = ResolutionManager.CurrenGraphicQuality == (GraphicQuality)2 ? 0 : ResolutionManager.CurrenGraphicQuality + 1;
+        GraphicQuality quality = ResolutionManager.CurrenGraphicQuality == 0 ? (GraphicQuality)2 : ResolutionManager.CurrenGraphicQuality - 1;
         SetGraphic(quality, false);
     }
     /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for Unity's mobile-notifications package (Unity.Notifications.Android): channels and
-// scheduled notifications are kept in memory, and the tests can read them.
+// scheduled notifications are kept in memory, and the tests can read them; each one sent and each
+// cancel-all is logged.
 using System;
 using System.Collections.Generic;
 
@@ -47,9 +48,17 @@ namespace Unity.Notifications.Android
 
         public static AndroidNotificationChannel[] GetNotificationChannels() => Channels.ToArray();
 
-        public static void SendNotification(AndroidNotification notification, string channelId) =>
+        public static void SendNotification(AndroidNotification notification, string channelId)
+        {
             Scheduled.Add(new ScheduledNotification { ChannelId = channelId, Notification = notification });
+            UnityEngine.Debug.Log("[Notifications] sent \"" + notification.Title + "\": " + notification.Text
+                + " (in " + TimeSpan.FromSeconds(Math.Round((notification.FireTime - DateTime.Now).TotalSeconds)).ToString(@"d\.hh\:mm\:ss") + ", channel " + channelId + ")");
+        }
 
-        public static void CancelAllNotifications() => Scheduled.Clear();
+        public static void CancelAllNotifications()
+        {
+            Scheduled.Clear();
+            UnityEngine.Debug.Log("[Notifications] all cancelled");
+        }
     }
 }
