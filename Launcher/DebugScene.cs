@@ -1,8 +1,6 @@
 // The debug panel's part of the Login scene (a development build shows it; a release build hides it in its
 // own Awake): the closed button window with the widget dropdown and the stage number, the open button, the
 // frame-time text. GameStat's texts are the engine's placeholders.
-using System;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace Launcher

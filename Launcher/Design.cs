@@ -10,10 +10,10 @@ namespace Launcher
 {
     public static partial class Design
     {
-        // ---- reflection (the tests read and set private state with Get and Set; Start finds widgets with Member) ----
+        // ---- reflection (Start finds widgets with Member; the tests read and set private state through it) ----
 
         /// <summary>The field or property of that name, public or private, declared anywhere up the class chain; null if none.</summary>
-        internal static MemberInfo Member(Type type, string name)
+        public static MemberInfo Member(Type type, string name)
         {
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (var t = type; t != null; t = t.BaseType)
@@ -22,26 +22,6 @@ namespace Launcher
                 if (member != null) return member;
             }
             return null;
-        }
-
-        public static void Set(object obj, string name, object value)
-        {
-            switch (Member(obj.GetType(), name))
-            {
-                case FieldInfo f: f.SetValue(obj, value); break;
-                case PropertyInfo p: p.SetValue(obj, value); break;
-                default: throw new MissingFieldException(obj.GetType().Name, name);
-            }
-        }
-
-        public static T Get<T>(object obj, string name)
-        {
-            switch (Member(obj.GetType(), name))
-            {
-                case FieldInfo f: return (T)f.GetValue(obj);
-                case PropertyInfo p: return (T)p.GetValue(obj);
-                default: throw new MissingFieldException(obj.GetType().Name, name);
-            }
         }
 
         // ---- prefabs (created once per boot, by the Login builder) ----

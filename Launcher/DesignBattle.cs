@@ -1,7 +1,6 @@
 // The battle's design data, as the Game scene, the gun rig and the prefabs held it in Unity: the world
 // layout, the enemies (movement, armour and attack data, the armoured carrier, the boss), their rockets,
 // the guns' bullets, the effects, the crate and the map of ten stages.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

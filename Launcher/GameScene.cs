@@ -1,7 +1,6 @@
 // Stands in for the Game scene file: the battle's managers, the battlefield's points, and the HUD.
 // Order matters: TimeConroler and the HUD start before the GamePlayManager, whose Start raises the
 // Start state (base health, map, scene change) that they listen to; the GamePlayManager comes last.
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

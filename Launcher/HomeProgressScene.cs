@@ -1,8 +1,6 @@
 // Stands in for the MainMenu scene file's progression parts of the home page: the achievements
 // window with its grid of cards, and the achievement alert on the home page, hidden until an achievement
 // is reached. The card template is Design.AchivmentCard.
-using System;
-using UnityEngine;
 
 namespace Launcher
 {

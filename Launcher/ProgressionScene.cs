@@ -1,6 +1,5 @@
 // Stands in for the missing MainMenu scene file's progression pages: the Guns, Perks and Gadgets panels,
 // their grids, windows, perk slots and deck strip. The card, button and slot templates are Design's.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@
 // daily deals with the video-for-gems card, gem packs, coin packs, chests) and its content-info
 // window; and the home panel's promotion button, offline-gold button and gift button.
 // The card templates and the shop's contents are Design's.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 

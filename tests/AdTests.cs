@@ -1,15 +1,13 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
-/// <summary>Issue 6: AdManager with the real provider controllers and the ad SDK stand-ins.</summary>
+/// <summary>The ads: AdManager with the real provider controllers and the ad SDK stand-ins.</summary>
 public class AdTests : GameTest
 {
     static AdManager Manager => Find<AdManager>();
-    static AdProviders ReadyWith(AdZoneType zone) => Launcher.Design.Get<Dictionary<AdZoneType, AdProviders>>(Manager, "mReadyAds")[zone];
+    static AdProviders ReadyWith(AdZoneType zone) => Get<Dictionary<AdZoneType, AdProviders>>(Manager, "mReadyAds")[zone];
 
     [Fact]
     public void RewardedVideo_IsRequestedShownAndWatched()
@@ -49,7 +47,7 @@ public class AdTests : GameTest
 
         // The network lost its ad (expired): TapsellPlus only logs the failed show, so the show ends unwatched after 30 s.
         RunUntil(() => AdManager.AdVideoAvailable(AdZoneType.LastChance));
-        TapsellPlusSDK.TapsellPlus.Reset();
+        Restore(t => t == typeof(TapsellPlusSDK.TapsellPlus));   // the network loses its ads
         AdManager.ShowAdd(AdZoneType.LastChance, () => calls.Add("third watched"), () => calls.Add("third not watched"));
         Run(29f);
         Assert.Equal(2, calls.Count);
@@ -62,7 +60,7 @@ public class AdTests : GameTest
     public void Providers_OnlyAndroidOnesStartAndTheHigherPriorityKeepsTheZone()
     {
         Boot();
-        var providers = Launcher.Design.Get<List<AdProviderControler>>(Manager, "mProviders");
+        var providers = Get<List<AdProviderControler>>(Manager, "mProviders");
         Assert.Equal(new[] { AdProviders.TapsellPlus, AdProviders.Tapligh, AdProviders.Tapsell }, providers.Select(p => p.ProviderType));
         Assert.Equal(("YOUR_TAPSELL_APP_KEY", "YOUR_TAPLIGH_APP_KEY", "YOUR_TAPSELL_APP_KEY"),
             (TapsellPlusSDK.TapsellPlus.AppKey, Tapligh.Reward.AppToken, TapsellSDK.Tapsell.AppKey));

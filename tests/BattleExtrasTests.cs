@@ -6,7 +6,7 @@ using Xunit;
 using Design = Launcher.Design;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 10, jobs 7-10: the end window's double coins, perks, crates and widgets in battle (see BattleTest for the set-up).</summary>
+/// <summary>The battle's extras: the end window's double coins, perks, crates and widgets in battle (see BattleTest for the set-up).</summary>
 public class BattleExtrasTests : BattleTest
 {
     static Perk PerkOf(PerksType type) => PerkManager.GetPerk(type);
@@ -27,7 +27,7 @@ public class BattleExtrasTests : BattleTest
         var watches = Find<StopwatchManager>();
         for (int i = 0; i < seconds; i++)
         {
-            Design.Set(watches, "mLastUpdate", Environment.TickCount - 1000);
+            Set(watches, "mLastUpdate", Environment.TickCount - 1000);
             Engine.Step(0.02f);
         }
     }
@@ -53,8 +53,8 @@ public class BattleExtrasTests : BattleTest
 
         Touch("GUIEndGameMenu.Continue_OnClick");
         RunUntil(() => Scenes.MainMenu.IsActive() && Launcher.Start.Ready);
-        RunUntil(() => (double)Player.Coins.Coins >= 2 * coins);
-        Assert.Equal(2 * coins, (double)Player.Coins.Coins, 4);
+        RunUntil(() => Coins >= 2 * coins);
+        Assert.Equal(2 * coins, Coins, 4);
         NoErrors();
     }
 
@@ -77,7 +77,7 @@ public class BattleExtrasTests : BattleTest
         StartBattle();
         RunUntil(() => Gui.EndWindow.VideoButton.activeInHierarchy);
         double coins = (double)Reward.Coin;
-        TapsellPlusSDK.TapsellPlus.Reset();
+        Restore(t => t == typeof(TapsellPlusSDK.TapsellPlus));   // the network loses its ads
         Touch("GUIEndGameMenu.WatchVideo_OnClick");
         Assert.True(Loading.Instance.GetComponent<CanvasGroup>().blocksRaycasts);
         RunUntil(() => !Loading.Instance.GetComponent<CanvasGroup>().blocksRaycasts, 2000);
@@ -96,7 +96,7 @@ public class BattleExtrasTests : BattleTest
         StartBattle(4, () =>
         {
             EnergyManager.Instance.UseEnergy(50); // spent in earlier battles: 10 of 30 left, 5 after Play
-            Player.AddCredit(Currency.GemSack(100));
+            AddGems(100);
         });
         var window = Gui.PerkWindow;
         Release();
@@ -119,7 +119,7 @@ public class BattleExtrasTests : BattleTest
         Assert.True(window.RefilEnergy.activeSelf);
         Touch("GUIPauseWindow.Refill_OnClick");
         Assert.Equal(EnergyManager.Instance.MaxEnergy, Energy);
-        Assert.Equal(102 - 27, Player.Gems.Gems);
+        Assert.Equal(102 - 27, Gems);
         Assert.False(window.RefilEnergy.activeSelf);
         NoErrors();
     }
@@ -129,8 +129,8 @@ public class BattleExtrasTests : BattleTest
     {
         StartBattle(4, () =>
         {
-            Player.AddCredit(Currency.CoinSack(10000));
-            Player.AddCredit(Currency.GemSack(100));
+            AddCoins(10000);
+            AddGems(100);
             foreach (var perk in PerkManager.Perks.Where(p => p.IsLocked)) perk.Buy(Vector3.zero);
         });
         // Each perk is put in the first slot and bought with energy from the perk screen, where the main gun holds its fire.
@@ -146,11 +146,11 @@ public class BattleExtrasTests : BattleTest
         var field = Enemies.EnemiesInWarfare.ToArray();
 
         Use(PerksType.FreezeEnemy);
-        Assert.All(field, e => Assert.Equal(1f, Design.Get<float>(e, "mSlow")));
+        Assert.All(field, e => Assert.Equal(1f, Get<float>(e, "mSlow")));
         Use(PerksType.Emp);
-        Assert.All(field, e => Assert.True(Design.Get<bool>(e, "UnderEmp")));
+        Assert.All(field, e => Assert.True(Get<bool>(e, "UnderEmp")));
         Use(PerksType.AcidRain);
-        Assert.All(field, e => Assert.True(Design.Get<double>(e, "mPoisonDps") > 0));
+        Assert.All(field, e => Assert.True(Get<double>(e, "mPoisonDps") > 0));
         Use(PerksType.PowerBoost);
         Assert.Equal(1.4f, Play.DamageBoost, 4);
         Use(PerksType.FireRateBoost);
@@ -195,7 +195,7 @@ public class BattleExtrasTests : BattleTest
         StartBattle(4, () =>
         {
             rate = PerkOf(PerksType.FireRateBoost);
-            Player.AddCredit(Currency.CoinSack(rate.BuyCoinCost));
+            AddCoins(rate.BuyCoinCost);
             rate.Buy(Vector3.zero); // into the second slot
             PerkOf(PerksType.FreezeEnemy).Charge();
         });
@@ -232,7 +232,7 @@ public class BattleExtrasTests : BattleTest
         Assert.Equal(GameState.Play, Play.CurrentGameState);
         Touch("GUIPauseWindow.Refill_OnClick"); // 29 gems, with 2
         Assert.Equal(1, Energy);
-        Assert.Equal(2, Player.Gems.Gems);
+        Assert.Equal(2, Gems);
         NoErrors();
     }
 
@@ -250,7 +250,7 @@ public class BattleExtrasTests : BattleTest
         Touch("GUIControler.OnDrag");
     }
 
-    static RewardType RewardOf(Crate crate) => Design.Get<RewardType>(Design.Get<CrateReward>(crate, "mReward"), "mRewardType");
+    static RewardType RewardOf(Crate crate) => Get<RewardType>(Get<CrateReward>(crate, "mReward"), "mRewardType");
 
     [Fact]
     public void Crate_DropsAfterBaseSpawnTimeOfPlay_ShootingItPaysItsCoinsOrGem()
@@ -268,7 +268,7 @@ public class BattleExtrasTests : BattleTest
         AimAt(crate.transform.position);
         Run(1.5f);
         double coins = (double)Reward.Coin;
-        int gems = Player.Gems.Gems, killed = Enemies.EnemyKilled.Count;
+        int gems = Gems, killed = Enemies.EnemyKilled.Count;
         RunUntil(() => { AimAt(crate.transform.position); return crate.State != CrateState.Drop; });
         Assert.True(crate.transform.position.y > 0);
         Run(1.5f);
@@ -276,7 +276,7 @@ public class BattleExtrasTests : BattleTest
         if (RewardOf(crate) == RewardType.Coin)
             Assert.Equal(coins + (double)GameManager.Instance.CurrentStage.StageGold / 40, (double)Reward.Coin, 4);
         else
-            Assert.Equal(gems + 1, Player.Gems.Gems);
+            Assert.Equal(gems + 1, Gems);
         Assert.False(crate.gameObject.activeSelf);
         NoErrors();
     }
@@ -299,7 +299,7 @@ public class BattleExtrasTests : BattleTest
             Assert.Equal(1, PerkOf(type).ChargeCount);
         Run(1.5f);
         Assert.Equal(coins + (double)GameManager.Instance.CurrentStage.StageGold / 40, (double)Reward.Coin, 4);
-        Assert.Equal(3, Player.Gems.Gems);
+        Assert.Equal(3, Gems);
 
         // A crate the gun does not meet (it is turned far left, away from the drop zone and the enemies).
         var manager = Find<CrateManager>();

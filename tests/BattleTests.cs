@@ -15,7 +15,7 @@ public abstract class BattleTest : GameTest
     protected static GamePlayManager Play => GamePlayManager.Instance;
     protected static EnemyManager Enemies => EnemyManager.Instance;
     protected static double Health => (double)Play.BaseCurrentHealth;
-    protected static GameReward Reward => Design.Get<GameReward>(Play, "mGameReward");
+    protected static GameReward Reward => Get<GameReward>(Play, "mGameReward");
     protected static GUIManager Gui => GUIManager.Instance;
 
     /// <summary>An enemy sent out by the EnemyManager at a point of the test's (as the boss sends its minions).</summary>
@@ -51,7 +51,7 @@ public abstract class BattleTest : GameTest
     protected static void Unlock(GunType gun) => GunManager.Instance.GetGunWithType(gun).BasicData.ChangeLevel(1);
 }
 
-/// <summary>Issue 10, jobs 1-6, 11 and 12: the battle from the menu to the end window and back.</summary>
+/// <summary>The battle from the menu to the end window and back: start, aiming, hits, attacks, the boss, win, last chance and quit.</summary>
 public class BattleTests : BattleTest
 {
     [Fact]
@@ -64,8 +64,8 @@ public class BattleTests : BattleTest
         Assert.Equal(GameState.Start, Play.CurrentGameState);
         Assert.Equal((double)GameManager.Instance.HQHealth, Health);
         Assert.Contains("Header/HealthNumber: 200/200", Screen);
-        Assert.Equal("DesertFront(Clone)", Play.ForGroundPos.GetChild(0).name);
-        Assert.Equal("Desert(Clone)", Play.BackGroundPos.GetChild(0).name);
+        Assert.Equal("DesertFront(Clone)", Play.ForGroundPos.GetComponentsInChildren<Transform>()[1].name);
+        Assert.Equal("Desert(Clone)", Play.BackGroundPos.GetComponentsInChildren<Transform>()[1].name);
 
         SkipTutorial();
         float start = Time.time;
@@ -204,7 +204,7 @@ public class BattleTests : BattleTest
         RunUntil(() => Scenes.MainMenu.IsActive() && Launcher.Start.Ready);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(2, Player.Instance.StageNumber);
-        RunUntil(() => Player.Stars == 110 && (double)Player.Coins.Coins == (double)reward.Coin);
+        RunUntil(() => Player.Stars == 110 && Coins == (double)reward.Coin);
         NoErrors();
     }
 
@@ -244,15 +244,15 @@ public class BattleTests : BattleTest
         StartBattle();
         LoseToABoss();
         RunUntil(() => Shown(Gui.LastChnaceWindow));
-        Assert.Equal(2, Player.Gems.Gems);
+        Assert.Equal(2, Gems);
         Touch("GUILastChance.Buy_OnClick");
         Run(0.1f);
         Assert.Equal(GameState.Loss, Play.CurrentGameState);
 
-        Player.AddCredit(Currency.GemSack(3));
+        AddGems(3);
         Touch("GUILastChance.Buy_OnClick");
         Assert.Equal(GameState.Play, Play.CurrentGameState);
-        Assert.Equal(1, Player.Gems.Gems);
+        Assert.Equal(1, Gems);
         Assert.Equal(100, Health);
         NoErrors();
     }
@@ -294,7 +294,7 @@ public class BattleTests : BattleTest
         Touch("GUIEndGameMenu.Continue_OnClick");
         RunUntil(() => Scenes.MainMenu.IsActive() && Launcher.Start.Ready);
         Assert.Equal(1, Player.Instance.StageNumber);
-        RunUntil(() => (double)Player.Coins.Coins == coins);
+        RunUntil(() => Coins == coins);
         NoErrors();
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 8: the boot, the save, and the on-screen log, dialog box and alert.</summary>
+/// <summary>The boot, the save, and the on-screen log, dialog box and alert.</summary>
 public class BootTests : GameTest
 {
     string[] Snapshots() => Directory.Exists(SaveFolder) ? Directory.GetFiles(SaveFolder).OrderBy(f => f).ToArray() : new string[0];
@@ -29,8 +29,8 @@ public class BootTests : GameTest
         Assert.True(Scenes.Login.IsActive());
         Assert.Contains("Ver 1.0.0", Screen);
         // OnGameStarted was raised inside GameManager.Start, with the defaults of a first run.
-        Assert.True(Launcher.Design.Get<bool>(Find<LoginManager>(), "mGameLoaded"));
-        Assert.Equal((0d, 2, 0, 1), ((double)Player.Coins.Coins, Player.Gems.Gems, Player.Stars, Player.Instance.StageNumber));
+        Assert.True(Get<bool>(Find<LoginManager>(), "mGameLoaded"));
+        Assert.Equal((0d, 2, 0, 1), (Coins, Gems, Player.Stars, Player.Instance.StageNumber));
         NoErrors();
 
         var overlay = Loading.Instance.GetComponent<CanvasGroup>();
@@ -45,11 +45,11 @@ public class BootTests : GameTest
     public void Save_LeavingLosingFocusAndQuittingEachWriteASnapshotTheNextBootRestores()
     {
         Boot();
-        Player.AddCredit(Currency.CoinSack(1234));
-        Player.AddCredit(Currency.GemSack(38));
+        AddCoins(1234);
+        AddGems(38);
         Player.AddStars(7);
         GameManager.Instance.ChangeStage(3);
-        var before = ((double)Player.Coins.Coins, Player.Gems.Gems, Player.Stars, Player.Instance.StageNumber);
+        var before = (Coins, Gems, Player.Stars, Player.Instance.StageNumber);
         Assert.Equal((1234d, 40, 7, 3), (Math.Round(before.Item1), before.Item2, before.Item3, before.Item4));
         foreach (var leave in new Action[] { () => Touch("GameManager.ChangeScene Game"), () => Engine.Broadcast("OnApplicationFocus", false), Application.Quit })
         {
@@ -62,14 +62,14 @@ public class BootTests : GameTest
         }
 
         Boot();
-        Assert.Equal(before, ((double)Player.Coins.Coins, Player.Gems.Gems, Player.Stars, Player.Instance.StageNumber));
+        Assert.Equal(before, (Coins, Gems, Player.Stars, Player.Instance.StageNumber));
     }
 
     [Fact]
     public void Boot_KeepsTheNewestQuotaAndSkipsSnapshotsThatDoNotDecryptOrParse()
     {
         Boot();
-        Player.AddCredit(Currency.GemSack(48));
+        AddGems(48);
         Application.Quit();
         var quit = Assert.Single(Snapshots());
         string json = Open(quit), older = Regex.Replace(json, "\"Gems\":\\s*50", "\"Gems\": 9");
@@ -84,7 +84,11 @@ public class BootTests : GameTest
         for (int i = 4; i <= 8; i++) Write(now.AddMinutes(-i), older);
 
         Boot();
-        Assert.Equal(50, Player.Gems.Gems);
+        Assert.Equal(50, Gems);
+        // Both analytics services hear of a snapshot that fails to load, as a critical error.
+        var failed = "Error:Critical:[DataStore] Load failed from " + Path.Combine(SaveFolder, "1.0.0," + name(1) + ".data");
+        Assert.Contains(GameAnalyticsSDK.GameAnalytics.Events, e => e.StartsWith(failed));
+        Assert.Contains(AppMetrica.Events, e => e.StartsWith(failed));
         // Quota 5: the three oldest are purged, then the two unreadable newest ones.
         Assert.Equal(new[] { 5, 4, 3 }.Select(m => "1.0.0," + name(m) + ".data"), Snapshots().Select(Path.GetFileName));
     }
@@ -128,7 +132,7 @@ public class BootTests : GameTest
         boxes[1].CloseWindow();
         Assert.DoesNotContain("دوم", Screen);
         DialogBox.Show(DialogType.Dialog, "Third", "سوم");
-        Assert.Equal(2, UIManager.Instance.DialogBox.transform.childCount);
+        Assert.Equal(2, UIManager.Instance.DialogBox.GetComponentsInChildren<UIDialogBox>(true).Length);
         boxes[1].CloseWindow();
         Assert.False(Engine.QuitRequested);
         Touch("UIDialogBox.Ok_OnClick");

@@ -1,11 +1,10 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using Design = Launcher.Design;
 
-/// <summary>Issue 7: the game's enemies and enemy bullets in the Game scene (see BattleTest for the set-up).</summary>
+/// <summary>The game's enemies and enemy bullets in the Game scene (see BattleTest for the set-up).</summary>
 public class EnemyTests : BattleTest
 {
     [Fact]

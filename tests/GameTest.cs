@@ -13,7 +13,7 @@ using Xunit;
 /// <summary>
 /// Boots the game through the Launcher's own scene builders in a fresh data folder and steps frames in simulated
 /// time. Each test is a new phone (the engine's statics as first seen), each boot a new process of the game (the
-/// game's, the SDK stand-ins' and the start's statics as first seen); the data folder stays for the whole test.
+/// game's, the SDK stand-ins', the start's and the engine loop's statics as first seen); the data folder stays.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -21,23 +21,17 @@ public abstract class GameTest : IDisposable
     static readonly List<(FieldInfo field, object value)> sStatics = TakeStatics();
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-    protected GameTest()
-    {
-        Engine.Reset();
-        Restore(Phone);
-    }
+    protected GameTest() => Restore(t => t.Assembly == Phone);
 
     public void Dispose()
     {
-        Engine.Reset();
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }
 
     /// <summary>A new process of the game in this test's data folder: Login is built at the next frame.</summary>
     protected void Setup(bool debugBuild = false)
     {
-        Engine.Reset();
-        Restore(null);
+        Restore(t => t.Assembly != Phone || t == typeof(Engine) || t == typeof(Time));
         Launcher.Start.Setup(DataPath, debugBuild);
     }
 
@@ -61,6 +55,11 @@ public abstract class GameTest : IDisposable
         Assert.True(done(), "condition not reached in " + maxFrames + " frames");
     }
 
+    /// <summary>A field or property of <paramref name="obj"/>, private ones included (Set: a field).</summary>
+    protected static T Get<T>(object obj, string name) => (T)(Launcher.Design.Member(obj.GetType(), name) is PropertyInfo p ? p.GetValue(obj) : Field(obj, name).GetValue(obj));
+    protected static void Set(object obj, string name, object value) => Field(obj, name).SetValue(obj, value);
+    static FieldInfo Field(object obj, string name) => (FieldInfo)Launcher.Design.Member(obj.GetType(), name);
+
     /// <summary>What a typed touch does from the start: one input line.</summary>
     protected static string Touch(string line) => Launcher.Start.Touch(line);
 
@@ -70,6 +69,10 @@ public abstract class GameTest : IDisposable
     protected static string Screen => Launcher.Start.ScreenTexts();
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     protected static int Energy => EnergyManager.Instance.CurrentEnergy;
+    protected static int Gems => Player.Gems.Gems;
+    protected static double Coins => (double)Player.Coins.Coins;
+    protected static void AddGems(int amount) => Player.AddCredit(Currency.GemSack(amount));
+    protected static void AddCoins(double amount) => Player.AddCredit(Currency.CoinSack(amount));
     /// <summary>Where the game keeps its snapshots on the phone: FilesService's internal storage.</summary>
     protected string SaveFolder => Path.Combine(DataPath, "internal", "DataStore");
     /// <summary>A saved timestamp: now moved by <paramref name="fromNow"/>, in the game's epoch seconds.</summary>
@@ -79,7 +82,6 @@ public abstract class GameTest : IDisposable
     protected void English()
     {
         Application.persistentDataPath = DataPath;
-        PlayerPrefs.Reload();
         PlayerPrefs.SetInt("SettingSet", 1);
         PlayerPrefs.SetInt("Language", (int)Language.En);
     }
@@ -120,17 +122,19 @@ public abstract class GameTest : IDisposable
     {
         var types = new[] { typeof(GameManager).Assembly, Phone, typeof(Launcher.Start).Assembly }
             .SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters).ToList();
+        // The generic bases the game closes (Singleton<Log>) keep statics of their own.
+        types.AddRange(types.Select(t => t.BaseType).Where(b => b != null && b.IsConstructedGenericType && b.Assembly == typeof(GameManager).Assembly).Distinct().ToList());
         foreach (var t in types) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
         return types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             .Where(f => !f.IsLiteral && (!f.IsInitOnly || f.GetValue(null) is IList { IsFixedSize: false } || f.GetValue(null) is IDictionary)).Select(f => (f, Copy(f.GetValue(null), NewCopies()))).ToList();
     }
 
-    /// <summary>Puts a copy of the first-seen value back into every static field of the phone, or of everything else.</summary>
-    static void Restore(Assembly only)
+    /// <summary>Puts a copy of the first-seen value back into every static field of the types chosen.</summary>
+    protected static void Restore(Func<Type, bool> types)
     {
         foreach (var (field, value) in sStatics)
         {
-            if ((field.DeclaringType.Assembly == Phone) != (only == Phone)) continue;
+            if (!types(field.DeclaringType)) continue;
             var fresh = Copy(value, NewCopies());
             if (!field.IsInitOnly) field.SetValue(null, fresh);
             else if (field.GetValue(null) is IList list) { list.Clear(); foreach (var item in (IList)fresh) list.Add(item); }

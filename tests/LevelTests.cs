@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 12, jobs 5-7: level-ups and loot boxes, achievements, energy.</summary>
+/// <summary>Level-ups and loot boxes, achievements, energy.</summary>
 public class LevelTests : GameTest
 {
     /// <summary>The active text whose object path ends with <paramref name="path"/> (null when none shows).</summary>
@@ -98,7 +98,7 @@ public class LevelTests : GameTest
         Assert.True(card.ClaimButton.activeSelf);
 
         Touch("UIAchivmentCard@UIAchivmentCard(Clone)#0.Claim_OnClick");
-        RunUntil(() => Player.Gems.Gems == 4);   // 2 to start with, 2 for the goal
+        RunUntil(() => Gems == 4);   // 2 to start with, 2 for the goal
         card = Object.FindObjectsOfType<UIAchivmentCard>().First(c => c.Achivment.Type == AchivmnetType.ReachLevel);
         Assert.False(card.ClaimButton.activeSelf);
         Assert.True(card.Stars[0].activeSelf);
@@ -112,7 +112,7 @@ public class LevelTests : GameTest
         card = Object.FindObjectsOfType<UIAchivmentCard>().First(c => c.Achivment.Type == AchivmnetType.ReachLevel);
         Assert.False(card.ClaimButton.activeSelf);
         Run(1);
-        Assert.Equal(4, Player.Gems.Gems);
+        Assert.Equal(4, Gems);
         NoErrors();
     }
 
@@ -121,7 +121,7 @@ public class LevelTests : GameTest
     {
         English();
         Boot();
-        Player.AddCredit(Currency.CoinSack(1000));   // a reward of 1000 coins
+        AddCoins(1000);   // a reward of 1000 coins
         Assert.Equal(1000, Count(AchivmnetType.GetCoin));
         Assert.True(AchivmentManager.Instance.AnyAchimentAvalable());
 
@@ -205,11 +205,11 @@ public class LevelTests : GameTest
         Touch("UIEnergyWindow.Buy_OnClick");   // 20 energy for 20 gems, with 2
         Run(1);
         Assert.Equal(3, Energy);
-        Assert.Equal(2, Player.Gems.Gems);
-        Player.AddCredit(Currency.GemSack(20));
+        Assert.Equal(2, Gems);
+        AddGems(20);
         Touch("UIEnergyWindow.Buy_OnClick");
         RunUntil(() => Energy == 23);
-        Assert.Equal(2, Player.Gems.Gems);
+        Assert.Equal(2, Gems);
 
         for (int i = 1; i <= 3; i++)
         {

@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
-using Launcher;
 using Unity.Notifications.Android;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 9: the main menu, its panels, settings, language, rating, tutorials, notifications and music.</summary>
+/// <summary>The main menu, its panels, settings, language, rating, tutorials, notifications and music.</summary>
 public class MenuTests : GameTest
 {
     /// <summary>What the battle does at its end: leaves the reward and goes back to the menu; runs until the new menu takes touches.</summary>
@@ -21,10 +19,10 @@ public class MenuTests : GameTest
     public void EnteringTheMenu_PaysTheLastGamesRewardBlocksPlayWhileFlyingThenSaves()
     {
         Boot();
-        Assert.Equal("Desert(Clone)", MainMenuManger.Instance.BackTransform.GetChild(0).name);
+        Assert.Equal("Desert(Clone)", MainMenuManger.Instance.BackTransform.GetComponentsInChildren<Transform>()[1].name);
         var shown = new System.Collections.Generic.List<AdZoneType>();
         AdManager.OnVideoWatched += shown.Add;
-        Design.Set(GameManager.Instance, "mElapsedTime", 400f);
+        Set(GameManager.Instance, "mElapsedTime", 400f);
         var reward = new GameReward { Stars = 30 };
         reward.AddCoin(120);
         EndBattle(reward, true);
@@ -32,7 +30,7 @@ public class MenuTests : GameTest
         Assert.Contains("مرحله 2", Screen);
         Assert.False(MUIManager.Instance.PlayButton.interactable);
         Run(1f);
-        Assert.Equal(120, (double)Player.Coins.Coins);
+        Assert.Equal(120, Coins);
         Assert.Equal(30, Player.Stars);
         Run(1.2f);
         Assert.True(MUIManager.Instance.PlayButton.interactable);
@@ -41,7 +39,7 @@ public class MenuTests : GameTest
 
         // Killed without quitting: the claim's own save kept the reward.
         Boot();
-        Assert.Equal(120, (double)Player.Coins.Coins);
+        Assert.Equal(120, Coins);
         Assert.Equal(2, Player.Instance.StageNumber);
     }
 
@@ -65,14 +63,14 @@ public class MenuTests : GameTest
 
         // Coins make the main gun upgradable and a perk buyable: their tabs get badges, the counter counts up.
         Assert.False(Badge(Panels.Guns).activeSelf);
-        Player.AddCredit(Currency.CoinSack(500));
+        AddCoins(500);
         Assert.True(Badge(Panels.Guns).activeSelf);
         Assert.False(Badge(Panels.Shop).activeSelf, "no badge on the page shown");
         Assert.False(Badge(Panels.Perks).activeSelf, "perk notices stay silent before stage 4");
         Run(1f);
         Assert.Contains("CoinCounter/AmountText: 500", Screen);
         GameManager.Instance.ChangeStage(4);
-        Player.AddCredit(Currency.CoinSack(100));
+        AddCoins(100);
         Assert.True(Badge(Panels.Perks).activeSelf);
         NoErrors();
     }
@@ -88,7 +86,7 @@ public class MenuTests : GameTest
         RunUntil(() => Scenes.Game.IsActive());
 
         Boot();
-        Design.Set(EnergyManager.Instance, "mCurrentEnergy", 4);
+        Set(EnergyManager.Instance, "mCurrentEnergy", 4);
         Touch("MUIManager.Start_OnClick");
         Assert.Contains("انرژي شما کم است", Screen);
         Assert.True(UIManager.Instance.EnergyWindow.gameObject.activeSelf);
@@ -160,7 +158,7 @@ public class MenuTests : GameTest
     {
         Boot();
         GameManager.Instance.ChangeStage(5);
-        Design.Set(Player.Instance, "mGamePlayed", 3);
+        Set(Player.Instance, "mGamePlayed", 3);
         var rate = UIManager.Instance.RateWindow;
         EndBattle(new GameReward());
         Assert.False(rate.gameObject.activeSelf, "not on the session's first menu past stage 4");
@@ -261,7 +259,7 @@ public class MenuTests : GameTest
         Boot();
         Restart();
         Assert.DoesNotContain("Tutorial/", Screen);
-        Player.AddCredit(Currency.CoinSack(100));
+        AddCoins(100);
         Assert.Contains("Tutorial/FaText: اکنون می توانید تفنگ اصلی را ارتقا دهید.", Screen);
         TapTutorial();
         TapTutorial("HighLight_OnClick");
@@ -275,7 +273,7 @@ public class MenuTests : GameTest
         RunUntil(() => Scenes.Game.IsActive());
 
         Restart();
-        Player.AddCredit(Currency.CoinSack(1000));
+        AddCoins(1000);
         Assert.DoesNotContain("Tutorial/", Screen);
         NoErrors();
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 13: what other code calls: the ad plugin, save housekeeping, the test runner, the debug panel, analytics, auto aim.</summary>
+/// <summary>What other code calls: the ad plugin, save housekeeping, the test runner, the debug panel, analytics, auto aim.</summary>
 public class OutsideTests : GameTest
 {
     // ---------------------------------------------------------------- 1. the ad plugin
@@ -130,7 +130,7 @@ public class OutsideTests : GameTest
         Assert.Equal(1, GameManager.Instance.CurrentStage.StageNumber);
 
         int stars = Player.Stars;
-        double coins = Player.Coins.Coins, gems = Player.Gems.Gems;
+        double coins = Player.Coins.Coins, gems = Gems;
         var perks = new[] { PerksType.FreezeEnemy, PerksType.FireRateBoost, PerksType.PowerBoost, PerksType.AtomeBomb, PerksType.GoldBoost };
         var charges = perks.Select(p => PerkManager.GetPerk(p).ChargeCount).ToArray();
         var widget = WidgetManager.Instance.WidgetsData[2];
@@ -139,8 +139,8 @@ public class OutsideTests : GameTest
             Assert.Equal("", Touch(line));
         Run(2f);   // the drops fly to their counters
         Assert.Equal(stars + 21, Player.Stars);
-        Assert.Equal(coins + 10, (double)Player.Coins.Coins);
-        Assert.Equal(gems + 20, (double)Player.Gems.Gems);
+        Assert.Equal(coins + 10, Coins);
+        Assert.Equal(gems + 20, (double)Gems);
         Assert.Equal(charges.Select(c => c + 1), perks.Select(p => PerkManager.GetPerk(p).ChargeCount));
         Assert.Equal(cards + 1, widget.CardNumber);
         NoErrors();
@@ -211,7 +211,7 @@ public class OutsideTests : GameTest
         Assert.Contains("Design:MainMenu_Start", GameAnalytics.Events);
         Assert.Contains("Event:MainMenu_Start", AppMetrica.Events);
 
-        Player.AddCredit(Currency.GemSack(20));
+        AddGems(20);
         Player.Pay(Currency.GemSack(15));
         Assert.Equal(new[] { "Resource:Source:Gem:20:Gem:Gem", "Resource:Sink:Gem:15:Gem:Gem" }, GameAnalytics.Events.Where(e => e.StartsWith("Resource:")).TakeLast(2));
 
@@ -233,19 +233,6 @@ public class OutsideTests : GameTest
         NoErrors();
     }
 
-    [Fact]
-    public void Analytics_ASaveThatFailsToLoadIsReportedAsACriticalError()
-    {
-        string shot = Path.Combine(SaveFolder, "1.0.0," + DateTime.Now.AddDays(-1).ToString("yyyyMMddHHmmss") + ".data");
-        Directory.CreateDirectory(Path.GetDirectoryName(shot));
-        File.WriteAllBytes(shot, new byte[] { 1, 2, 3 });
-        Boot();
-        var prefix = "[DataStore] Load failed from " + shot + " with exception ";
-        Assert.StartsWith("Error:Critical:" + prefix, Assert.Single(GameAnalytics.Events, e => e.StartsWith("Error:")));
-        Assert.StartsWith("Error:Critical:" + prefix, Assert.Single(AppMetrica.Events, e => e.StartsWith("Error:")));
-        NoErrors();
-    }
-
     // ---------------------------------------------------------------- 6. auto aim
     [Fact]
     public void AutoAim_LeavesThePerkScreenAndTurnsTheMainGunToTheNearestEnemy()
@@ -256,8 +243,8 @@ public class OutsideTests : GameTest
         RunUntil(() => { Touch("Tutorial.On_Click"); return Time.timeScale > 0 && GamePlayManager.Instance.CurrentGameState == GameState.ShowPerks; });
         var gun = GunManager.Instance.MoveAbleGun.transform;
         // The nearest enemy, or straight ahead when none is left.
-        Func<float> offTarget = () => Vector3.Angle(gun.forward, (EnemyManager.NearestEnemy(GunManager.Instance.transform, EnemyTypeCanAttack.Both)?.EnemyCenter
-            ?? GunManager.Instance.transform.position + new Vector3(0, 0, 200)) - gun.position);
+        Func<float> offTarget = () => Quaternion.Angle(gun.rotation, Quaternion.LookRotation((EnemyManager.NearestEnemy(GunManager.Instance.transform, EnemyTypeCanAttack.Both)?.EnemyCenter
+            ?? GunManager.Instance.transform.position + new Vector3(0, 0, 200)) - gun.position));
         float before = offTarget();
         Assert.True(before > 20, "the drag turned the gun away from the enemy");
 

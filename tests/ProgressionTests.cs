@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 12, jobs 1-4: guns, perks, gadgets and the deck, through the menu's cards, windows and slots.</summary>
+/// <summary>Guns, perks, gadgets and the deck, through the menu's cards, windows and slots.</summary>
 public class ProgressionTests : GameTest
 {
     /// <summary>"Type@Object#n": the touch address of the n-th active clone that <paramref name="pick"/> chooses.</summary>
@@ -20,14 +20,12 @@ public class ProgressionTests : GameTest
     static string PerkButton(PerksType type) => Nth<MUIPerkButton>(b => b.PerkOfCard.Type == type);
     static string WidgetCard(WidgetType type) => Nth<MUIWidgetCard>(c => c.Data.Type == type);
     static string DeckSlot(int n) => "MUIDeckSlot@DeckSlot(Clone)#" + n;
-    static void Coins(double amount) => Player.AddCredit(Currency.CoinSack(amount));
-    static void Gems(int amount) => Player.AddCredit(Currency.GemSack(amount));
 
     [Fact]
     public void Guns_UpgradeFromTheInfoWindow_ShowsNewValues_AndIsSaved()
     {
         Boot();
-        Coins(100);   // the footer badge it raises: MenuTests.Footer
+        AddCoins(100);   // the footer badge it raises: MenuTests.Footer
 
         var mg = GunManager.Instance.MainGun;
         Touch(GunCard(GunType.MG) + ".Info_OnClick");
@@ -40,7 +38,7 @@ public class ProgressionTests : GameTest
         Run(0.1f);
 
         Assert.Equal(2, mg.BasicData.Level);
-        Assert.Equal(90d, (double)Player.Coins.Coins, 3);
+        Assert.Equal(90d, Coins, 3);
         Assert.True(mg.GunProperty.FireRate > rate);
         Assert.Equal("LVL 2", info.LevelTextEn.text);
         Assert.Equal(next, info.CurrentDpsEn.text);
@@ -58,24 +56,24 @@ public class ProgressionTests : GameTest
     public void Guns_UnlockForCoins_GemGunNeedsGems_StoreGunOnlyWhenPaid()
     {
         Boot();
-        Coins(300);
+        AddCoins(300);
         var mini = GunManager.Instance.GetGunWithType(GunType.MiniGunner);
         Assert.True(mini.Locked);
         Assert.False(mini.gameObject.activeSelf);
         Touch(GunCard(GunType.MiniGunner) + ".Button_OnClick");
         Assert.Equal(1, mini.BasicData.Level);
         Assert.True(mini.gameObject.activeSelf);
-        Assert.Equal(50d, (double)Player.Coins.Coins, 3);
+        Assert.Equal(50d, Coins, 3);
 
         // Coins do not buy a gem gun: two gems are not fifty.
         var aa = GunManager.Instance.GetGunWithType(GunType.AntiAircraft);
         Touch(GunCard(GunType.AntiAircraft) + ".Button_OnClick");
         Assert.True(aa.Locked);
         Assert.Contains("الماس شما کافی نیست", Screen);
-        Gems(48);
+        AddGems(48);
         Touch(GunCard(GunType.AntiAircraft) + ".Button_OnClick");
         Assert.False(aa.Locked);
-        Assert.Equal(0, Player.Gems.Gems);
+        Assert.Equal(0, Gems);
 
         // The store gun: unpaid from the start, unlocked when the store pays.
         BazaarPlugin.BazaarIAB.AddProduct("gun_pack_laser", "inapp", "30000", "Laser Gun", "");
@@ -86,7 +84,7 @@ public class ProgressionTests : GameTest
         BazaarPlugin.BazaarIAB.PayNextPurchase();
         Touch(GunCard(GunType.LaserGun) + ".Button_OnClick");
         RunUntil(() => !laser.Locked, 300);
-        Assert.Equal(50d, (double)Player.Coins.Coins, 3);
+        Assert.Equal(50d, Coins, 3);
         NoErrors();
     }
 
@@ -94,12 +92,12 @@ public class ProgressionTests : GameTest
     public void Perks_BuyUpgradeEquipUnequip_AndBuyASlotAfterTheDialog_AreSaved()
     {
         Boot();
-        Coins(1000);
+        AddCoins(1000);
         var rush = PerkManager.GetPerk(PerksType.MisslesRush);
         var slots = PerkSlotManager.Instance.Slots;
         Touch(PerkButton(PerksType.MisslesRush) + ".Buy_Onclick");
         Assert.Equal(1, rush.Level);
-        Assert.Equal(800d, (double)Player.Coins.Coins, 3);
+        Assert.Equal(800d, Coins, 3);
         Assert.Same(slots[0], rush.PerkSlot);
 
         Touch(PerkButton(PerksType.MisslesRush) + ".Info_OnClick");
@@ -108,7 +106,7 @@ public class ProgressionTests : GameTest
         string stat = info.CurrentStatEn.text, cost = info.UpgradCostText.text;
         Touch("MUIPerkInfo.Upgrade_OnClick");
         Assert.Equal(2, rush.Level);
-        Assert.Equal(700d, (double)Player.Coins.Coins, 3);
+        Assert.Equal(700d, Coins, 3);
         Assert.Equal("LVL 2", info.LevelEn.text);
         Assert.NotEqual(stat, info.CurrentStatEn.text);
         Assert.NotEqual(cost, info.UpgradCostText.text);
@@ -120,12 +118,12 @@ public class ProgressionTests : GameTest
         Touch(PerkButton(PerksType.MisslesRush) + ".Equip_OnClick");
         Assert.Same(slots[1], rush.PerkSlot);
 
-        Gems(18);
+        AddGems(18);
         Touch("UIPerkSlot@Slot3.OnClick");
         Assert.True(slots[3].Islocked);
         Touch("UIDialogBox.Ok_OnClick");
         Assert.False(slots[3].Islocked);
-        Assert.Equal(0, Player.Gems.Gems);
+        Assert.Equal(0, Gems);
         NoErrors();
 
         Restart();
@@ -141,7 +139,7 @@ public class ProgressionTests : GameTest
     public void Perks_NoFreeSlot_SlotWithoutGems_AndTheLastLevel_AreRefused()
     {
         Boot();
-        Coins(100000);
+        AddCoins(100000);
         foreach (var type in new[] { PerksType.FreezeEnemy, PerksType.FireRateBoost, PerksType.GoldBoost })
             Touch(PerkButton(type) + (type == PerksType.FreezeEnemy ? ".Equip_OnClick" : ".Buy_Onclick"));
         var power = PerkManager.GetPerk(PerksType.PowerBoost);
@@ -170,7 +168,7 @@ public class ProgressionTests : GameTest
     public void Gadgets_WidgetWithACardUpgradedForCoins_ShowsNewStats_AndIsSaved()
     {
         Boot();
-        Coins(100);
+        AddCoins(100);
         var hand = WidgetManager.GetWidgetData(WidgetType.AllDamage);
         WidgetManager.Instance.AddCardToWidget(WidgetType.AllDamage);
         Touch(WidgetCard(WidgetType.AllDamage) + ".Info_OnClick");
@@ -180,7 +178,7 @@ public class ProgressionTests : GameTest
         Touch("MUICardInfoWindow.Upgrade_OnClick");
 
         Assert.Equal(1, hand.Level);
-        Assert.Equal(95d, (double)Player.Coins.Coins, 3);
+        Assert.Equal(95d, Coins, 3);
         Assert.EndsWith("(LVL 1)", info.NameTextEn.text);
         Assert.Equal("Current Stat : 10%", info.CurrentStatEn.text);
         Assert.Equal("Next Stat : 25%", info.NextStatEn.text);
@@ -201,10 +199,10 @@ public class ProgressionTests : GameTest
         Boot();
         var shield = WidgetManager.GetWidgetData(WidgetType.BaseSheild);
         Touch(WidgetCard(WidgetType.BaseSheild) + ".Info_OnClick");
-        Coins(100);
+        AddCoins(100);
         Touch("MUICardInfoWindow.Upgrade_OnClick");
         Assert.Contains("کارت شما کم است", Screen);
-        Assert.Equal(100d, (double)Player.Coins.Coins, 3);
+        Assert.Equal(100d, Coins, 3);
 
         Player.Pay(Currency.CoinSack(98));
         WidgetManager.Instance.AddCardToWidget(WidgetType.BaseSheild);
@@ -231,11 +229,11 @@ public class ProgressionTests : GameTest
         Assert.False(hand.IsInDeck);
 
         // Slot 3 (10 gems) after the confirm dialog; slot 4 then becomes buyable; stage 10 opens it.
-        Gems(8);
+        AddGems(8);
         Touch(DeckSlot(3) + ".Deck_OnClick");
         Touch("UIDialogBox.Ok_OnClick");
         Assert.False(decks[3].Lock);
-        Assert.Equal(0, Player.Gems.Gems);
+        Assert.Equal(0, Gems);
         Assert.True(decks[4].UnLockable);
         GameManager.Instance.ChangeStage(10);
         Assert.False(decks[4].Lock);

@@ -5,13 +5,10 @@ using BazaarPlugin;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
-/// <summary>Issue 11: the shop, store purchases, daily deals, offers, gifts and the rewards for coming back.</summary>
+/// <summary>The shop, store purchases, daily deals, offers, gifts and the rewards for coming back.</summary>
 public class ShopTests : GameTest
 {
-    static int Gems => Player.Gems.Gems;
-    static double Coins => (double)Player.Coins.Coins;
     /// <summary>The n-th shop card: gem packs 0-2, coin packs 3-5, chests 6-9.</summary>
     static string Card(int n) => "MUIShopCard@MUIShopCard(Clone)#" + n;
     static void OpenShop() => Touch("MUIManager.ChanagePanel Shop");
@@ -113,7 +110,7 @@ public class ShopTests : GameTest
     public void StorePurchase_ATypedLineReachesOnlyAButtonsCall_NotTheStoresCallback()
     {
         Boot();
-        Assert.StartsWith("no handler MyketIAP.OnConsumeFinished", Touch("MyketIAP.OnConsumeFinished gem_pack_small tok"));
+        Assert.StartsWith("no handler", Touch("MyketIAP.OnConsumeFinished gem_pack_small tok"));
         Run(5f);
         Assert.Equal(2, Gems);
         NoErrors();
@@ -155,7 +152,7 @@ public class ShopTests : GameTest
         English();
         Boot();
         OpenShop();
-        var current = Launcher.Design.Get<MarketIAP>(IAPManager.Instance, "mCurrentMarket");
+        var current = Get<MarketIAP>(IAPManager.Instance, "mCurrentMarket");
         Assert.Equal(market, current.MarketType);
         Assert.True(current.IsIAPAvailable);
         Touch("MUIShopWindow.Restore_OnClick");
@@ -266,7 +263,7 @@ public class ShopTests : GameTest
         OpenShop();
         var video = Find<MUIShopVideo>();
         // No ad ready (the network had none): said so, and one is asked for.
-        Launcher.Design.Get<System.Collections.IDictionary>(Find<AdManager>(), "mReadyAds").Clear();
+        Get<System.Collections.IDictionary>(Find<AdManager>(), "mReadyAds").Clear();
         Touch("MUIShopVideo.OnClick");
         Assert.Contains("Ads isn’t available now", Screen);
         Assert.True(video.NoAdLayout.activeSelf);

@@ -1,6 +1,5 @@
 // Stand-in for the Java class com.unity3d.player.UnityPlayer, reached through the engine
 // stand-in's AndroidJavaClass: its static currentActivity (the game's only use of it).
-using System;
 
 namespace com.unity3d.player
 {

@@ -1,7 +1,6 @@
 // Stand-in for the Java class ir.brisato.Unity.UniyInterface (the brisato ad library's entry
 // point), reached through the engine stand-in's AndroidJavaClass from adsdk. It only records
 // each init call in UniyInterface.InitCalls for tests.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

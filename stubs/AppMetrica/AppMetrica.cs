@@ -2,7 +2,6 @@
 // YandexAppMetricaRevenue, as Analytics and the repo's AppMetricaTypes.cs use them.
 // No network: each report is kept in AppMetrica.Events (as text, e.g. "Event:Battle_Start") and
 // logged.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;

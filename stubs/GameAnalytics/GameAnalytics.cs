@@ -2,7 +2,6 @@
 // enums are the repo's own (GameAnalyticsSDK/GameAnalyticsEnums.cs).
 // No network: each event is kept in GameAnalytics.Events (as text, e.g. "Design:Battle_Start")
 // and logged.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;

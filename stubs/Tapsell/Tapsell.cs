@@ -2,7 +2,6 @@
 // No network: every request is answered "ready" on a later frame, a shown video ends as fully
 // watched, a native banner is built from its zone id, and banners shown or hidden are logged.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace TapsellSDK
@@ -47,17 +46,14 @@ namespace TapsellSDK
 
         public void onClicked()
         {
-            Tapsell.Clicks.Add(zoneId);
             Debug.Log("[Tapsell] native banner clicked: " + zoneId);
         }
     }
 
     public static class Tapsell
     {
-        // Test hooks: what the game did with the SDK.
+        // Test hook: the key the game started the SDK with.
         public static string AppKey;
-        /// <summary>Zone ids of the native banners the game clicked.</summary>
-        public static readonly List<string> Clicks = new List<string>();
 
         static Action<TapsellAdFinishedResult> sRewardListener;
 

@@ -47,12 +47,6 @@ namespace TapsellPlusSDK
         // Zones with an ad ready to show, and whether that ad is a rewarded video.
         static readonly Dictionary<string, bool> sReady = new Dictionary<string, bool>();
 
-        /// <summary>Test hook: the network loses the ads it had ready.</summary>
-        public static void Reset()
-        {
-            sReady.Clear();
-        }
-
         public static void initialize(string key)
         {
             AppKey = key;

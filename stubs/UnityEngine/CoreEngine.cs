@@ -32,16 +32,6 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => sSceneBuilders[name] = build;
         public static void Later(Action action) => sLater.Add(action);
 
-        /// <summary>Destroys every object and clears the clock and the scene, as a fresh player would start.</summary>
-        public static void Reset()
-        {
-            foreach (var go in GameObjects.ToArray()) if (!go.mDestroyed && go.transform.parent == null) DestroyNow(go);
-            GameObjects.Clear(); Behaviours.Clear(); sCoroutines.Clear(); sDestroyQueue.Clear(); sLater.Clear(); sOverlaps.Clear();
-            Exceptions.Clear();
-            sPendingLoad = null; ActiveSceneName = ""; QuitRequested = false; Frame = 0; sFixedTime = 0;
-            Time.Reset();
-        }
-
         /// <summary>Runs one frame that lasted <paramref name="dt"/> seconds of real time.</summary>
         public static void Step(float dt)
         {
@@ -211,10 +201,10 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (var co in sCoroutines)
-                if (co.mOwner == (object)owner && (routine == null || co.mStack.Contains(routine))) co.mStopped = true;
+                if (co.mOwner == (object)owner) co.mStopped = true;
         }
 
         /// <summary>Runs a coroutine until its next yield that has to wait.</summary>
@@ -496,11 +486,10 @@ namespace UnityEngine
             sUnscaledDeltaTime = dt; sUnscaledTime += dt;
             sDeltaTime = dt * sTimeScale; sTime += sDeltaTime;
         }
-        internal static void Reset() { sDeltaTime = sUnscaledDeltaTime = sTime = sUnscaledTime = 0; sTimeScale = 1f; }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { Android = 11 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
     /// <summary>The phone: an Android player, never the editor.</summary>
     public static class Application

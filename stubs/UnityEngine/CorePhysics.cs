@@ -17,7 +17,6 @@ namespace UnityEngine
         }
     }
     public class SphereCollider : Collider { }
-    public class BoxCollider : Collider { }
 
     public struct Ray
     {

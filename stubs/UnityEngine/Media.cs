@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: art and sound assets and the components that play them (Animator,
 // Animation, AudioSource, AudioMixer, particles, renderers), state only: nothing is drawn or heard.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -22,8 +22,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Small saved settings (ints and floats), kept in the file "playerprefs.txt" under
-    /// Application.persistentDataPath, one "kind key=value" line each. Read on first use (and after
-    /// Reload); written on every Set and on Save.
+    /// Application.persistentDataPath, one "kind key=value" line each. Read on first use; written on
+    /// every Set and on Save.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -31,9 +31,6 @@ namespace UnityEngine
 
         static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.txt");
         static Dictionary<string, object> Values => sValues ??= Load();
-
-        /// <summary>Forgets what was read, so the next access reads the current data folder's file again.</summary>
-        public static void Reload() => sValues = null;
 
         static Dictionary<string, object> Load()
         {
@@ -98,7 +95,7 @@ namespace UnityEngine
 
     public enum KeyCode { Escape = 27 }
 
-    /// <summary>The touch screen and keys, as the start's input feeds them: the pointer moves, no finger touches.</summary>
+    /// <summary>The touch screen and keys, as the start's input feeds them: the pointer moves, a typed touch puts a finger on the screen for its frame.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
