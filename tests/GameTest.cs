@@ -56,9 +56,8 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>A field or property of <paramref name="obj"/>, private ones included (Set: a field).</summary>
-    protected static T Get<T>(object obj, string name) => (T)(Launcher.Design.Member(obj.GetType(), name) is PropertyInfo p ? p.GetValue(obj) : Field(obj, name).GetValue(obj));
-    protected static void Set(object obj, string name, object value) => Field(obj, name).SetValue(obj, value);
-    static FieldInfo Field(object obj, string name) => (FieldInfo)Launcher.Design.Member(obj.GetType(), name);
+    protected static T Get<T>(object obj, string name) => (T)(Launcher.Design.Member(obj.GetType(), name) switch { PropertyInfo p => p.GetValue(obj), var f => ((FieldInfo)f).GetValue(obj) });
+    protected static void Set(object obj, string name, object value) => ((FieldInfo)Launcher.Design.Member(obj.GetType(), name)).SetValue(obj, value);
 
     /// <summary>What a typed touch does from the start: one input line.</summary>
     protected static string Touch(string line) => Launcher.Start.Touch(line);
