@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -63,6 +64,18 @@ public class BootTests : GameTest
 
         Boot();
         Assert.Equal(before, (Coins, Gems, Player.Stars, Player.Instance.StageNumber));
+    }
+
+    [Fact]
+    public void Save_CoinsWrittenUnderACommaDecimalCultureComeBack()
+    {
+        Boot();
+        AddCoins(1234);
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = comma;
+        Restart();
+        Assert.Equal(1234d, Math.Round(Coins));
     }
 
     [Fact]

@@ -80,7 +80,7 @@ public static class AdManagerExtentions
         foreach (var k in ProviderOrder)
         {
             if (k == nextProvider)
-                return true;
+                return k != currentProvider;
             else if (k == currentProvider)
                 return false;
         }

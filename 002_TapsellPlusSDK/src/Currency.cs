@@ -145,11 +145,11 @@ public class Currency {
     }
 
     /// <summary>
-    /// No type check here: on a coin currency this changes the hidden gem field and leaves the
-    /// coins untouched.
+    /// Adds to the coins of a coin currency, else to the gems.
     /// </summary>
     public Currency Add(int value) {
-        GemAmount += value;
+        if (mType == CurrencyType.Coin) mCoinAmount += value;
+        else GemAmount += value;
         return this;
     }
 

@@ -14,7 +14,7 @@ public class DataClientInfo {
         get {
             if (mClient == null) {
                 mClient = GameObject.GetComponent<IDataClient>();
-                mValidator = Client as IDataValidator;
+                mValidator = mClient as IDataValidator;
             }
             return mClient;
         }

@@ -24,7 +24,7 @@ public static class JSONConvert
     //converted to use JSON.Net for proper unicode handling and number parsing
     public static Dictionary<string, object> ToDictionary(string strJson)
     {
-        return ProcessJsonObject(Newtonsoft.Json.JsonConvert.DeserializeObject(strJson) as Newtonsoft.Json.Linq.JObject);
+        return ProcessJsonObject(Newtonsoft.Json.JsonConvert.DeserializeObject(strJson, new Newtonsoft.Json.JsonSerializerSettings { DateParseHandling = Newtonsoft.Json.DateParseHandling.None }) as Newtonsoft.Json.Linq.JObject);
     }
 
     static object ProcessJsonValue(Newtonsoft.Json.Linq.JToken entry)
@@ -36,7 +36,8 @@ public static class JSONConvert
             case Newtonsoft.Json.Linq.JTokenType.Float:
                 return (float)entry;
             case Newtonsoft.Json.Linq.JTokenType.Integer:
-                return (int)entry;
+                long number = (long)entry;
+                return number >= int.MinValue && number <= int.MaxValue ? (object)(int)number : number;
             case Newtonsoft.Json.Linq.JTokenType.String:
                 return (string)entry;
             case Newtonsoft.Json.Linq.JTokenType.Array:

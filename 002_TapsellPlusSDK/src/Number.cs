@@ -150,7 +150,7 @@ public class Number
     public static string Serialize(double value)
     {
         Number number = (Number)value;
-        return number.SerializedRealPart + "," + number.SerializedOrderPart;
+        return number.SerializedRealPart.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + number.SerializedOrderPart;
     }
 
     public static double Deserialize(string token)
@@ -158,7 +158,7 @@ public class Number
         try
         {
             string[] data = token.Split(',');
-            var value = double.Parse(data[0]);
+            var value = double.Parse(data[0], System.Globalization.CultureInfo.InvariantCulture);
             var order = int.Parse(data[1]);
             return (order >= 0 ? value * Math.Pow(10, order) : value * Math.Pow(10, order));
         }

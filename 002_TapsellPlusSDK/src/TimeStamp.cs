@@ -17,7 +17,7 @@ public static class TimeStamp{
 
     public static DateTime FromEpochTime(string epochSeconds)
     {
-        return EPOCH.AddSeconds(float.Parse(epochSeconds));
+        return EPOCH.AddSeconds(double.Parse(epochSeconds));
     }
 
     /// <summary>
@@ -25,6 +25,6 @@ public static class TimeStamp{
     /// </summary>
     public static int NowFromEpoch
     {
-        get { return (DateTime.Now).ToEpochTime(); }
+        get { return (DateTime.UtcNow).ToEpochTime(); }
     }
 }
