@@ -306,6 +306,18 @@ public class ShopTests : GameTest
 
         Restart();
         Assert.Equal("Join Us", Find<MUIGiftManager>().ButtonText.text);
+
+        // The last gift, once claimed, is not offered again when the menu opens anew (a language change reloads it).
+        foreach (var key in new[] { "Telegram", "Rhino", "Pixy", "shar" }) PlayerPrefs.SetInt(key, 1);
+        Restart();
+        Touch("MUIGiftManager.Cliam_OnClick");
+        Assert.Equal("bazaar://details?id=com.example.wordshapes", Application.OpenedUrls.Last());
+        Touch("MUIManager.Setting_Onclick");
+        Touch("UISettingWindow.Language_OnClick");
+        var menu = MUIManager.Instance;
+        Touch("UILanguageSelect.Farsi_Onclick");
+        RunUntil(() => MUIManager.Instance != menu && MUIManager.Instance != null && Launcher.Start.Ready);
+        Assert.False(Find<MUIGiftManager>().Button.activeSelf);
         WithMarket(Markets.Myket, () => Restart());
         Assert.False(Find<MUIGiftManager>().Button.activeSelf);
         NoErrors();

@@ -52,7 +52,7 @@ public class GiftManager : MonoBehaviour
 
     /// <summary>
     /// Leaves mCurrentGift unchanged when every gift is claimed or below stage 4, so a previous
-    /// gift can remain current.
+    /// gift can remain current until it is claimed.
     /// </summary>
     private void CreateGift()
     {
@@ -156,6 +156,7 @@ public class GiftManager : MonoBehaviour
                 break;
                 
         }
+        Instance.mCurrentGift = null;
 
         PlayerPrefs.Save();
 
