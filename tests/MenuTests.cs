@@ -44,12 +44,14 @@ public class MenuTests : GameTest
     }
 
     static GameObject Badge(Panels panel) => MUIManager.Instance.Toggles[(int)panel].Notification.gameObject;
+    static string Sign(Panels panel) => Badge(panel).GetComponent<UnityEngine.UI.Image>().sprite.name;
 
     [Fact]
     public void Footer_SwitchesPanelsAndCamera_BadgesAndCountersFollowThePlayer()
     {
         Boot();
         Assert.True(Badge(Panels.Shop).activeSelf, "the unclaimed daily gift badges the shop");
+        Assert.Equal("GiftAlertSign", Sign(Panels.Shop));   // kept over the video notice shown after it
         Assert.Contains("EnergyBar/EnergyText: 60/30", Screen);
         Assert.Contains("GemCounter/AmountText: 2", Screen);
         Assert.Contains("LevelText: مرحله 1", Screen);

@@ -11,9 +11,9 @@ public class UINotification : MonoBehaviour {
     private Image mNotificatonImage;
 
     public void Show(NotificationType type) {
-        // A badge already showing ReadyToUnlock or GiftAlert keeps its kind, and so does one at
-        // None, so a new type never replaces it until DontShow.
-        type = (mCurrentNotification == NotificationType.ReadyToUnlock || mCurrentNotification == NotificationType.None || mCurrentNotification == NotificationType.GiftAlert) ? mCurrentNotification : type;
+        // A badge already showing ReadyToUnlock or GiftAlert keeps its kind, so a new type never
+        // replaces it until DontShow.
+        type = (mCurrentNotification == NotificationType.ReadyToUnlock || mCurrentNotification == NotificationType.GiftAlert) ? mCurrentNotification : type;
         mCurrentNotification = type;
         gameObject.SetActive(true);
         if (mNotificatonImage == null) {
