@@ -73,7 +73,7 @@ public class UIAchivmentWindow : UIWindow
         for (int i = mOrder.Count - 1; i >= 0; i--)
         {
             // Fills the cards in reverse, so the last sorted item goes into the first card.
-            mItems[i].SetData(mOrder[mItems.Count - i - 1]);
+            mItems[i].SetData(mOrder[mOrder.Count - i - 1]);
         }
     }
 
