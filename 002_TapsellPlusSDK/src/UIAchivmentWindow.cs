@@ -21,6 +21,8 @@ public class UIAchivmentWindow : UIWindow
         {
             Init();
         }
+        // Scrolls back to the top each time it opens.
+        ContentParent.position = mFirstPos;
         Refresh();
     }
 
@@ -61,8 +63,6 @@ public class UIAchivmentWindow : UIWindow
 
     void Refresh()
     {
-        // Scrolls back to the top each time it opens.
-        ContentParent.position = mFirstPos;
         mOrder.Clear();
         mOrder.AddRange(AchivmentManager.Instance.Achivments);
         // OrderBy is stable, so the second sort keeps the progress order inside the completed and
