@@ -45,6 +45,19 @@ public class RewardShowingManager : MonoBehaviour
         AchivmentManager.OnAchivementClaimed += ONAchivementClaimed;
     }
 
+    private void OnDestroy()
+    {
+        ShopManager.OnIAPClaimed -= OnInAppPurcheseBuy;
+        ShopManager.OnShopItemPurchesed -= OnShopItemPurchesed;
+        PerkManager.Instance.OnCharged -= OnPerkCharged;
+        GamePlayManager.OnBaseHealed -= OnBaseHealed;
+        GiftManager.OnGiftClaimed -= OnGiftClaimed;
+        DailyDealManager.OnDailyFreeClaimed -= OnDailyDealClaimed;
+        DailyDealManager.OnDailyOfferDealClaimed -= OnDailyOfferDealClaimed;
+        WidgetManager.OnOfflineGoldCalmed -= OnOfflineGoldCalmed;
+        AchivmentManager.OnAchivementClaimed -= ONAchivementClaimed;
+    }
+
     void ONAchivementClaimed(Achivment achivment, AchivmentPhase phase)
     {
         ShowReward(GemImage, phase.RewardAmount);
