@@ -72,8 +72,14 @@ public class UIEnergyWindow : UIWindow {
 
         // Subscribed once because of mIsInit; the handler refreshes on every ad type, not only
         // energy.
-        AdManager.OnAdAvailable += (availableType) => {
-            Refresh();
-        };
+        AdManager.OnAdAvailable += OnAdAvailable;
+    }
+
+    void OnAdAvailable(AdZoneType availableType) {
+        Refresh();
+    }
+
+    private void OnDestroy() {
+        AdManager.OnAdAvailable -= OnAdAvailable;
     }
 }
