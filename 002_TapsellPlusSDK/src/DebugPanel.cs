@@ -19,8 +19,7 @@ public class DebugPanel : MonoBehaviour
 		// to a widget.
 		foreach (var widget in WidgetManager.Instance.WidgetsData)
 			WidgetDropDone.options.Add(new Dropdown.OptionData(widget.Type.ToString()));
-		// "Cancel" sits one past the last widget; selecting it makes ValueChange index past the
-		// end of WidgetsData.
+		// "Cancel" sits one past the last widget; selecting it adds no card.
 		WidgetDropDone.options.Add(new Dropdown.OptionData("Cancel"));
 	}
 
@@ -126,6 +125,8 @@ public class DebugPanel : MonoBehaviour
 
 	public void ValueChange()
 	{
+		if (WidgetDropDone.value >= WidgetManager.Instance.WidgetsData.Length)
+			return;
 		mWidgetType = WidgetManager.Instance.WidgetsData[WidgetDropDone.value].Type;
 		WidgetManager.Instance.AddCardToWidget(mWidgetType, 1, false);
 	}
