@@ -16,10 +16,11 @@ public class MainMenuManger : MonoBehaviour
     private void Awake()
     {
         // Opening this scene directly has no GameManager, so control goes back to the login scene.
-        // Start still runs after this.
+        // Disabled, so Start does not run after this.
         if (GameManager.Instance == null)
         {
             ScenesExtensions.Load(Scenes.Login);
+            enabled = false;
         }
         mInstance = this;
     }
