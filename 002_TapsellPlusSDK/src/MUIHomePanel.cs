@@ -53,11 +53,12 @@ public class MUIHomePanel : MUIPanel
     }
 
     /// <summary>
-    /// Null-checked because this runs from an ad event that may fire at any time.
+    /// Null-checked because this runs from an ad event that may fire at any time; like the delete
+    /// handler, only the menu zone's banner is shown.
     /// </summary>
     private void ShowPromotionBotton(NativeBannerInfo info)
     {
-        if (PromotionBotton != null)
+        if (PromotionBotton != null && info.ZoneType == AdZoneType.MenuNativeBanner)
             PromotionBotton.Show(info);
     }
 
