@@ -26,7 +26,13 @@ public class SpecialOfferManager : MonoBehaviour, IDataClient
 
         // A new offer is only picked at game start, so an offer that runs out mid-session stays
         // gone until the next start.
-        GameManager.Instance.OnGameStarted += () => CheckSpecialOffer();
+        GameManager.Instance.OnGameStarted += CheckSpecialOffer;
+    }
+
+    private void OnDestroy()
+    {
+        ShopManager.OnIAPClaimed -= OnIAPClaimed;
+        GameManager.Instance.OnGameStarted -= CheckSpecialOffer;
     }
 
     public void CheckCurrentSpecialTime()
