@@ -235,9 +235,8 @@ public class DailyDealManager : MonoBehaviour, IDataClient {
         }
 
         
-        // Compares only day-of-year, so a visit on the same date one year later keeps the old
-        // day's state.
-        if (DateTime.Now.DayOfYear != mLastTimeShowed.DayOfYear) {
+        // Compares the whole date, so a visit on the same day of a later year starts a new day.
+        if (DateTime.Now.Date != mLastTimeShowed.Date) {
             mAdShown = 0;
             mCurrentDailyFreeIndex   = RandomGift();
             mCurrenDailyFreeState    = DailyContentState.Uncailmed;
