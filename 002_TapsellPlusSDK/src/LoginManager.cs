@@ -28,6 +28,11 @@ public class LoginManager : MonoBehaviour
         GameManager.Instance.OnGameStarted += OnGameStarted;
     }
 
+    private void OnDestroy()
+    {
+        GameManager.Instance.OnGameStarted -= OnGameStarted;
+    }
+
     private void OnGameStarted()
     {
         mGameLoaded = true;
