@@ -11,14 +11,17 @@ public class TestManager : MonoBehaviour
 
     public void StartTest(ITestCase testCase)
     {
+        StopActiveTest();
         mActiveTestCase = testCase;
 
-        StartCoroutine(mActiveTestCase.Start(ActiveTestFinished));
+        StartCoroutine(mActiveTestCase.Start(() => ActiveTestFinished(testCase)));
     }
 
-    void ActiveTestFinished()
+    void ActiveTestFinished(ITestCase testCase)
     {
-        mActiveTestCase = null;
+        // A test stopped for a newer one leaves the newer one active.
+        if (mActiveTestCase == testCase)
+            mActiveTestCase = null;
     }
 
     public void StopActiveTest()
