@@ -175,7 +175,7 @@ public class BattleExtrasTests : BattleTest
         Assert.Equal(killed + left, Enemies.EnemyKilled.Count);
         Assert.Equal(55 - 30, Energy);
 
-        ClockOn(20);
+        ClockOn(15); // the gold boost's 15 s, the longest
         Assert.DoesNotContain(PerkManager.Perks, p => p.IsActive);
         Assert.Equal(1f, Play.DamageBoost);
         Assert.Equal(1f, Play.FirerateBoost);
@@ -185,7 +185,7 @@ public class BattleExtrasTests : BattleTest
     }
 
     [Fact]
-    public void Perks_BelowStage4NoPerkScreen_ARetouchKeepsPlaying_AChargeIsUsedFirst_NothingForAnActivePerkALockedSlotOrTooLittleEnergy()
+    public void Perks_BelowStage4NoPerkScreen_ARetouchKeepsPlaying_AChargeIsUsedFirst_NothingForAnActivePerkALockedSlotAButtonWithoutASlotOrTooLittleEnergy()
     {
         StartBattle(3);
         Release();
@@ -198,6 +198,12 @@ public class BattleExtrasTests : BattleTest
             AddCoins(rate.BuyCoinCost);
             rate.Buy(Vector3.zero); // into the second slot
             PerkOf(PerksType.FreezeEnemy).Charge();
+            // The perk window holds one button more than there are slots.
+            Engine.RegisterScene("Game", () =>
+            {
+                Launcher.SceneBuilders.Game();
+                Launcher.SceneBuilders.Add<GUIPerkButton>(Find<GUIPerkManager>().transform, "PerkButton5");
+            });
         });
         int energy = Energy; // the first battle's save is loaded again
         Touch("mouse 540 960"); Touch("GUIControler.OnBeingDrag"); Touch("GUIControler.OnEndDrag");
@@ -220,6 +226,7 @@ public class BattleExtrasTests : BattleTest
         Assert.Contains("در دسترس نیست", Screen); // unavailable: the empty slot
         Tap(3);
         Assert.True(PerkSlotManager.Instance.Slots[3].Islocked);
+        Tap(5);
         Assert.Equal(energy, Energy);
         Assert.Equal(GameState.ShowPerks, Play.CurrentGameState);
 

@@ -28,7 +28,7 @@ public class GUIPerkButton : MonoBehaviour
 
     private void Update()
     {
-        if (mPerkSlot.Islocked || mPerk == null)
+        if (mPerkSlot == null || mPerkSlot.Islocked || mPerk == null)
             return;
         if (mPerk.State == PerkState.Activated)
         {
@@ -38,7 +38,7 @@ public class GUIPerkButton : MonoBehaviour
 
     public void OnClick()
     {
-        if (mPerkSlot.Islocked)
+        if (mPerkSlot == null || mPerkSlot.Islocked)
         {
             Alert.Show("Unavailable", "در دسترس نیست", AlertType.Dialog);
             return;
@@ -73,7 +73,8 @@ public class GUIPerkButton : MonoBehaviour
 
     public void RefreshData()
     {
-        bool Visible =!(mPerkSlot.Islocked) && mPerk != null;
+        // A button without a slot (more buttons than slots) shows nothing.
+        bool Visible = mPerkSlot != null && !(mPerkSlot.Islocked) && mPerk != null;
         if (Visible)
         {   
              Price.text = mPerk.GetEnergy().ToString();

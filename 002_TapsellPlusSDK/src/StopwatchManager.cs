@@ -23,7 +23,8 @@ public class StopwatchManager : MonoBehaviour
         }
         var passed = (currentTime - mLastUpdate) / 1000f;
         mLastUpdate = currentTime;
-        for (int i = 0; i < mWatches.Count; i++)
+        // Backwards, as a watch that reaches zero removes itself from the list.
+        for (int i = mWatches.Count - 1; i >= 0; i--)
         {
             mWatches[i].UpdateProgress(passed);
         }
