@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Design = Launcher.Design;
@@ -87,8 +89,11 @@ public class BattleTests : BattleTest
         Assert.Equal(tank.EnemyCenter.z, guns.Target.position.z, 0);
         RunUntil(() => Object.FindObjectsOfType<Bullet>().Any(b => b.name == "MGBullet(Clone)"));
 
-        Drag(0, 400); // up, into the sky
+        Drag(0, 400); // up, into the sky, where the crosshair meets a prop of another tag
         Assert.Equal(360f - 24f, guns.MoveAbleGun.transform.eulerAngles.x, 1);
+        var prop = new GameObject("Prop") { tag = "Ground" };
+        prop.AddComponent<SphereCollider>();
+        prop.transform.position = guns.GunCamera.ScreenPointToRay(Gui.Target.transform.position).GetPoint(30);
         Run(0.1f);
         Assert.False(guns.InTarget);
         Assert.False(guns.MainGun.IsShooting);
@@ -220,7 +225,14 @@ public class BattleTests : BattleTest
         RunUntil(() => AdManager.AdVideoAvailable(AdZoneType.LastChance));
         int videos = AdSaveManager.GetVideoAmount(AdZoneType.LastChance);
 
+        // The video plays on for 6 s, past the countdown, before the network reports it watched.
+        var reports = (List<Action>)typeof(Engine).GetField("sLater", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         Touch("GUILastChance.ShowVideo_OnClick");
+        var video = reports.ToArray();
+        reports.Clear();
+        Run(6f);
+        Assert.False(Shown(Gui.EndWindow));
+        foreach (var report in video) Engine.Later(report);
         RunUntil(() => Play.CurrentGameState == GameState.Play);
         Assert.Equal(100, Health);
         Assert.False(jeep.IsAlive());

@@ -47,6 +47,8 @@ public class GUILastChance : UIWindow
     {
         if (AdSaveManager.IsAvalableToday(AdZoneType.LastChance) && AdManager.AdVideoAvailable(AdZoneType.LastChance))
         {
+            // The countdown stops while the video plays; its callbacks revive or run the post action.
+            StopCoroutine(mCountingCoroutine);
             AdManager.ShowAdd(AdZoneType.LastChance, () => lastChance(), () => NotWatchCompletly());
             // The daily ad use is recorded as soon as the ad is requested, before the result is
             // known.

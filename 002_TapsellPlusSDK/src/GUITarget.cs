@@ -97,7 +97,7 @@ public class GUITarget : MonoBehaviour
 		if(hits.Count > 0)
         {
 			// The first hit that is an enemy, rocket or crate wins and ends the frame; hits with
-			// other tags only recolour and the loop goes on.
+			// other tags only recolour and the loop goes on, and with none of the three the target is reset.
 			foreach(var single in hits)
             {
 				ChangeColor (single.transform.tag);
@@ -114,6 +114,7 @@ public class GUITarget : MonoBehaviour
 					return;
 				}
             }
+			SecondTarget.transform.position = mRayCamera.WorldToScreenPoint(GunManager.Instance.ResetTarget().position);
         }
 		else
         {
