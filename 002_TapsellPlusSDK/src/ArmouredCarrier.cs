@@ -34,6 +34,8 @@ public class ArmouredCarrier : Enemy {
         mGunnerAnimator = Gunner.GetComponent<Animator>();
         mAudioPublisher = GetComponent<AudioSource>();
         mGunnerStarted = false;
+        // Doors reserved by weapons stopped with the last disable are free again.
+        UsedIndex.Clear();
     }
     void LocalUpdate() {
         // The gunner only reloads inside ShootingDistance, the rocket launcher only inside the

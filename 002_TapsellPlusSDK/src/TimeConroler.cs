@@ -72,7 +72,8 @@ public class TimeConroler : MonoBehaviour
     private void OnDestroy()
     {
         GamePlayManager.OnGamePlayStateChange -= OnGamePlayStateChange;
-        // Resets time scale so the next scene does not start frozen or slowed.
+        // Resets the state scale and the time scale so the next scene does not start frozen or slowed.
+        mTimeScale = 1;
         Time.timeScale = 1;
     }
 }
