@@ -131,6 +131,11 @@ public class GUIControler : MonoBehaviour
         DontShowHint();
     }
 
+    private void OnDestroy()
+    {
+        GamePlayManager.OnGamePlayStateChange -= OnGamePlayStateChange;
+    }
+
     public void ShowHint()
     {
         // Guard keeps one hint timer running at a time; DontShowHint resets the flag.

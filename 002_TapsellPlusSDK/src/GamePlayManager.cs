@@ -66,14 +66,16 @@ public class GamePlayManager : MonoBehaviour
 
     // gamePlay Data
     private bool mWiningStart = false;
+    private bool mStageBonusAdded = false;
 
     private void Awake()
     {
-        // Without a GameManager (scene opened directly) the login scene is loaded, but this
-        // instance is still registered below.
+        // Without a GameManager (scene opened directly) the login scene is loaded and this manager
+        // is disabled, so its Start does not run; the instance is still registered below.
         if (GameManager.Instance == null)
         {
             Scenes.Login.Load(false, false);
+            enabled = false;
         }
         mInstance = this;
     }
@@ -182,8 +184,8 @@ public class GamePlayManager : MonoBehaviour
     public static void  BaseGetDamage(Number damage, bool IsBoss)
     {
         // Recorded even outside Play or ShowPerks, so a boss hit during Win or Loss still sets the
-        // flag.
-        Instance.mBossAttacked = IsBoss;
+        // flag; a later normal hit does not clear it.
+        Instance.mBossAttacked |= IsBoss;
 
         if (Instance.CurrentGameState == GameState.ShowPerks ||
             Instance.CurrentGameState == GameState.Play)
@@ -447,9 +449,10 @@ public class GamePlayManager : MonoBehaviour
             armorMultiplier += (int)enemy.ArmorType;
         }
 
-        // Stage 2 also grants a flat 20 coins, scaled by GoldBoost.
-        if (StageDatas.StageNumber == 2)
+        // Stage 2 also grants a flat 20 coins, scaled by GoldBoost, once however often the game ends.
+        if (StageDatas.StageNumber == 2 && !mStageBonusAdded)
         {
+            mStageBonusAdded = true;
             AddCoin(20);
         }
 
@@ -476,10 +479,10 @@ public class GamePlayManager : MonoBehaviour
     {
         mGameReward.AddCoin(GoldBoost * amount);
 
-        // lastCoin is computed with the unboosted amount, so it differs from the previous total
-        // whenever GoldBoost is not 1.
+        // lastCoin is computed with the boosted amount, so it is the previous total whatever
+        // GoldBoost is.
         if (OnGameCoinChanged != null)
-            OnGameCoinChanged(mGameReward.Coin, mGameReward.Coin - amount);
+            OnGameCoinChanged(mGameReward.Coin, mGameReward.Coin - GoldBoost * amount);
     }
 
     /// <summary>

@@ -13,11 +13,11 @@ public class PerkMissleRush : Perk
 
     protected override IEnumerator Activate()
     {
-        // Each missile picks a target through GetAnEnemy; the targets list is recreated every
-        // pass, so it holds at most one enemy.
+        // Each missile picks a target through GetAnEnemy; the targets list keeps the enemies
+        // already picked, so each missile takes another one while any is left.
+        List<Enemy> targets = new List<Enemy>();
         for (int i = 0; i < MissleNumber(Level); i++)
         {
-            List<Enemy> targets = new List<Enemy>();
             // Damage is 9% of the current stage health, so missiles scale with the stage, not the
             // perk level.
             BulletProperty prop = new BulletProperty((double)GameManager.Instance.CurrentStage.StageHealth * 0.09f,

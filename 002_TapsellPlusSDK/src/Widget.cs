@@ -50,6 +50,11 @@ public abstract class Widget : MonoBehaviour
         RefreshData();
     }
 
+    void OnDestroy()
+    {
+        WidgetManager.OnWidgetDataChanged -= OnWidgetDataChanged;
+    }
+
     /// <summary>
     /// The change event is shared by all widgets, so events for other data are ignored.
     /// </summary>
