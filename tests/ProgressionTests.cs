@@ -224,9 +224,13 @@ public class ProgressionTests : GameTest
         WidgetManager.Instance.AddCardToWidget(WidgetType.AllDamage);
         Assert.Same(hand, decks[1].Card);
         Assert.True(hand.IsInDeck);
+        WidgetManager.Instance.AddCardToWidget(WidgetType.Health);
         Touch(DeckSlot(1) + ".Deck_OnClick");
         Assert.Null(decks[1].Card);
         Assert.False(hand.IsInDeck);
+        // A card already in slot 2 gets another card: it is not placed again in the emptied slot 1.
+        WidgetManager.Instance.AddCardToWidget(WidgetType.Health);
+        Assert.Null(decks[1].Card);
 
         // Slot 3 (10 gems) after the confirm dialog; slot 4 then becomes buyable; stage 10 opens it.
         AddGems(8);

@@ -139,7 +139,7 @@ public class DeckManager : MonoBehaviour, IDataClient
 		var isDone = false;
 		foreach (var d in Decks)
 		{
-			// A card already in any earlier slot stops the search; one card never fills two slots
+			// A card already in any slot stops the search; one card never fills two slots
 			// through this method.
 			if (d.Card == card)
 			{
@@ -147,7 +147,7 @@ public class DeckManager : MonoBehaviour, IDataClient
 					Alert.Show("Card Is Already In Deck", "کارت داخل دست شماست", AlertType.Dialog);
 				return;
 			}
-			if (!d.Lock && d.IsEmpty)
+			if (!d.Lock && d.IsEmpty && !Decks.Exists(x => x.Card == card))
 			{
 				d.SetCard(card, WithGettinANewCard);
 				isDone = true;
