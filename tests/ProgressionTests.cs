@@ -161,6 +161,12 @@ public class ProgressionTests : GameTest
         Assert.Equal(power.MaxLevel, power.Level);
         Assert.False(info.UpgradeButton.activeSelf);
         Assert.Equal("", info.NextStatEn.text);
+        // The card offers no upgrade past the last level, and its own upgrade gives none (nor a locked perk its first level).
+        Assert.False(Object.FindObjectsOfType<MUIPerkButton>().First(b => b.PerkOfCard == power).UpgradeNotificaton.activeSelf);
+        Touch(PerkButton(PerksType.PowerBoost) + ".Upgrade_OnClick");
+        Touch(PerkButton(PerksType.AcidRain) + ".Upgrade_OnClick");
+        Assert.Equal(power.MaxLevel, power.Level);
+        Assert.True(PerkManager.GetPerk(PerksType.AcidRain).IsLocked);
         NoErrors();
     }
 

@@ -74,7 +74,7 @@ public abstract class Perk : MonoBehaviour, IDataClient {
     }
 
     public bool CheckForUpgrade() {
-        bool hasEnoughCurrency = !IsLocked && Player.Coins.Covers(CostForNextUpgrade());
+        bool hasEnoughCurrency = !IsLocked && Level < MaxLevel && Player.Coins.Covers(CostForNextUpgrade());
         if (hasEnoughCurrency) {
             PerkManager.Instance.PerkUpgardeAvailable();
         }
@@ -103,7 +103,7 @@ public abstract class Perk : MonoBehaviour, IDataClient {
     }
 
     public bool Upgrade(Vector3 starPosition) {
-        if (Player.Pay(Currency.CoinSack(CostForNextUpgrade()))) {
+        if (!IsLocked && Level < MaxLevel && Player.Pay(Currency.CoinSack(CostForNextUpgrade()))) {
             ChangeLevel(Level + 1);
             SoundManager.PlayUpgrad();
             Player.AddStars(10, starPosition);
