@@ -79,6 +79,24 @@ public class LevelTests : GameTest
         NoErrors();
     }
 
+    [Fact]
+    public void ABox_WhenTheKindsHaveNoCardsLeftToGive_HoldsWhatIsLeft()
+    {
+        English();
+        Boot(debugBuild: true);
+        foreach (var w in WidgetManager.Instance.WidgetsData)   // every card a gadget can take, but one AllDamage card
+            WidgetManager.Instance.AddCardToWidget(w.Type, w.CardCanPick - (w.Type == WidgetType.AllDamage ? 1 : 0));
+        Application.Quit();
+        Boot(debugBuild: true);
+        Touch("DebugPanel.AddStar_OnClick 1100");
+        RunUntil(() => LevelUpManager.Level == 2);
+        Touch("UIBigReward.Reward_OnClick");
+        var box = LootBoxManager.Instance.Boxes[(int)lootBoxType.Common];
+        Assert.True(box.gameObject.activeSelf);
+        Assert.Equal(1, box.RemainingCards);   // the AllDamage card, of the four a common box holds
+        NoErrors();
+    }
+
     // ---------------------------------------------------------------- 6. achievements
     [Fact]
     public void AReachedGoal_RaisesTheAlert_AndIsClaimedForItsGemsOnce_Saved()

@@ -23,7 +23,7 @@ public class CardPicker : MonoBehaviour
     /// <summary>
     /// Builds a loot box: an OfflineCoin card until the player owns one, always an AllDamage card,
     /// then random extra types up to NumberOfType, then single cards dealt among the selected types
-    /// up to FinalCardNumber.
+    /// up to FinalCardNumber; both stop early once no type has picks left.
     /// </summary>
     public List<SelectedCard> SelectCards(lootBoxInfo info) {
         List<SelectedCard> cards = new List<SelectedCard>();
@@ -45,7 +45,7 @@ public class CardPicker : MonoBehaviour
         cards.Add(PickCard(WidgetType.AllDamage, 1));
         morePicked++;
         int typeCount = info.NumberOfType - selectedType.Count;
-        for (int i = 0; i < typeCount; i++)
+        for (int i = 0; i < typeCount && availableType.Count > 0; i++)
         {
 
             // Each extra type is removed after it is picked so it is not chosen twice.
@@ -53,7 +53,7 @@ public class CardPicker : MonoBehaviour
             selectedType.Add(type); 
             availableType.Remove(type);
         }
-        while (morePicked < info.FinalCardNumber) {
+        while (morePicked < info.FinalCardNumber && selectedType.Count > 0) {
             WidgetType type = selectedType[Random.Range(0, selectedType.Count)];
             // Types with no picks left are dropped from selection and the draw retried.
             if (mCards[type] <= 0)
