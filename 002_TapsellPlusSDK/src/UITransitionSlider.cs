@@ -34,4 +34,12 @@ public class UITransitionSlider : MonoBehaviour
         Second.value = mFinal;
         mInTransition = false;
     }
+
+    /// <summary>
+    /// Deactivation stops the coroutine, so the next change starts a new one.
+    /// </summary>
+    void OnDisable()
+    {
+        mInTransition = false;
+    }
 }
