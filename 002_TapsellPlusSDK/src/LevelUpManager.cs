@@ -108,6 +108,12 @@ public class LevelUpManager : MonoBehaviour
         SetData(false);
     }
 
+    private void OnDestroy()
+    {
+        GameManager.Instance.OnGameStarted -= OnGameStarted;
+        Player.OnStarChanged -= OnStarChanged;
+    }
+
     #endregion CallBack
 
     public lootBoxType NextLootBox(int level)
