@@ -61,9 +61,9 @@ public class AvailableLootBoxManager : MonoBehaviour, IDataClient
     void IDataClient.SaveData(ref Dictionary<string, object> data)
     {
         List<int> loots = new List<int>();
-        // Enumerating a stack runs top to bottom, so reloading by pushing in this order reverses
-        // the box order on each save and load.
-        foreach (lootBoxType type in mUnClaimedLootBox) { int val = (int) type; loots.Add(val); }
+        // Enumerating a stack runs top to bottom, so each box is put first to save bottom to top,
+        // the order reloading pushes them back in.
+        foreach (lootBoxType type in mUnClaimedLootBox) { int val = (int) type; loots.Insert(0, val); }
         data["Loots"] = loots;
     }
     void IDataClient.Startup()
