@@ -235,6 +235,7 @@ public class GunManager : MonoBehaviour, IDataClient
     {
         foreach (KeyValuePair<string, object> kvp in data) {
             var gun = UnlockOrder.FirstOrDefault(x => x.Type.ToString() == kvp.Key);
+            if (gun != null)
             {
                 gun.ChangeLevel((int)kvp.Value, true);
             }
