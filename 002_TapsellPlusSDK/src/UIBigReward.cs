@@ -47,7 +47,7 @@ public class UIBigReward : MonoBehaviour
         }
 
         // A level-up loot box stays on screen until it is tapped.
-        while (!mIsSkipped && mLootBoxAvailable)
+        while (!mIsSkipped && mLootBoxAvailable && info.IsLevelUp)
         {
             yield return new WaitForEndOfFrame();
         }
