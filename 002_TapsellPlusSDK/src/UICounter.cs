@@ -31,13 +31,13 @@ public class UICounter : MonoBehaviour {
 
     private void Count(int amount) {
         mLastNumber = amount;
+        // Step is a fifth of the gap, at least 1, signed by direction. Example: from 10 to 60 the
+        // step is 10, so five ticks.
+        mAmountPerCount = (int)Mathf.Sign(mLastNumber - mCurrentNumber) * Mathf.Max(1, (mLastNumber - mCurrentNumber) / 5);
         // A running Counting coroutine picks up the new target, so only one is started at a time.
         if (!mCounting) {
             StartCoroutine(Counting());
         }
-        // Step is a fifth of the gap, at least 1, signed by direction. Example: from 10 to 60 the
-        // step is 10, so five ticks.
-        mAmountPerCount = (int)Mathf.Sign(mLastNumber - mCurrentNumber) * Mathf.Max(1, (mLastNumber - mCurrentNumber) / 5);
     }
 
     System.Collections.IEnumerator Counting() {
