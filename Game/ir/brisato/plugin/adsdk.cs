@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace ir.brisato.plugin
@@ -17,20 +16,14 @@ namespace ir.brisato.plugin
 				return;
 			}
 			Debug.Log("aaaaaaaa unity awake sdk");
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 			// Binds this thread to the JVM before the Java classes below are looked up.
 			AndroidJNI.AttachCurrentThread();
-			adsdk.UniyInterface = new AndroidJavaClass("ir.brisato.Unity.UniyInterface");
+			UniyInterface = new AndroidJavaClass("ir.brisato.Unity.UniyInterface");
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-			Debug.Log(adsdk.UniyInterface);
-			adsdk.UniyInterface.CallStatic("init", new object[]
-			{
-				currentActivity,
-				adsdk.developerId,
-				adsdk.isTestMode,
-				adsdk.isEnable
-			});
+			Debug.Log(UniyInterface);
+			UniyInterface.CallStatic("init", currentActivity, developerId, isTestMode, isEnable);
 		}
 
 		public static void init(string _developerId, bool _isTestMode, bool _isEnable)
@@ -41,20 +34,20 @@ namespace ir.brisato.plugin
 			}
 			Debug.Log("aaaaaaaa unity init sdk");
 			// Only the first call takes effect; later calls keep the original id and flags.
-			if (adsdk.adsdkObject != null)
+			if (adsdkObject != null)
 			{
 				return;
 			}
 			Debug.Log("aaaaaaaa unity init sdk2");
-			adsdk.developerId = _developerId;
-			adsdk.isEnable = _isEnable;
-			adsdk.isTestMode = _isTestMode;
-			adsdk.adsdkObject = new GameObject();
-			adsdk.adsdkObject.name = "adsdk";
-			UnityEngine.Object.DontDestroyOnLoad(adsdk.adsdkObject);
+			developerId = _developerId;
+			isEnable = _isEnable;
+			isTestMode = _isTestMode;
+			adsdkObject = new GameObject();
+			adsdkObject.name = "adsdk";
+			DontDestroyOnLoad(adsdkObject);
 			// AddComponent runs Awake at once, so the id and flags must be set above before this
 			// call.
-			adsdk.adsdkObject.AddComponent<adsdk>();
+			adsdkObject.AddComponent<adsdk>();
 		}
 
 		private static string developerId;
