@@ -24,7 +24,7 @@ public class Boss : Enemy {
         if (mLastSpawnTime > 1/SpawnRate) {
             mLastSpawnTime = 0;
             // Each minion gets a thousandth of the boss's max health and a share of its reward.
-            EnemyManager.Instance.CreatNewEnemy(SpawnEnemy, ShareReward(), (Number)((double)MaxHealth / 1000), SpawnTransform, initializeType);
+            EnemyManager.Instance.CreatNewEnemy(SpawnEnemy, ShareReward(), (double)MaxHealth / 1000, SpawnTransform, initializeType);
             if (Effect != null) FxManager.Instance.Genrate(Effect, SpawnTransform.position, 0);
         }
         else mLastSpawnTime += Time.deltaTime;

@@ -163,7 +163,7 @@ public class DebugPanel : MonoBehaviour
 		Alert.Show("You Attack Your Base :D", "حمله به خودت می کنی", AlertType.Dialog);
 
 		if (GamePlayManager.Instance != null)
-			GamePlayManager.BaseGetDamage((Number)((double)GameManager.Instance.HQHealth / 10), false);
+			GamePlayManager.BaseGetDamage((double)GameManager.Instance.HQHealth / 10, false);
 
 	}
 

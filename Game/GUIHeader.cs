@@ -17,7 +17,7 @@ public class GUIHeader : MonoBehaviour
     public void UpdateHealthBar(Number CurrentHealth)
     {            
         Number MaxHealth = GameManager.Instance.HQHealth;
-        HealthBar.ChangeSlider((float)((double)CurrentHealth / (double)MaxHealth));
+        HealthBar.ChangeSlider((float)((double)CurrentHealth / MaxHealth));
         HealthNumber.text = CurrentHealth + "/" + MaxHealth;
     }
 

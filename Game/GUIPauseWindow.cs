@@ -76,7 +76,7 @@ public class GUIPauseWindow : MonoBehaviour
     private void UpdateEnergy()
     {
         // The bar fills only from 0.3 to 0.418; for example 5 of 10 energy gives 0.359.
-        EnergySlider.fillAmount = .3f + (0.118f *((float) CurrentEnergy / (float)MaxEnergy));
+        EnergySlider.fillAmount = .3f + (0.118f *((float) CurrentEnergy / MaxEnergy));
         EnergyCount.text = CurrentEnergy.ToString();
         RefilEnergy.SetActive(CurrentEnergy < MaxEnergy);
         // Shows the gem price to refill the missing energy, for example 3 when 7 of 10 are left.

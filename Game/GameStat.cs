@@ -37,9 +37,9 @@ public class GameStat : MonoBehaviour
         if (!Scenes.Game.IsActive())
             return;
         mElapsedTime += Time.deltaTime;
-        mEnemyCurrentHealth = (Number)mEnemyInWave.Sum(x => (double)x.CurrentHealth);
+        mEnemyCurrentHealth = mEnemyInWave.Sum(x => (double)x.CurrentHealth);
 
-        mTotalDps = (Number)((double)GunManager.TotalGunDps() * GamePlayManager.Instance.DamageBoost * (1 + GameManager.Instance.DamageBoost));
+        mTotalDps = (double)GunManager.TotalGunDps() * GamePlayManager.Instance.DamageBoost * (1 + GameManager.Instance.DamageBoost);
         DpsText.text = "DPS: " + mTotalDps;
         ElapsedTime.text = "Time Elasped: " + MathHelper.GetTimeString(mElapsedTime);
         CurentWaveHealth.text = "Enemies HP: " + mEnemyCurrentHealth;

@@ -50,9 +50,9 @@ public class GunData
         // DPS is 0 while locked and grows 4.5% per level for the MG and 3.5% for others. Example:
         // base 15 at level 11 for the MG gives 15 × 1.045¹⁰ ≈ 23.3.
         if (mGun.typeOfGun == GunType.MG)
-            return (Number)(level <= 0 ? 0d : Mathf.Pow(1.045f, (level - 1)) * (double)mGun.BasicData.GunBaseDPS);
+            return level <= 0 ? 0d : Mathf.Pow(1.045f, (level - 1)) * (double)mGun.BasicData.GunBaseDPS;
         else
-            return (Number)(level <= 0 ? 0d : Mathf.Pow(1.035f, (level - 1)) * (double)mGun.BasicData.GunBaseDPS);
+            return level <= 0 ? 0d : Mathf.Pow(1.035f, (level - 1)) * (double)mGun.BasicData.GunBaseDPS;
     }
 
     /// <summary>
@@ -65,8 +65,8 @@ public class GunData
         mGun = gun;
         // Splits DPS over shots per second and over bullets per volley. Example: DPS 30, FireRate
         // 2 and 3 bullets gives 5 per bullet.
-        mDamage = (Number)((double)Dps / FireRate / BulletPerShot);
+        mDamage = (double)Dps / FireRate / BulletPerShot;
     }
 
-    public Number EffectDPS { get { return (Number)((double)Dps * EffectDPSMultiplier); } }
+    public Number EffectDPS { get { return (double)Dps * EffectDPSMultiplier; } }
 }

@@ -57,7 +57,7 @@ public class GunManager : MonoBehaviour, IDataClient
         {
             if (gun.gameObject.activeSelf && gun.typeOfGun != GunType.MG)
             {
-                dps += ((Mathf.Floor((float)gun.BasicData.Level / 10f)) + 1) * gun.BasicData.GunBaseDPS;
+                dps += ((Mathf.Floor(gun.BasicData.Level / 10f)) + 1) * gun.BasicData.GunBaseDPS;
             }
         }
         return dps;

@@ -89,7 +89,7 @@ public class lootBoxInfo
     /// </summary>
     public int FinalCardNumber
     {
-        get { return (int)(NumberOfCard * (1 + Mathf.RoundToInt((float)((Player.Instance.StageNumber - 1) / 20)) * 0.5f)); }
+        get { return (int)(NumberOfCard * (1 + Mathf.RoundToInt((Player.Instance.StageNumber - 1) / 20) * 0.5f)); }
     }
 }
 

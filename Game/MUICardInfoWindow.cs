@@ -56,7 +56,7 @@ public class MUICardInfoWindow : UIWindow
         Lockoverlay.SetActive(mData.Level < 1);
         UpAnimator.SetBool("Up", mData.UpgradeCardAvalable);
         // At max level the bar is shown full rather than divided by the cost of a next level.
-        UpgradeSlider.value = mData.isMaxLevel ? 1 : (float)((float)mData.CardNumber / (float)mData.CardForNextLevel());
+        UpgradeSlider.value = mData.isMaxLevel ? 1 : (float)mData.CardNumber / mData.CardForNextLevel();
         UpgradeCardAvailabel.SetActive(mData.UpgradeCardAvalable);
         CardNumber.text = mData.CardNumber.ToString() + "/" + mData.CardForNextLevel().ToString();
         var level = mData.Level <= 0 ? "" : "  سطح " + mData.Level;

@@ -29,7 +29,7 @@ public class MUIWidgetCard : MonoBehaviour {
         CardClaimedText.text = Data.isMaxLevel ? MaxText : Data.CardNumber.ToString() + "/" + Data.CardForNextLevel().ToString();
         // At max level the bar is full; otherwise the fill is cards owned over cards needed, e.g.
         // 3/10 gives 0.3.
-        CardSlider.value = Data.isMaxLevel ? 1f : (float)Data.CardNumber / (float)Data.CardForNextLevel();
+        CardSlider.value = Data.isMaxLevel ? 1f : (float)Data.CardNumber / Data.CardForNextLevel();
         UpAnimator.SetBool("Up",mData.UpgradeCardAvalable);
     }
 

@@ -34,7 +34,7 @@ public class PerkAcidRain : Perk {
     float DurationWithLevel(int level) {
         // Two extra seconds per level above 1, e.g. base 10 at level 3 gives 14 seconds.
         return (level >= 1)
-          ? (float)(BaseDuration + ((level - 1) * 2))
+          ? (BaseDuration + ((level - 1) * 2))
           : 0;
     }
 }

@@ -30,7 +30,7 @@ public class PerkEMP : Perk {
     float DurationWithLevel(int level) {
         // One extra second per level above 1, e.g. base 5 at level 3 gives 7 seconds.
         return (level >= 1)
-          ? (float)(BaseDuration + ((level - 1)))
+          ? (BaseDuration + ((level - 1)))
           : 0;
     }
 }

@@ -28,7 +28,7 @@ public class UILootBoxCard : MonoBehaviour {
         LevelText.text = mWidgetData.Level <= 0 ? "" : (lan == Language.En ? "LVL " : "سطح ") + mWidgetData.Level.ToString();
         CardClaimedText.text = mWidgetData.CardNumber.ToString() + "/" + mWidgetData.CardForNextLevel().ToString();
         // The bar shows progress toward the next level.
-        CardSlider.value = (float)mWidgetData.CardNumber / (float)mWidgetData.CardForNextLevel();
+        CardSlider.value = (float)mWidgetData.CardNumber / mWidgetData.CardForNextLevel();
         CardNumber.text = "x" + mCardAmount.ToString();
         LockLayout.SetActive(mWidgetData.Level <= 0);
         LevelUPAvailable.SetActive(mWidgetData.UpgradeCardAvalable);

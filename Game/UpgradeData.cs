@@ -30,21 +30,21 @@ public class UpgradeData
         switch (Type)
         {
             case UpgradeType.Damage:
-                return (Number)((double)(Mathf.Pow(Level - 1, 3) + 60));
+                return Mathf.Pow(Level - 1, 3) + 60;
             case UpgradeType.BaseHealth:
-                return (Number)(double)Mathf.Round(Mathf.Pow(1.2f, Level) * 60);
+                return Mathf.Round(Mathf.Pow(1.2f, Level) * 60);
             case UpgradeType.PowerBoostPerk:
-                return (Number)(double)Mathf.Round(70 * Mathf.Pow(1.08f, Level));
+                return Mathf.Round(70 * Mathf.Pow(1.08f, Level));
             case UpgradeType.FireRateBoostPerk:
-                return (Number)(double)Mathf.Round(60 * Mathf.Pow(1.075f, Level));
+                return Mathf.Round(60 * Mathf.Pow(1.075f, Level));
             case UpgradeType.FreezeEnemyPerk:
-                return (Number)(double)Mathf.Round(70 * Mathf.Pow(1.09f, Level));
+                return Mathf.Round(70 * Mathf.Pow(1.09f, Level));
             case UpgradeType.GoldBoostPerk:
-                return (Number)(double)Mathf.Round(80 * Mathf.Pow(1.075f, Level));
+                return Mathf.Round(80 * Mathf.Pow(1.075f, Level));
             case UpgradeType.AtomicBombPerk:
-                return (Number)(double)Mathf.Round(68 * Mathf.Pow(1.075f, Level));
+                return Mathf.Round(68 * Mathf.Pow(1.075f, Level));
             default:
-                return (Number)(double)Mathf.Round(60 * Mathf.Pow(1.075f, Level));
+                return Mathf.Round(60 * Mathf.Pow(1.075f, Level));
         }
     }
 
