@@ -34,8 +34,7 @@ public class Alert : MonoBehaviour
 			return mAlerts.Pop();
 		}
 		// The pool is empty, so a new alert is created as a child of this object.
-		UIAlert result = UnityEngine.Object.Instantiate(AlertPrefab, base.transform);
-		return result;
+		return Instantiate(AlertPrefab, transform);
 	}
 
 	public static void JobsDone(UIAlert alert)

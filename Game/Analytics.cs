@@ -157,11 +157,11 @@ public class Analytics : MonoBehaviour
     private void Player_OnGemChanged(Currency prevCredit, Currency newCredit)
     {
         // Covers decides the flow direction. A gain counts as Source and a loss as Sink.
-        var type = newCredit.Covers(prevCredit) ? (int)GAResourceFlowType.Source : (int)GAResourceFlowType.Sink;
+        var flowType = newCredit.Covers(prevCredit) ? GAResourceFlowType.Source : GAResourceFlowType.Sink;
         // Multiplying by the sign gives the absolute change. For example, 40 to 25 gives -15 × -1
         // = 15. No change gives 0, because Mathf.Sign(0) is 1.
-        int val = (newCredit.Gems - prevCredit.Gems) * (int)Mathf.Sign(newCredit.Gems - prevCredit.Gems);
-        GameAnalytics.NewResourceEvent((GAResourceFlowType)type, "Gem", val, "Gem", "Gem");
+        int gemChange = (newCredit.Gems - prevCredit.Gems) * (int)Mathf.Sign(newCredit.Gems - prevCredit.Gems);
+        GameAnalytics.NewResourceEvent(flowType, "Gem", gemChange, "Gem", "Gem");
     }
     private void ShopData_OnInAppPurcheseBuy(IAP iap)
     {

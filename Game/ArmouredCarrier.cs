@@ -40,8 +40,8 @@ public class ArmouredCarrier : Enemy {
     void LocalUpdate() {
         // The gunner only reloads inside ShootingDistance, the rocket launcher only inside the
         // first attack zone; outside them the timers freeze rather than reset.
-        mGunnerStarted = transform.position.z <= ShootingDistance ? true : false;
-        mRocketLuncherStarted = transform.position.z <= EnemyManager.Instance.AttackZone[0] ? true : false;
+        mGunnerStarted = transform.position.z <= ShootingDistance;
+        mRocketLuncherStarted = transform.position.z <= EnemyManager.Instance.AttackZone[0];
         if (mGunnerStarted) mReloadOfGunner += Time.deltaTime;
         if (mRocketLuncherStarted) mReloadOfRocket += Time.deltaTime;
         // While any EMP effect is active both weapons hold fire, but the timers above keep
@@ -66,7 +66,7 @@ public class ArmouredCarrier : Enemy {
         yield return new WaitForSeconds(0.3f);
         mRocketLauncherAnimator.SetBool("IsOut", true); 
         yield return new WaitForSeconds(1);
-        EnemyManager.Instance.CreatNewEnemyBullet(RocketBullet, (Number)6d, RocketRifeling);
+        EnemyManager.Instance.CreatNewEnemyBullet(RocketBullet, 6, RocketRifeling);
         mAudioPublisher.PlayOneShot(RocketSound);
         yield return new WaitForSeconds(1.5f);
         mRocketLauncherAnimator.SetBool("IsOut", false);
@@ -85,7 +85,7 @@ public class ArmouredCarrier : Enemy {
         mGunnerAnimator.SetBool("IsOut", true);
         yield return new WaitForSeconds(1);
         FxManager.Instance.Genrate(GunEffect, GunRifeling.position, 0);
-        EnemyManager.Instance.CreatNewEnemyBullet(GunBullet, (Number)2d, GunRifeling);
+        EnemyManager.Instance.CreatNewEnemyBullet(GunBullet, 2, GunRifeling);
         mAudioPublisher.PlayOneShot(GunSound);
         yield return new WaitForSeconds(1.5f);
         mGunnerAnimator.SetBool("IsOut", false);

@@ -63,7 +63,7 @@ public class AvailableLootBoxManager : MonoBehaviour, IDataClient
         List<int> loots = new List<int>();
         // Enumerating a stack runs top to bottom, so each box is put first to save bottom to top,
         // the order reloading pushes them back in.
-        foreach (lootBoxType type in mUnClaimedLootBox) { int val = (int) type; loots.Insert(0, val); }
+        foreach (lootBoxType type in mUnClaimedLootBox) { loots.Insert(0, (int) type); }
         data["Loots"] = loots;
     }
     void IDataClient.Startup()

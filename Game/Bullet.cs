@@ -83,7 +83,7 @@ public class Bullet : MonoBehaviour {
             transform.Translate(Vector3.forward * Time.deltaTime * mBulletProperty.BulletSpeed);
             mDistanceTraveled += Time.deltaTime * mBulletProperty.BulletSpeed;
             // The bullet expires once its travelled distance reaches Range.
-            Destroyed = mDistanceTraveled >= mBulletProperty.Range ? true : false;
+            Destroyed = mDistanceTraveled >= mBulletProperty.Range;
             if (Type == BulletType.Wave) 
                 ScaleBullet(Time.deltaTime);
             if (Type == BulletType.HitSeek && mTarget != null ) {

@@ -78,8 +78,7 @@ public class GUIEffectManager : MonoBehaviour
         {
             return;
         }
-        int rondom = Random.Range(0, 2);
-        if (rondom == 1)
+        if (Random.Range(0, 2) == 1)
         {
             Instance.CharacterIncoming.gameObject.GetComponent<CharacterIncoming>().StartSpeak(type);
             Instance.CharacterIncoming.StartEffect(2);

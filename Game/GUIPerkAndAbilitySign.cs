@@ -53,13 +53,12 @@ public class GUIPerkAndAbilitySign : MonoBehaviour
     IEnumerator Counting(float time)
     {
         IsCounting = true;
-        float realTime = time;
         float elpsedTime = 0;
-        while (elpsedTime < realTime)
+        while (elpsedTime < time)
         {
             // Uses scaled time, so the drain stops while the game is paused.
             elpsedTime += Time.deltaTime;
-            IconeImage.fillAmount = 1 - (elpsedTime / realTime);
+            IconeImage.fillAmount = 1 - (elpsedTime / time);
             yield return new WaitForFixedUpdate();
         }
         IsCounting = false;

@@ -75,8 +75,8 @@ public class MUIGunInfo : UIWindow
         UnAvilableUpgrade.SetActive(!mGun.CheckForUpgarde());
         LevelTextEn.text = mGun.Locked ? "LOCKED" : "LVL " + mGun.BasicData.Level;
         LevelTextFa.text = mGun.Locked ? "قفل" : "سطح " + mGun.BasicData.Level;
-        CurrentDpsEn.text = "Current Damage : " + mGun.GunProperty.Dps + " dps"; ;
-        NextDpsEn.text = "Next Damage : " + mGun.GunProperty.NextDps + " dps"; ;
+        CurrentDpsEn.text = "Current Damage : " + mGun.GunProperty.Dps + " dps";
+        NextDpsEn.text = "Next Damage : " + mGun.GunProperty.NextDps + " dps";
         CurrentDpsFa.text = "قدرت فعلي : " + mGun.GunProperty.Dps.ToString();
         NextDpsFa.text = "قدرت بعدي : " + mGun.GunProperty.NextDps.ToString();
 

@@ -6,10 +6,9 @@ public static class MathHelper
     /// </summary>
     public static string GetTimeString(float totalSeconds)
     {
-        int defaultValue = 0;
-        int hours = defaultValue;
-        int minutes = defaultValue;
-        int seconds = defaultValue;
+        int hours = 0;
+        int minutes = 0;
+        int seconds = 0;
 
         if (totalSeconds >= 3600)
         {
@@ -37,10 +36,9 @@ public static class MathHelper
     /// </summary>
     public static string GetTimeStringWithoutTicks(float totalSeconds)
     {
-        int defaultValue = 0;
-        int hours = defaultValue;
-        int minutes = defaultValue;
-        int seconds = defaultValue;
+        int hours = 0;
+        int minutes = 0;
+        int seconds = 0;
 
         if (totalSeconds >= 3600)
         {

@@ -45,8 +45,7 @@ public class Number
             isNegative = true;
         }
 
-        int defaultValue = 0;
-        int order = defaultValue;
+        int order = 0;
 
         if (real == 0)
         {
@@ -149,7 +148,7 @@ public class Number
 
     public static string Serialize(double value)
     {
-        Number number = (Number)value;
+        Number number = value;
         return number.SerializedRealPart.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + number.SerializedOrderPart;
     }
 
@@ -160,7 +159,7 @@ public class Number
             string[] data = token.Split(',');
             var value = double.Parse(data[0], System.Globalization.CultureInfo.InvariantCulture);
             var order = int.Parse(data[1]);
-            return (order >= 0 ? value * Math.Pow(10, order) : value * Math.Pow(10, order));
+            return value * Math.Pow(10, order);
         }
         catch (Exception e)
         {

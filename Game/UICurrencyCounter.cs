@@ -102,7 +102,6 @@ public class UICurrencyCounter : MonoBehaviour {
     /// </summary>
     void Start() {
         if (AutoHide) {
-            var canvas = Canvas.GetComponent<CanvasGroup>();
             Canvas.alpha = 0;
         }
     }
