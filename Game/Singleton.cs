@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Generic Singleton class to use WasNeverreated classes across the scenes
+/// Generic Singleton class to use MonoBehaviour classes across the scenes
 /// </summary>
 /// <typeparam name="T"></typeparam>
 public class Singleton<T> : SingletonBehaviour where T : MonoBehaviour

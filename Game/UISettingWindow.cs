@@ -39,13 +39,13 @@ public class UISettingWindow : UIWindow
         UIManager.Instance.OpenLanguageWindow();
     }
     /// <summary>
-    /// Steps the quality down and wraps from 0 to 2. For example 2 goes to 1, 1 goes to 0, and 0
-    /// goes back to 2.
+    /// Steps to the previous enum value and wraps from High to low: low goes to Medium, Medium to
+    /// High, and High back to low.
     /// </summary>
     public void Graphic_OnClick()
     {
         SoundManager.PlayButtonClick();
-        GraphicQuality quality = ResolutionManager.CurrenGraphicQuality == 0 ? (GraphicQuality)2 : ResolutionManager.CurrenGraphicQuality - 1;
+        GraphicQuality quality = ResolutionManager.CurrenGraphicQuality == GraphicQuality.High ? GraphicQuality.low : ResolutionManager.CurrenGraphicQuality - 1;
         SetGraphic(quality, false);
     }
     /// <summary>
