@@ -196,8 +196,8 @@ public class AchivmentManager : MonoBehaviour, IDataClient
     {
         // Copying the event to a local means a handler that unsubscribes between the null check
         // and the call cannot cause a null invocation.
-        var a = OnAchivementClaimed;
-        if (a != null) a(achivment,phase);
+        var handler = OnAchivementClaimed;
+        if (handler != null) handler(achivment,phase);
     }
 
     private void OnPerkActived(Perk perk)
@@ -233,8 +233,8 @@ public class AchivmentManager : MonoBehaviour, IDataClient
     {
         // Copying the event to a local means a handler that unsubscribes between the null check
         // and the call cannot cause a null invocation.
-        var a = OnAchimentAvailable;
-        if (a != null) a(achivment);
+        var handler = OnAchimentAvailable;
+        if (handler != null) handler(achivment);
     }
 
     private void AddBonusWord(string word)

@@ -77,11 +77,11 @@ public static class AdManagerExtentions
     /// </summary>
     public static bool CompairProrty(AdProviders currentProvider, AdProviders nextProvider)
     {
-        foreach (var k in ProviderOrder)
+        foreach (var provider in ProviderOrder)
         {
-            if (k == nextProvider)
-                return k != currentProvider;
-            else if (k == currentProvider)
+            if (provider == nextProvider)
+                return provider != currentProvider;
+            else if (provider == currentProvider)
                 return false;
         }
         return false;

@@ -16,9 +16,9 @@ public class CardPicker : MonoBehaviour
     /// Remaining picks per widget type, filled from widget data when the game starts.
     /// </summary>
     Dictionary<WidgetType, int> mCards = new Dictionary<WidgetType, int>();
-    public SelectedCard PickCard(WidgetType info, int amount) {
-        mCards[info] -= amount; 
-        return new SelectedCard() { type = info, CardAmount = amount }; 
+    public SelectedCard PickCard(WidgetType widgetType, int amount) {
+        mCards[widgetType] -= amount; 
+        return new SelectedCard() { type = widgetType, CardAmount = amount }; 
     }
     /// <summary>
     /// Builds a loot box: an OfflineCoin card until the player owns one, always an AllDamage card,

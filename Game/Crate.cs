@@ -11,7 +11,7 @@ public class Crate : MonoBehaviour {
     CrateReward mReward;
     public Animator CrateAnimator;
     public Collider DetectioCollider;
-    Vector3 mStartTransform;
+    Vector3 mDropPosition;
     CrateState mState;
     public CrateState State { get { return mState; } }
     public void On_Collect() {
@@ -19,12 +19,12 @@ public class Crate : MonoBehaviour {
     }
     public void Generate(Vector3 dropPosition, CrateReward reward) {
         mReward = reward;
-        mStartTransform = dropPosition;
+        mDropPosition = dropPosition;
         ChangeState(CrateState.Drop);
     }
     void Drop() {
         gameObject.SetActive(true);
-        transform.position = mStartTransform;
+        transform.position = mDropPosition;
         StartCoroutine(Droping());
     }
     IEnumerator Droping() {
@@ -47,14 +47,14 @@ public class Crate : MonoBehaviour {
         yield return new WaitForSeconds(1);
         gameObject.SetActive(false);
         // Going back to the drop point keeps a reused crate from starting at ground level.
-        transform.localPosition = mStartTransform;
+        transform.localPosition = mDropPosition;
         CrateManager.JobsDone(this);
     }
     Vector3 CalculateNextTransform(float deltaTime) {
-        Vector3 transform = new Vector3(0, 1, 0);
-        transform.Normalize();
-        transform *= -(Speed * deltaTime) ;
-        return transform;
+        Vector3 step = new Vector3(0, 1, 0);
+        step.Normalize();
+        step *= -(Speed * deltaTime) ;
+        return step;
     }
     void ChangeState(CrateState state) {
         mState = state;

@@ -39,15 +39,15 @@ public class CrateManager : MonoBehaviour {
     {
         // Weights for Coin and Gem; with a strict less-than, rolls 1 to 69 give Coin and 70 to 99
         // give Gem.
-        int[] types = { 70, 30, 0, 0 };
+        int[] weights = { 70, 30, 0, 0 };
         RewardType type = RewardType.Coin;
         int total = 100;
-        int rdm = Random.Range(1, total + 1);
+        int roll = Random.Range(1, total + 1);
         int percentTotal = 0;
-        for (int i = 0; i < types.Length; i++)
+        for (int i = 0; i < weights.Length; i++)
         {
-            percentTotal += types[i];
-            if (rdm < percentTotal)
+            percentTotal += weights[i];
+            if (roll < percentTotal)
             {
                 if (i <= 2) type = (RewardType)i;
                 if (i <= 2) break;

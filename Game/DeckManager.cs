@@ -209,18 +209,18 @@ public class DeckManager : MonoBehaviour, IDataClient
 
 	void IDataClient.SaveData(ref Dictionary<string, object> data)
 	{
-		var di = 0;
+		var unlockedCount = 0;
 		var list = new List<int>();
 		for (var i = 0; i < Decks.Count; i++)
 		{
 			list.Add(Decks[i].Card == null ? -1 : (int)Decks[i].Card.Type);
 			if (!Decks[i].Lock)
-				di++;
+				unlockedCount++;
 		}
 		data["Cards"] = list;
 		// Saves the count of unlocked slots, which on load unlocks the first that many slots by
 		// index.
-		data["UnlockDeck"] = di;
+		data["UnlockDeck"] = unlockedCount;
 
 	}
 

@@ -39,10 +39,9 @@ public class EnemyManager : MonoBehaviour
     public int[] AttackZone;
     public GameObject[] ZoneObject;
     /// <summary>
-    /// Holds the last spawn Transform itself, not an index, so SpawnPoint can skip it on the next
-    /// spawn.
+    /// The last spawn point used, so SpawnPoint can skip it on the next spawn.
     /// </summary>
-    Transform mLastSpawanedPointIndex;
+    Transform mLastSpawnPoint;
     int mEnemyINWave;
     
 
@@ -191,9 +190,9 @@ public class EnemyManager : MonoBehaviour
     /// second call has an empty list and throws.
     /// </summary>
     Transform SpawnPoint(){
-        List<Transform> pointList = SpawnPoints.Where(x => x != mLastSpawanedPointIndex).ToList();
-        mLastSpawanedPointIndex = pointList[Random.Range(0, pointList.Count)];
-        return mLastSpawanedPointIndex;
+        List<Transform> pointList = SpawnPoints.Where(x => x != mLastSpawnPoint).ToList();
+        mLastSpawnPoint = pointList[Random.Range(0, pointList.Count)];
+        return mLastSpawnPoint;
     }
     public void AddEnemyToQueue(EnemyInfo info){
         mEnemyQueue.Enqueue(info);

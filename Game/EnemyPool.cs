@@ -33,9 +33,9 @@ public class EnemyPool : MonoBehaviour
         {
             if(item.gameObject.name == bullet.gameObject.name+ "(Clone)")
             {
-                EnemyBullet enemyToReturn = item;
-                mBulletReadyToInstantite.Remove(enemyToReturn);
-                return enemyToReturn;
+                EnemyBullet bulletToReturn = item;
+                mBulletReadyToInstantite.Remove(bulletToReturn);
+                return bulletToReturn;
             }
         }
         return Instantiate(bullet, mTransform);

@@ -34,10 +34,10 @@ public class FxManager : MonoBehaviour
     /// <summary>
     /// A duration of 0 keeps the prefab's own Time.
     /// </summary>
-    public ParticleFX Genrate(ParticleFX fX, Vector3 pos, float duration = 0)
+    public ParticleFX Genrate(ParticleFX prefab, Vector3 pos, float duration = 0)
     {
 
-        var fx = controler(fX).FXPool.New().GetComponent<ParticleFX>();
+        var fx = controler(prefab).FXPool.New().GetComponent<ParticleFX>();
         fx.Show(pos, duration);
         return fx;
     }

@@ -51,7 +51,7 @@ public class GUIEnemyIndicator : MonoBehaviour
             DisableIndicator();
             return;
         }
-        newTransform(mEnemy.IndictorTransform);
+        UpdateScreenPosition(mEnemy.IndictorTransform);
         // The pointer shows while off screen or before any damage; the health bar shows only on
         // screen after the first hit.
         Pointer.SetActive(mOutOfScreen|| !mGetDamage);
@@ -66,19 +66,18 @@ public class GUIEnemyIndicator : MonoBehaviour
         {
             GUIEnemyIndicatorManager.Instance.ShowDamageText(damage, attackEffect, transform.position);
         }
-        float newSliderValue = (float)((double)mEnemy.CurrentHealth / (double)mEnemy.MaxHealth);
-        HealthSlider.value = newSliderValue;
+        HealthSlider.value = (float)((double)mEnemy.CurrentHealth / mEnemy.MaxHealth);
     }
 
     /// <summary>
     /// Clamps the enemy's screen position to the screen edges and rotates the pointer toward the
     /// side it left from.
     /// </summary>
-    public void newTransform(Transform tr)
+    public void UpdateScreenPosition(Transform tr)
     {
         Vector3 vec = mCamera.WorldToScreenPoint(tr.transform.position);
-        float x = Screen.width;
-        float y = Screen.height;
+        float screenWidth = Screen.width;
+        float screenHeight = Screen.height;
         var ValueX = vec.x;
         var ValueY = vec.y;
         mOutOfScreen = false;
@@ -88,17 +87,17 @@ public class GUIEnemyIndicator : MonoBehaviour
             ValueX = 0;
             mOutOfScreen = true;
         }
-        if (ValueX >= x)
+        if (ValueX >= screenWidth)
         {
             transform.localRotation = Quaternion.AngleAxis(90f, Vector3.forward);
-            ValueX = x;
+            ValueX = screenWidth;
             mOutOfScreen = true;
         }
         // Checks run in order, so at a corner the vertical edge decides the final rotation.
-        if (ValueY >= y)
+        if (ValueY >= screenHeight)
         {
             transform.localRotation = Quaternion.AngleAxis(-180f, Vector3.forward);
-            ValueY = y;
+            ValueY = screenHeight;
             mOutOfScreen = true;
         }
         if (ValueY <= 0)

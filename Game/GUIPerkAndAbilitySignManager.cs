@@ -16,9 +16,9 @@ public class GUIPerkAndAbilitySignManager : MonoBehaviour
         if (mAvailableSigns.Count > 0)
         {
             // Takes a finished sign from the pool before creating a new one.
-            var temp = mAvailableSigns[0];
-            mAvailableSigns.Remove(temp);
-            return temp;
+            var sign = mAvailableSigns[0];
+            mAvailableSigns.Remove(sign);
+            return sign;
         }
 
         return Instantiate(CoolDownPrefab, transform);

@@ -15,9 +15,9 @@ public class GUIRewardManager : MonoBehaviour
         if (mAvailableRewards.Count > 0)
         {
             // Takes a finished pop-up from the pool before creating a new one.
-            var temp = mAvailableRewards[0];
-            mAvailableRewards.Remove(temp);
-            return temp;
+            var reward = mAvailableRewards[0];
+            mAvailableRewards.Remove(reward);
+            return reward;
         }
 
         return Instantiate(RewardPrefab, transform);

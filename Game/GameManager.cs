@@ -57,11 +57,11 @@ public class GameManager : MonoBehaviour
         if (mDataStore != null)
         	SaveGame();
 		if(WidgetManager.Instance.GetDataOfWidget(WidgetType.OfflineCoin).Level > 1){
-		var lang = Setting.Instance.CurrentLanguage == Language.En;
+		var isEnglish = Setting.Instance.CurrentLanguage == Language.En;
 		// 4320 minutes are three days; the notification shows the gold collected over that time.
 		float timeOutMinutes = 4320;
 		Number Gold = WidgetManager.Instance.GetOfflineGold(timeOutMinutes);
-		NotificationManager.Instance.SendNotification(lang ? "Offline Coin" : "سکه خارج بازی", Gold + (lang ? "Coin Available In Game" : "سکه در بازی منتظر شماست") , (int)timeOutMinutes );
+		NotificationManager.Instance.SendNotification(isEnglish ? "Offline Coin" : "سکه خارج بازی", Gold + (isEnglish ? "Coin Available In Game" : "سکه در بازی منتظر شماست") , (int)timeOutMinutes );
 		}
     }
 
@@ -133,9 +133,9 @@ public class GameManager : MonoBehaviour
 
 	void DataLoaded(DataSnapshot snapshot)
 	{
-		var lang = Setting.Instance.CurrentLanguage == Language.En;
+		var isEnglish = Setting.Instance.CurrentLanguage == Language.En;
 		// 10080 minutes are seven days.
-		NotificationManager.Instance.SendNotification(lang ? "Guns A Lot" : "پرسلاح", lang ? "We Are Waiting For Our Commander" : "چند روزی میشه ما منتظر فرماندمون هستیم", 10080);
+		NotificationManager.Instance.SendNotification(isEnglish ? "Guns A Lot" : "پرسلاح", isEnglish ? "We Are Waiting For Our Commander" : "چند روزی میشه ما منتظر فرماندمون هستیم", 10080);
 		OnGameStarted?.Invoke();
 	}
 

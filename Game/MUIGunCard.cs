@@ -51,20 +51,20 @@ public class MUIGunCard : MonoBehaviour
         DisableOverlay.SetActive(mGun.Locked);
 
         // Gem and store prices apply only to locked guns; unlocked guns always show a coin cost.
-        bool gemCost = mGun.Locked && mGun.BasicData.BuyWithGem;
-        bool iAP = mGun.Locked && mGun.BasicData.BuyWithIAP;
-        CostText.gameObject.SetActive(!iAP);
-        IAPCost.gameObject.SetActive(iAP);
-        GemIcon.SetActive(!iAP && gemCost);
-        CoinIcon.SetActive(!iAP && !gemCost);
+        bool buyWithGem = mGun.Locked && mGun.BasicData.BuyWithGem;
+        bool buyWithIAP = mGun.Locked && mGun.BasicData.BuyWithIAP;
+        CostText.gameObject.SetActive(!buyWithIAP);
+        IAPCost.gameObject.SetActive(buyWithIAP);
+        GemIcon.SetActive(!buyWithIAP && buyWithGem);
+        CoinIcon.SetActive(!buyWithIAP && !buyWithGem);
 
-        if (iAP)
+        if (buyWithIAP)
         {
             IAPCost.text = ShopManager.Instance.GetGunIAP(mGun.typeOfGun).CostText;
         }
         // CostText is set even when hidden by an IAP price.
-        CostText.text = gemCost ? mGun.BasicData.CostForUpgrade().Gems.ToString() : mGun.BasicData.CostForUpgrade().Coins.ToString();
-        AvailableLayout.SetActive(iAP || mGun.CheckForUpgarde());
+        CostText.text = buyWithGem ? mGun.BasicData.CostForUpgrade().Gems.ToString() : mGun.BasicData.CostForUpgrade().Coins.ToString();
+        AvailableLayout.SetActive(buyWithIAP || mGun.CheckForUpgarde());
     }
 
     /// <summary>

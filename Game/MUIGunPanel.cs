@@ -73,10 +73,10 @@ public class MUIGunPanel : MUIPanel
         var count = 0;
 
         // Sorted on a copy so the manager's UnlockOrder keeps its own order.
-        var myList = GunManager.Instance.UnlockOrder.ToList();
-        myList.Sort((p1, p2) => p1.GemCost.CompareTo(p2.GemCost));
+        var gunsByGemCost = GunManager.Instance.UnlockOrder.ToList();
+        gunsByGemCost.Sort((p1, p2) => p1.GemCost.CompareTo(p2.GemCost));
 
-        foreach (var gun in myList)
+        foreach (var gun in gunsByGemCost)
         {
             var card = Instantiate(CardPrefab, ContentParrent);
             mCards.Add(card);
@@ -99,9 +99,9 @@ public class MUIGunPanel : MUIPanel
         RefreshCards();
     }
 
-    public void OpenGunInfo(MUIGunCard gun)
+    public void OpenGunInfo(MUIGunCard gunCard)
     {
-        InfoWindow.OpenInfoWindow(gun);
+        InfoWindow.OpenInfoWindow(gunCard);
     }
 
 

@@ -28,8 +28,8 @@ public class MUIShopVideo : MonoBehaviour {
         AdManager.PrepareAdd(AdZoneType.FreeGem);
     }
 
-    private void OnAdAvailable(AdZoneType available) {
-        if (available == AdZoneType.FreeGem) {
+    private void OnAdAvailable(AdZoneType type) {
+        if (type == AdZoneType.FreeGem) {
             ChangeUI();
         }
     }

@@ -47,8 +47,8 @@ public class ParticleFX : MonoBehaviour
         gameObject.SetActive(false);
         if (FxmanagerCallBack)
             FxManager.Instance.BackToPool(this);
-        var a = OnDestroyed;
-        if (a != null)
-            a();
+        var destroyedEvent = OnDestroyed;
+        if (destroyedEvent != null)
+            destroyedEvent();
     }
 }

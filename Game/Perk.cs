@@ -126,8 +126,8 @@ public abstract class Perk : MonoBehaviour, IDataClient {
         return false;
     }
 
-    public void ChangeLevel(int amount) {
-        Level = amount;
+    public void ChangeLevel(int level) {
+        Level = level;
         PerkManager.Instance.PerkUpgrade(this);
     }
 

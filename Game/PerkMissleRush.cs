@@ -38,9 +38,9 @@ public class PerkMissleRush : Perk
 
     protected override string CurrentStat()
     {
-        Language L = Setting.Instance.CurrentLanguage;
+        Language language = Setting.Instance.CurrentLanguage;
 
-        return MissleNumber(Level) + (L == Language.En ? " Missles" :" موشک");
+        return MissleNumber(Level) + (language == Language.En ? " Missles" :" موشک");
     }
 
     protected override void DeActivate()
@@ -50,9 +50,9 @@ public class PerkMissleRush : Perk
 
     protected override string NextStat()
     {
-        Language L = Setting.Instance.CurrentLanguage;
+        Language language = Setting.Instance.CurrentLanguage;
 
-        return MissleNumber(Level+1) + (L == Language.En ? " Missles" : " موشک");
+        return MissleNumber(Level+1) + (language == Language.En ? " Missles" : " موشک");
     }
 
     protected override float PerkDuration()

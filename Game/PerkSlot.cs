@@ -46,14 +46,14 @@ public class PerkSlot
 
     public void UnlockPerkSlot()
     {
-        SetUnlock(false);
+        SetLock(false);
         PerkSlotManager.Instance.SlotDataChange(this);
     }
 
     /// <summary>
     /// Changes only the flag and fires no event; UnlockPerkSlot is the variant that notifies.
     /// </summary>
-    public void SetUnlock(bool locked)
+    public void SetLock(bool locked)
     {
         mIsLocked = locked;
     }
@@ -118,11 +118,11 @@ public class PerkSlotManager : MonoBehaviour, IDataClient
     /// </summary>
     public void SetPerksAutomatically()
     {
-        List<Perk> p = new List<Perk>();
-        p.Add(PerkManager.GetPerk(PerksType.FreezeEnemy));
-        p.Add(PerkManager.GetPerk(PerksType.MisslesRush));
-        p.AddRange(PerkManager.Perks.Except(p).ToList());
-        foreach (Perk perk in p)
+        List<Perk> orderedPerks = new List<Perk>();
+        orderedPerks.Add(PerkManager.GetPerk(PerksType.FreezeEnemy));
+        orderedPerks.Add(PerkManager.GetPerk(PerksType.MisslesRush));
+        orderedPerks.AddRange(PerkManager.Perks.Except(orderedPerks).ToList());
+        foreach (Perk perk in orderedPerks)
         {
             if (perk.IsLocked == false && perk.PerkSlot == null && SlotAvalable())
                 SetInASlot(perk);
@@ -134,7 +134,7 @@ public class PerkSlotManager : MonoBehaviour, IDataClient
         for (int i = 0; i < Slots.Length; i++)
         {
             // By default the first three slots are unlocked and the rest stay locked.
-            Slots[i].SetUnlock(i >= 3);
+            Slots[i].SetLock(i >= 3);
             // slotsPerk is only appended, so loading twice would offset Startup's index by the
             // earlier entries.
             slotsPerk.Add("null");
@@ -147,7 +147,7 @@ public class PerkSlotManager : MonoBehaviour, IDataClient
         {
             // Saved as 1 for locked and 0 for unlocked; both keys must exist for every slot or the
             // cast throws.
-            Slots[i].SetUnlock((int)data["Slot_" + i + "_Lock"] == 1);
+            Slots[i].SetLock((int)data["Slot_" + i + "_Lock"] == 1);
             slotsPerk.Add((string)data["Slot_" + i]);
         }
     }

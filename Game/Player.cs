@@ -116,10 +116,10 @@ public class Player : MonoBehaviour, IDataClient
         UIItemDropedManager.Instance.DropCurrencys(posision, RewardType.Coin, 0, worth.Coins);
     }
 
-    public static void AddGem(Currency worth,Vector3 transform)
+    public static void AddGem(Currency worth,Vector3 position)
     {
         if (worth.Gems <= 0) return;
-        UIItemDropedManager.Instance.DropCurrencys(transform, RewardType.Gem, worth.Gems, 0);
+        UIItemDropedManager.Instance.DropCurrencys(position, RewardType.Gem, worth.Gems, 0);
     }
 
     public static void AddCredit(Currency worth)

@@ -5,19 +5,19 @@ using UnityEngine;
 /// </summary>
 public class SpeedReduction : Widget
 {
-    private int mMultiplierPrecent(int level)
+    private int MultiplierPrecent(int level)
     {
         return 2 * level;
     }
 
     protected override string CurrentStat()
     {
-        return mMultiplierPrecent(Level) + "%";
+        return MultiplierPrecent(Level) + "%";
     }
 
     protected override string NextStat()
     {
-        return mMultiplierPrecent(Level + 1) + "%";
+        return MultiplierPrecent(Level + 1) + "%";
     }
 
     protected override void OnDataChage()
@@ -39,7 +39,7 @@ public class SpeedReduction : Widget
         if (scene == Scenes.Game)
         {
             // Sent as a negative value; level 3 sends -6.
-            GamePlayManager.Instance.ChangeSpeedReduction(-mMultiplierPrecent(Level));
+            GamePlayManager.Instance.ChangeSpeedReduction(-MultiplierPrecent(Level));
         }
     }
 }

@@ -20,7 +20,7 @@ public class Stage
     Map mStageMap;
 
 
-    public int EnemyInStage { get { return mEnenemyNumber / 1; } }
+    public int EnemyInStage { get { return mEnenemyNumber; } }
     public int StageNumber { get { return mStageNumber; } }
     /// <summary>
     /// Gold grows 6% per stage: stage 1 gives 10, stage 11 about 17.9.
@@ -58,14 +58,14 @@ public class Stage
         // overwrites the field, so it must run only once per Stage.
         mEnenemyNumber = (int)(Mathf.Min(mStageNumber, 4) / 4f * mEnenemyNumber);
 
-        int  currentNumber = 0, choosedEnemyNumber = 0;
+        int  totalWeight = 0, chosenEnemyWeight = 0;
         // Enemies are counted by armor weight, not by head count, so the total can pass the target
         // by up to one enemy's weight.
-        while (currentNumber < mEnenemyNumber)
+        while (totalWeight < mEnenemyNumber)
         {
-            int enemyNumber = UnityEngine.Random.Range(0, mInfo.AvailableEnemy.Length);
+            int enemyIndex = UnityEngine.Random.Range(0, mInfo.AvailableEnemy.Length);
             var enemyInfo = new EnemyInfo();
-            var chosedEnemy = mInfo.AvailableEnemy[enemyNumber];
+            var chosedEnemy = mInfo.AvailableEnemy[enemyIndex];
             
             enemyInfo.typeOfInit = EnemyInitializeType.Normal;
 
@@ -74,14 +74,14 @@ public class Stage
             if (StageNumber > 4 && chosedEnemy.MovementType == EnemyMovementType.Grounded)
                 enemyInfo.typeOfInit = (EnemyInitializeType)UnityEngine.Random.Range(0, 2);
 
-            choosedEnemyNumber = (int)chosedEnemy.ArmorType;
+            chosenEnemyWeight = (int)chosedEnemy.ArmorType;
             enemyInfo.Enemy = chosedEnemy;
             mSelectedEnemies.Add(enemyInfo);
-            currentNumber += choosedEnemyNumber;
+            totalWeight += chosenEnemyWeight;
         }
 
         // The boss is added after this, so it is not part of the split.
-        SetHealthAndReward(StageHealth, StageGold, currentNumber);
+        SetHealthAndReward(StageHealth, StageGold, totalWeight);
 
 
     }
@@ -94,7 +94,7 @@ public class Stage
         // The boss gets 2.5 times the stage health and the full stage gold.
         bossInfo.Health = StageHealth * 2.5;
         
-        bossInfo.Reward = (Number)StageGold;
+        bossInfo.Reward = StageGold;
         mSelectedEnemies.Add(bossInfo);
     }
 
@@ -102,13 +102,13 @@ public class Stage
     /// Splits the stage totals by armor weight: with total weight 40, an armor-2 enemy gets 2/40 of
     /// the health and of the reward.
     /// </summary>
-    void SetHealthAndReward(Number health, Number reward, int number)
+    void SetHealthAndReward(Number health, Number reward, int totalWeight)
     {
         foreach (var enemy in mSelectedEnemies)
         {
             int armor = (int)enemy.Enemy.ArmorType;
-            enemy.Health = armor * health / number;
-            enemy.Reward = armor * reward / number;
+            enemy.Health = armor * health / totalWeight;
+            enemy.Reward = armor * reward / totalWeight;
         }
     }
 

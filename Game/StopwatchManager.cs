@@ -30,9 +30,9 @@ public class StopwatchManager : MonoBehaviour
         }
     }
 
-    void OnApplicationPause(bool focused)
+    void OnApplicationPause(bool paused)
     {
-        mApplicationPaused = focused;
+        mApplicationPaused = paused;
     }
 
     internal static void AddWatch(StopWatch watch)

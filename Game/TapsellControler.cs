@@ -70,9 +70,9 @@ public class TapsellControler : AdProviderControler
     }
 
     #region BannerAdCallbacks
-    private void NetworkUnavailableCallback(string obj)
+    private void NetworkUnavailableCallback(string zoneId)
     {
-        Debug.Log("Network Unavailable " + obj);
+        Debug.Log("Network Unavailable " + zoneId);
     }
 
     private void ErrorFunction(string error)
@@ -85,14 +85,14 @@ public class TapsellControler : AdProviderControler
         Debug.Log("Banner Errored With Error " + error);
     }
 
-    private void HideCallBack(string obj)
+    private void HideCallBack(string zoneId)
     {
-        Debug.Log("Banner Hide " + obj);
+        Debug.Log("Banner Hide " + zoneId);
     }
 
-    private void NoAdCallBack(string obj)
+    private void NoAdCallBack(string zoneId)
     {
-        Debug.Log("No Ad Availble Because " + obj);
+        Debug.Log("No Ad Availble Because " + zoneId);
     }
     #endregion
 

@@ -58,10 +58,10 @@ public class UIItemDropedManager : MonoBehaviour {
             var diserablePosition = dropPos + (i == 0 ? Vector3.zero : new Vector3(UnityEngine.Random.Range(-20f, 20f), UnityEngine.Random.Range(-20f, 20f)));
             // The last item carries the remainder so the claimed sum always equals worth.
             var amount = i < counter - 1 ? 1 : worth - clamedWorth;
-            var coin = DropItem(DropItem(type), diserablePosition, FinalTransform(type).position, () => RewardsClaimAction(type, amount, 0));
+            var dropItem = DropItem(DropItem(type), diserablePosition, FinalTransform(type).position, () => RewardsClaimAction(type, amount, 0));
             // Earlier items wait longer, so all of them leave at about the same moment. Example:
             // counter 5 gives waits of 0.3, 0.24, … 0.06.
-            coin.WaitTime = 0.3f / counter * (counter - i);
+            dropItem.WaitTime = 0.3f / counter * (counter - i);
             clamedWorth++;
             yield return new WaitForSecondsRealtime(0.05f);
         }
@@ -147,22 +147,22 @@ public class UIItemDropedManager : MonoBehaviour {
     /// <summary>
     /// Coins use the Number worth, the other types the int worth.
     /// </summary>
-    void RewardsClaimAction(RewardType type, int mIntWorth, Number mNumberWorth) {
+    void RewardsClaimAction(RewardType type, int intWorth, Number numberWorth) {
         switch (type) {
             case RewardType.Coin:
                 if (Scenes.Game.IsActive())
-                    GamePlayManager.Instance.AddCoin(mNumberWorth);
+                    GamePlayManager.Instance.AddCoin(numberWorth);
                 else
-                    Player.AddCredit(Currency.CoinSack(mNumberWorth));
+                    Player.AddCredit(Currency.CoinSack(numberWorth));
                 break;
             case RewardType.Gem:
-                Player.AddCredit(Currency.GemSack(mIntWorth));
+                Player.AddCredit(Currency.GemSack(intWorth));
                 break;
             case RewardType.Star:
-                Player.AddStars(mIntWorth);
+                Player.AddStars(intWorth);
                 break;
             case RewardType.Energy:
-                EnergyManager.Instance.AddEnergy(mIntWorth);
+                EnergyManager.Instance.AddEnergy(intWorth);
                 break;
             default:
                 break;

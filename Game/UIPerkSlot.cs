@@ -20,7 +20,7 @@ public class UIPerkSlot : MonoBehaviour
     {
         if (mSlot.Islocked)
         {
-            CheForBuy();
+            CheckForBuy();
         }
         if (mSlot.PerkInSlot != null)
             MUIManager.Instance.OpenUpgradeInfo(mSlot.PerkInSlot);
@@ -42,7 +42,7 @@ public class UIPerkSlot : MonoBehaviour
     /// Checks the gem balance before asking, so the confirm dialog only appears when the purchase
     /// can succeed.
     /// </summary>
-    public void CheForBuy()
+    public void CheckForBuy()
     {
         if (Player.Gems.Covers(Currency.GemSack(mSlot.Cost)))
             DialogBox.Show(DialogType.Question, "Do you want to buy this slot for " + mSlot.Cost + " Gems ?", "مي خواهید جایگاه را به قیمت " + mSlot.Cost + " الماس بخرید؟", () => BuySlot());

@@ -42,16 +42,16 @@ public class UpgradeManger : MonoBehaviour, IDataClient
     public static UpgradeData DataOfUpgrade(UpgradeType type)
     {
 
-        return Instance.Upgrades.FirstOrDefault(Upgrades => Upgrades.Type == type);
+        return Instance.Upgrades.FirstOrDefault(upgrade => upgrade.Type == type);
     }
     /// <summary>
     /// Tells listeners about every level change, including loads and defaults.
     /// </summary>
     public static void UpgradeItem(UpgradeType type)
     {
-        var a = Instance.OnItemUpgraded;
-        if (a != null)
-            a(type);
+        var handler = Instance.OnItemUpgraded;
+        if (handler != null)
+            handler(type);
     }
     /// <summary>
     /// Damage and BaseHealth give no reward. Perk upgrades charge the matching perk.

@@ -41,13 +41,13 @@ public class WidgetData
     /// <summary>
     /// Cards still needed to reach MaxLevel in total.
     /// </summary>
-    public int CardCanPick { get { return mCardRequireForLevel(MaxLevel) - CardNumber; } }
+    public int CardCanPick { get { return CardRequireForLevel(MaxLevel) - CardNumber; } }
     public int CardNumber { get { return SecureInt.Decrypt(mCardNumber); } }
     public bool UpgradeCardAvalable { get { return CardNumber >= CardForNextLevel(); } }
     /// <summary>
     /// At least 1 card, otherwise 3×(level−1). Level 2 needs 3 and level 4 needs 9.
     /// </summary>
-    private int mCardRequireForLevel(int level)
+    private int CardRequireForLevel(int level)
     {
         return Mathf.Max(1, (level - 1) * 2 + (level - 1));
     }
@@ -93,11 +93,11 @@ public class WidgetData
     /// </summary>
     public Number CostOfUpgrade(int level)
     {
-        return (Number)(double)(5 * ((level - 1) * 3 + level));
+        return 5 * ((level - 1) * 3 + level);
     }
     public int CardForNextLevel()
     {
-        return mCardRequireForLevel(Level + 1);
+        return CardRequireForLevel(Level + 1);
     }
     public void SetOrNotSetToDeck(bool isInDeck)
     {
