@@ -38,7 +38,7 @@ public class GUIEndGameMenu : UIWindow
         mReward = reward;
         FrameObject.SetActive(false);
         VictoryLayout.SetActive(mState == GameState.Win);
-        DefeatLayout.SetActive(!(mState == GameState.Win));
+        DefeatLayout.SetActive(mState != GameState.Win);
         VideoButton.SetActive(false);
         ContniueBotton.SetActive(false);
         OpenWindow();

@@ -99,8 +99,8 @@ public class Setting : MonoBehaviour
         }
         else
         {
-            ChangeSound(PlayerPrefs.GetInt("Sound") == 0 ? false : true);
-            ChangeMusic(PlayerPrefs.GetInt("Music") == 0 ? false : true);
+            ChangeSound(PlayerPrefs.GetInt("Sound") != 0);
+            ChangeMusic(PlayerPrefs.GetInt("Music") != 0);
             // Later runs reload the mixers from prefs because the mixer values do not persist.
             mCurrentLanguage = (Language)PlayerPrefs.GetInt("Language");
             mSensitivityPrecent = PlayerPrefs.GetFloat("Sens");

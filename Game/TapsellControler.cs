@@ -52,7 +52,7 @@ public class TapsellControler : AdProviderControler
     {
         TapsellShowOptions showOptions = new TapsellShowOptions
         {
-            backDisabled = type == AdZoneType.Interstitial ? false : true,
+            backDisabled = type != AdZoneType.Interstitial,
             showDialog = false,
             rotationMode = TapsellShowOptions.ROTATION_UNLOCKED,
             immersiveMode = true,
