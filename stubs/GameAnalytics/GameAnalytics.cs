@@ -1,5 +1,5 @@
 // Stand-in for the GameAnalytics SDK (GameAnalyticsSDK.GameAnalytics) as Analytics calls it; the
-// enums are the repo's own (GameAnalyticsSDK/GameAnalyticsEnums.cs).
+// enums are the repo's own (Game/GameAnalyticsSDK/GameAnalyticsEnums.cs).
 // No network: each event is kept in GameAnalytics.Events (as text, e.g. "Design:Battle_Start")
 // and logged.
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Stand-in for the TapsellPlus ad SDK (namespace TapsellPlusSDK) as TapsellPlusControler calls it,
 // and the TapsellPlusPlugin base class that the repo's TapsellPlusIOSPlugin derives from.
-// TapsellError is the repo's own (TapsellPlusSDK/TapsellError.cs).
+// TapsellError is the repo's own (Game/TapsellPlusSDK/TapsellError.cs).
 // No network: a request answers "ready" on a later frame; a shown ad opens, rewards (rewarded
 // videos only) and closes as fully watched; a native banner is built from its zone id; banners
 // shown or hidden are logged.
